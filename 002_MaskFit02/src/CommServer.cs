@@ -397,7 +397,7 @@ namespace MaskFit02
             // Once a unit is soft-connected and remote mode is on, only the "N" exchange is run
             // and the method returns true whether or not it was acknowledged, so a failed reply
             // never drops the connection here.
-            if (UnitInfo[ch].SoftConnect && Msr.Kind != ModeEnum.Defeat && Msr.RemoteCommOn)
+            if (UnitInfo[ch].SoftConnect && Msr.Kind != MsrKindEnum.Defeat && Msr.RemoteCommOn)
             {
                 lock (CmdSendAckLock)
                 {

@@ -790,7 +790,7 @@ namespace MaskFit02
         /// Sends the channel's localized unit title plus two caller fields as a STATUS command;
         /// only channels 0..3 that are connected are handled.
         /// </summary>
-        public static bool SendUnitNumber(int ch, string s2, string s3)
+        public static bool SendUnitNumber(int ch, string s2, string s3 = "")
         {
             if (!CommServer.UnitInfo[ch].Connect) { return false; }
 

@@ -1,5 +1,3 @@
-using Msr;
-using Release;
 using System;
 
 namespace MaskFit02
@@ -36,16 +34,16 @@ namespace MaskFit02
             pd.Furikana = "";
             // Only the Japanese branch sets Furikana. Every other language keeps the empty string
             // set just above.
-            if (Msr.Setting.LangKind == Common.LpLangKind.LPJAPANESE) {
+            if (Msr.Setting.LangKind == Language.Japanese) {
                 pd.FirstName = "太郎";
                 pd.MiddleName = "";
                 pd.LastName = "佐藤";
                 pd.Furikana = "さとうたろう";
-            } else if (Msr.Setting.LangKind == Common.LpLangKind.LPCHINESE || Msr.Setting.LangKind == Common.LpLangKind.LPTAIWAN) {
+            } else if (Msr.Setting.LangKind == Language.SCHINESE || Msr.Setting.LangKind == Language.TCHINESE) {
                 pd.FirstName = "梓萌";
                 pd.MiddleName = "";
                 pd.LastName = "吴";
-            } else if (Msr.Setting.LangKind == Common.LpLangKind.LPKOREAN) {
+            } else if (Msr.Setting.LangKind == Language.KorVersion) {
                 pd.FirstName = "길동";
                 pd.MiddleName = "";
                 pd.LastName = "홍";
@@ -58,11 +56,11 @@ namespace MaskFit02
             pd.Company = "Sample Works";
             // The company is picked by the same language test as the name. Adding a language means
             // adding a branch in each of these chains, or that field stays in English.
-            if (Msr.Setting.LangKind == Common.LpLangKind.LPJAPANESE) {
+            if (Msr.Setting.LangKind == Language.Japanese) {
                 pd.Company = "サンプル商事";
-            } else if (Msr.Setting.LangKind == Common.LpLangKind.LPCHINESE || Msr.Setting.LangKind == Common.LpLangKind.LPTAIWAN) {
+            } else if (Msr.Setting.LangKind == Language.SCHINESE || Msr.Setting.LangKind == Language.TCHINESE) {
                 pd.Company = "有限公司";
-            } else if (Msr.Setting.LangKind == Common.LpLangKind.LPKOREAN) {
+            } else if (Msr.Setting.LangKind == Language.KorVersion) {
                 pd.Company = "주식회사";
             }
             pd.Location = "";
@@ -73,11 +71,11 @@ namespace MaskFit02
             pd.PeopleNote = "Wears glasses";
             // The Chinese and Taiwanese branch clears the note, so those settings get no note even
             // though the English default has one.
-            if (Msr.Setting.LangKind == Common.LpLangKind.LPJAPANESE) {
+            if (Msr.Setting.LangKind == Language.Japanese) {
                 pd.PeopleNote = "眼鏡着用";
-            } else if (Msr.Setting.LangKind == Common.LpLangKind.LPCHINESE || Msr.Setting.LangKind == Common.LpLangKind.LPTAIWAN) {
+            } else if (Msr.Setting.LangKind == Language.SCHINESE || Msr.Setting.LangKind == Language.TCHINESE) {
                 pd.PeopleNote = "";
-            } else if (Msr.Setting.LangKind == Common.LpLangKind.LPKOREAN) {
+            } else if (Msr.Setting.LangKind == Language.KorVersion) {
                 pd.PeopleNote = "안경을 쓴다";
             }
             pd.Custom1Label = "";
@@ -100,16 +98,16 @@ namespace MaskFit02
             pd.MiddleName = "M.";
             pd.LastName = "Smith";
             pd.Furikana = "";
-            if (Msr.Setting.LangKind == Common.LpLangKind.LPJAPANESE) {
+            if (Msr.Setting.LangKind == Language.Japanese) {
                 pd.FirstName = "花子";
                 pd.MiddleName = "";
                 pd.LastName = "鈴木";
                 pd.Furikana = "すずきはなこ";
-            } else if (Msr.Setting.LangKind == Common.LpLangKind.LPCHINESE || Msr.Setting.LangKind == Common.LpLangKind.LPTAIWAN) {
+            } else if (Msr.Setting.LangKind == Language.SCHINESE || Msr.Setting.LangKind == Language.TCHINESE) {
                 pd.FirstName = "浩宇";
                 pd.MiddleName = "";
                 pd.LastName = "王";
-            } else if (Msr.Setting.LangKind == Common.LpLangKind.LPKOREAN) {
+            } else if (Msr.Setting.LangKind == Language.KorVersion) {
                 pd.FirstName = "영숙";
                 pd.MiddleName = "";
                 pd.LastName = "김";
@@ -118,11 +116,11 @@ namespace MaskFit02
             pd.Respirator = "";
             pd.MaskSize = "";
             pd.Company = "Sample Works";
-            if (Msr.Setting.LangKind == Common.LpLangKind.LPJAPANESE) {
+            if (Msr.Setting.LangKind == Language.Japanese) {
                 pd.Company = "サンプル商事";
-            } else if (Msr.Setting.LangKind == Common.LpLangKind.LPCHINESE || Msr.Setting.LangKind == Common.LpLangKind.LPTAIWAN) {
+            } else if (Msr.Setting.LangKind == Language.SCHINESE || Msr.Setting.LangKind == Language.TCHINESE) {
                 pd.Company = "有限公司";
-            } else if (Msr.Setting.LangKind == Common.LpLangKind.LPKOREAN) {
+            } else if (Msr.Setting.LangKind == Language.KorVersion) {
                 pd.Company = "주식회사";
             }
             pd.Location = "";

@@ -85,7 +85,7 @@ namespace MaskFit02
         /// <summary>
         /// Produces exactly the same output as SimpleFormat for every input.
         /// </summary>
-        public static string NormalFormat(double fitFactor, bool N95Mode, bool LeakFlg)
+        public static string NormalFormat(double fitFactor, bool N95Mode, bool LeakFlg = false)
         {
             if (LeakFlg)
             {
@@ -151,7 +151,7 @@ namespace MaskFit02
         /// Unlike the other two formats, fit factors are shown with one truncated decimal at every
         /// size, and the part above Infinity with one rounded decimal.
         /// </summary>
-        public static string DetailedFormat(double fitFactor, bool N95Mode, bool LeakFlg)
+        public static string DetailedFormat(double fitFactor, bool N95Mode, bool LeakFlg = false)
         {
             if (LeakFlg)
             {

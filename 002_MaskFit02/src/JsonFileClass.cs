@@ -8,7 +8,6 @@ using System.Runtime.Serialization.Json;
 
 using System.IO;
 
-using AppTypes;
 namespace MaskFit02
 {
     class JsonFileClass

@@ -598,7 +598,7 @@ namespace MaskFit02
             if (chart1 != null)
                 chart1.Dispose();
 
-            if (Msr.Setting.CommunicationKind == CommEnum.SERIAL)
+            if (Msr.Setting.CommunicationKind == CommunicationSetup.EnumCommunicationKind.Serial_USB)
             {
                 CommServer.InstructTryFlag = false;
                 int sendData = 0;
@@ -725,7 +725,7 @@ namespace MaskFit02
             MsgBoxDisp1.WorkerReportsProgress = true;
             MsgBoxDisp1Result = System.Windows.Forms.DialogResult.None;
 
-            if (Msr.Setting.CommunicationKind == CommEnum.SERIAL)
+            if (Msr.Setting.CommunicationKind == CommunicationSetup.EnumCommunicationKind.Serial_USB)
             {
                 CommServer.InstructTryFlag = false;
                 int sendData = 0;
@@ -2058,7 +2058,7 @@ namespace MaskFit02
                 return false;
             }
 
-            if (Msr.Setting.CommunicationKind == CommEnum.SERIAL)
+            if (Msr.Setting.CommunicationKind == CommunicationSetup.EnumCommunicationKind.Serial_USB)
             {
                 //RS232Cを利用しているユニットが存在するかを判断する
                 UnitEnum ErrUnit = CommSERIAL.SerialPortExistChk();
@@ -2589,7 +2589,7 @@ namespace MaskFit02
                 RefPreMassage1 = ("スレッド開始後、" + ProgressCnt.ToString() + " カウント経過しました。");
                 ScreenDisp1.ReportProgress(ProgressCnt, RefPreMassage1);
 
-                if (Msr.Setting.CommunicationKind == CommEnum.SERIAL)
+                if (Msr.Setting.CommunicationKind == CommunicationSetup.EnumCommunicationKind.Serial_USB)
                 {
                     // In serial mode each tick sleeps RealMSTime minus 200 ms, e.g. 300 ms for
                     // "500"; TCP always sleeps 500 ms. ReportProgress posts the tick to the UI
