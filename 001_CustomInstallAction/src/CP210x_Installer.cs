@@ -47,7 +47,7 @@ namespace CustomInstallAction
                 if (Directory.Exists(sPath + "CP210x Driver\\"))
                 {
                     found = true;
-                    break;
+                    ;
                 }
             }
 

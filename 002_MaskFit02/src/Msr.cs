@@ -155,7 +155,7 @@ namespace MaskFit02
                 string strKensaFileName;
 
                 // MFデータフォルダパス設定(共通設定に保存されていない場合はデフォルトパスを設定)
-                strKensaFileName = "C:\\Users\\Public\\Documents\\ValteRio\\" + filename + ".mfdb";
+                strKensaFileName = "C:\\Users\\Public\\Documents\\AccuFit9000\\" + filename + ".mfdb";
                 if (!string.IsNullOrEmpty(Setting.DatabasePath))
                 {
                     strKensaFileName = Setting.DatabasePath + "\\" + filename + ".mfdb";
@@ -175,7 +175,7 @@ namespace MaskFit02
                     }
                     else
                     {
-                        string strKensaFileNamePrev = "C:\\Users\\Public\\Documents\\ValteRio\\" + filename + ".mfdb";
+                        string strKensaFileNamePrev = "C:\\Users\\Public\\Documents\\AccuFit9000\\" + filename + ".mfdb";
                         if (!string.IsNullOrEmpty(Setting.DatabasePath))
                         {
                             strKensaFileNamePrev = Setting.DatabasePath + "\\" + filename + ".mfdb";
