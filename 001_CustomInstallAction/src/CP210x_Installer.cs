@@ -47,11 +47,11 @@ namespace CustomInstallAction
                 if (Directory.Exists(sPath + "CP210x Driver\\"))
                 {
                     found = true;
-                    ;
+                    break;
                 }
             }
 
-            if (found == true)
+            if (true)
             {
                 // Only exactly 1 selects x64. 0 and -1 both fall through to x86.
                 if (IsWow64() == 1) //Win64
