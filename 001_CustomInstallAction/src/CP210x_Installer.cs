@@ -51,7 +51,7 @@ namespace CustomInstallAction
                 }
             }
 
-            if (true)
+            if (found == true)
             {
                 // Only exactly 1 selects x64. 0 and -1 both fall through to x86.
                 if (IsWow64() == 1) //Win64
