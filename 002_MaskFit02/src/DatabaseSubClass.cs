@@ -165,15 +165,14 @@ namespace MaskFit02
             {
                 return false;
             }
-            if (Flg)
-            {
-                // The operator list is rebuilt from Msr.Db1, not from the file just read. It is
-                // added to without being cleared first, so each call appends another copy of every
-                // operator.
-                DatabaseSubClass.OperatorList_Chg();
-            }
             // The caller receives a copy, not the object the parser produced.
             rd = Msr.ObjectCopy<DatabaseClass>(rd2);
+            if (Flg)
+            {
+                // The operator list is rebuilt from Msr.Db1, the database just read.
+                Msr.Operator_Data.Clear();
+                DatabaseSubClass.OperatorList_Chg();
+            }
             return true;
         }   
 
@@ -218,7 +217,7 @@ namespace MaskFit02
         public static bool DatabaseFilePresenceChk(String FullPassFname)
         {
             // Exists is false for a directory at this path as well as for a missing file.
-            System.IO.FileInfo fileInf = new System.IO.FileInfo(FullPassFname);
+            System.IO.FileInfo fileInf = new System.IO.FileInfo(FullPassFname.Replace('\\', System.IO.Path.DirectorySeparatorChar));
             if (fileInf.Exists == true)
             {
                 return true;
@@ -399,6 +398,12 @@ namespace MaskFit02
             if ( (Msr.Setting.DatabasePath != "") && (Msr.Setting.DatabasePath != null) )
             {
                 FilePassName = Msr.Setting.DatabasePath + @"\Demo.mfdb";
+            }
+            else
+            {
+                // DatabaseFileWrite makes this folder only on a drive DriveInfo lists; where "C:"
+                // is a folder under the start folder (Mono), it is made here.
+                JsonFileClass.DirPresenceChk(@"C:\Users\Public\Documents\AccuFit9000");
             }
             // An existing demo file is deleted first. If the delete fails, false is returned and
             // nothing is written.

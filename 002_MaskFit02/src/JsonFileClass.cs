@@ -14,7 +14,9 @@ namespace MaskFit02
     {
         public static bool DirPresenceChk(string DirName)
         {
-            System.IO.DirectoryInfo di = new System.IO.DirectoryInfo(DirName);
+            // Mono (MONO_IOMAP) reads "\" as a separator when it opens, reads and writes a file,
+            // not in Exists or Create: those get the path in this system's separators.
+            System.IO.DirectoryInfo di = new System.IO.DirectoryInfo(DirName.Replace('\\', Path.DirectorySeparatorChar));
             if (di.Exists)
             {
                 return true;
@@ -30,7 +32,7 @@ namespace MaskFit02
 
         public static bool DatabaseFileListGet(string DirName, ref List<string> FileList)
         {
-            System.IO.DirectoryInfo di = new System.IO.DirectoryInfo(DirName);
+            System.IO.DirectoryInfo di = new System.IO.DirectoryInfo(DirName.Replace('\\', Path.DirectorySeparatorChar));
             if (!di.Exists)
             {
                 // Only this one public folder is created when it is missing; any other missing

@@ -192,7 +192,7 @@ namespace MaskFit02
                         //フォルダーが無い場合は作成する。
                         System.IO.DirectoryInfo di =
                             new System.IO.DirectoryInfo(
-                                "C:\\Users\\Public\\Documents\\ValteRio\\Restore");
+                                "C:\\Users\\Public\\Documents\\ValteRio\\Restore".Replace('\\', System.IO.Path.DirectorySeparatorChar));
                         if (!di.Exists)
                         {
                             di.Create();

@@ -211,7 +211,7 @@ namespace MaskFit02
         public static bool FilePresenceChk(string FullPassFname)
         {
             JsonFileClass.DirPresenceChk(Path.GetDirectoryName(FullPassFname));
-            FileInfo info1 = new FileInfo(FullPassFname);
+            FileInfo info1 = new FileInfo(FullPassFname.Replace('\\', Path.DirectorySeparatorChar));
             if (info1.Exists)
             {
                 return true;
