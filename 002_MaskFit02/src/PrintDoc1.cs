@@ -239,14 +239,14 @@ namespace MaskFit02
             if (PrinterSele == 0)     //テストレポート
             {
                 // An empty saved name leaves the dialog on its default printer.
-                if (Msr.Setting.ReportPrinter != "")     //前回使ったプリンタ
+                if (!string.IsNullOrEmpty(Msr.Setting.ReportPrinter))     //前回使ったプリンタ
                 {
                     wP.PrinterSettings.PrinterName = Msr.Setting.ReportPrinter;      //テストレポート印刷プリンター指定
                 }
             }
             else     //テストカード
             {
-                if (Msr.Setting.CardPrinter != "")     //前回使ったプリンタ
+                if (!string.IsNullOrEmpty(Msr.Setting.CardPrinter))     //前回使ったプリンタ
                 {
                     wP.PrinterSettings.PrinterName = Msr.Setting.CardPrinter;         //テストカード印刷プリンター指定
                 }
@@ -289,14 +289,14 @@ namespace MaskFit02
             PrintPreviewDialog1.Document = printDocument1;
             if (PrinterSele == 0)     //テストレポート
             {
-                if (Msr.Setting.ReportPrinter != "")     //前回使ったプリンタ
+                if (!string.IsNullOrEmpty(Msr.Setting.ReportPrinter))     //前回使ったプリンタ
                 {
                     PrintPreviewDialog1.Document.PrinterSettings.PrinterName = Msr.Setting.ReportPrinter;      //テストレポート印刷プリンター指定
                 }
             }
             else
             {
-                if (Msr.Setting.CardPrinter != "")     //前回使ったプリンタ
+                if (!string.IsNullOrEmpty(Msr.Setting.CardPrinter))     //前回使ったプリンタ
                 {
                     PrintPreviewDialog1.Document.PrinterSettings.PrinterName = Msr.Setting.CardPrinter;         //テストカード印刷プリンター指定
 

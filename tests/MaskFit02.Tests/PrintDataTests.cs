@@ -1,0 +1,159 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using MaskFit02;
+using Xunit;
+
+namespace MaskFit02.Tests
+{
+    /// <summary>
+    /// Reports: the PrintData screen hands the checked rows to PrintPmp and PrintDoc1.
+    /// </summary>
+    public class PrintDataTests
+    {
+        private static string Due(int Years) => DateTime.Now.AddYears(Years).ToString("yyyy-MM-dd");
+
+        private static FitTest_Datas Test(People_Datas p, Respirator_Datas r, string DueDate) => new FitTest_Datas
+        {
+            Manufacturer = r.Manufacturer, Model = r.Model, MaskStyle = r.MaskStyle, MaskSize = "M", Description = r.Description,
+            FirstName = p.FirstName, MiddleName = p.MiddleName, LastName = p.LastName, IdNumber = p.IdNumber,
+            TestDate = DateTime.Now.ToString("yyyy-MM-dd"), DueDate = DueDate, ProtocolName = "P1",
+            Exercise1 = "Normal breathing", MaskSample1 = 40, FitFactor1 = 250, Pass1 = true, OverallFitFactor = 250, OverallPass = true,
+        };
+
+        /// <summary>
+        /// Runs a PrintData screen on a database of the demo people, respirators and protocols,
+        /// Doe's fit tests due in a year (0) and a year ago (1), Smith's due in a year (2), and two
+        /// daily checks. Returns the texts of the pages.
+        /// </summary>
+        private static void Run(Action<PrintData, DatabaseClass> Body)
+        {
+            DatabaseClass saved = Msr.Db1, savedClone = Msr.DbClone;
+            PrintStyleKindEnum savedStyle = Msr.PrintStyleKind;
+            DatabaseClass d = new DatabaseClass();
+            DatabaseAddClass.DatabaseAdd_People(ref d);
+            DatabaseAddClass.DatabaseAdd_Respirator(ref d);
+            DatabaseAddClass.DatabaseAdd_Protocol(ref d);
+            d.FitTest_Data.Add(Test(d.People_Data[0], d.Respirator_Data[0], Due(1)));
+            d.FitTest_Data.Add(Test(d.People_Data[0], d.Respirator_Data[0], Due(-1)));
+            d.FitTest_Data.Add(Test(d.People_Data[1], d.Respirator_Data[0], Due(1)));
+            d.Daily_Data.Add(new Daily_Datas { SerialNumber = "S100", Date = Due(0), Particle = 3000, MaximumFitFactor = 12000 });
+            d.Daily_Data.Add(new Daily_Datas { SerialNumber = "S200", Date = Due(0), Particle = 4000, MaximumFitFactor = 15000 });
+            Msr.Db1 = d;
+            Msr.MonthStrMake();
+            try
+            {
+                using (PrintData f = new PrintData())
+                {
+                    f.Show();
+                    Application.DoEvents();
+                    Body(f, d);
+                    f.Close();
+                }
+            }
+            finally
+            {
+                Msr.Db1 = saved;
+                Msr.DbClone = savedClone;
+                Msr.PrintStyleKind = savedStyle;
+            }
+        }
+
+        private static T Ctl<T>(Form f, string Name) where T : Control => (T)f.Controls.Find(Name, true).Single();
+
+        /// <summary>
+        /// Checks the rows on the tab, clicks the button, closes the window it opens and returns
+        /// that window's title; PrtTexts then holds the texts of the pages.
+        /// </summary>
+        private static string Click(PrintData f, int TabNo, string Button, params int[] Rows)
+        {
+            Ctl<TabControl>(f, "tabControl1").SelectedIndex = TabNo;
+            ListView lv = Ctl<ListView>(f, "listView" + (TabNo + 1));
+            foreach (ListViewItem it in lv.Items)
+            {
+                it.Checked = Rows.Contains(it.Index);
+            }
+            string closed = null;
+            Timer t = new Timer { Interval = 300 };
+            t.Tick += (s, e) =>
+            {
+                foreach (Form o in Application.OpenForms.Cast<Form>().Where(o => o != f && o.Modal).ToList())
+                {
+                    closed = o.Text;
+                    o.Close();
+                }
+            };
+            t.Start();
+            Ctl<Button>(f, Button).PerformClick();
+            t.Stop();
+            return closed;
+        }
+
+        private static List<string> PrtTexts => PrintPmp.PrtList.Select(p => p.PrintStr).ToList();
+
+        [Fact]
+        public void EachTabPreviewsTheCheckedRecordsOnly()
+        {
+            Run((f, d) =>
+            {
+                string[][] Want = {
+                    new[] { d.People_Data[1].LastName, d.People_Data[0].LastName },
+                    new[] { d.Respirator_Data[1].Model, d.Respirator_Data[0].Model },
+                    new[] { d.Protocol_Data[1].ProtocolName, d.Protocol_Data[0].ProtocolName },
+                    new[] { d.FitTest_Data[2].IdNumber, d.FitTest_Data[0].IdNumber },
+                    new[] { "S200", "S100" } };
+                for (int TabNo = 0; TabNo < 5; TabNo++)
+                {
+                    int Row = TabNo == 3 ? 2 : 1;
+                    Assert.NotNull(Click(f, TabNo, "button1", Row));
+                    Assert.Contains(Want[TabNo][0], PrtTexts);
+                    Assert.DoesNotContain(Want[TabNo][1], PrtTexts);
+                    Assert.Equal(TabNo == 3, PrtTexts.Contains(Properties.Resources.PrintPmp_FIT_TEST_REPORT));
+                    Assert.False(PrintDoc1.printDocument1.DefaultPageSettings.Landscape);
+                }
+
+                // Cards print landscape, one card per test, or one per person and protocol.
+                Ctl<RadioButton>(f, "radioButton5").Checked = true;
+                Click(f, 3, "button1", 0, 1, 2);
+                Assert.Equal(PrintStyleKindEnum.Test_Card, Msr.PrintStyleKind);
+                Assert.True(PrintDoc1.printDocument1.DefaultPageSettings.Landscape);
+                Assert.Equal(3, PrintPmp.PrtList.Count(p => p.AfterNewPage));
+                Ctl<CheckBox>(f, "checkBox1").Checked = true;
+                Click(f, 3, "button1", 0, 1, 2);
+                Assert.Equal(2, PrintPmp.PrtList.Count(p => p.AfterNewPage));
+            });
+        }
+
+        [Fact]
+        public void DueStylesPickTheCheckedPeoplesTestsByDueDate()
+        {
+            Run((f, d) =>
+            {
+                string Next = Msr.MakeDateStrFromStr(Due(1)), Past = Msr.MakeDateStrFromStr(Due(-1));
+                Ctl<RadioButton>(f, "radioButton2").Checked = true;
+                Click(f, 0, "button1", 0);
+                Assert.Contains(Properties.Resources.PrintPmp_NEXT_DUE_REPORT, PrtTexts);
+                Assert.Equal(1, PrtTexts.Count(s => s == Next));
+                Assert.DoesNotContain(Past, PrtTexts);
+
+                Ctl<RadioButton>(f, "radioButton3").Checked = true;
+                Click(f, 0, "button1", 0, 1);
+                Assert.Contains(Past, PrtTexts);
+                Assert.DoesNotContain(Next, PrtTexts);
+                Assert.DoesNotContain(d.People_Data[1].LastName, PrtTexts);
+            });
+        }
+
+        [Fact]
+        public void NothingCheckedIsAnsweredWithAMessage()
+        {
+            Run((f, d) =>
+            {
+                PrintPmp.PrtList.Clear();
+                Assert.Equal(Properties.Resources.MenuMain_Reports, Click(f, 1, "button2"));
+                Assert.Empty(PrintPmp.PrtList);
+            });
+        }
+    }
+}
