@@ -118,10 +118,11 @@ namespace MaskFit02
 
             Graphics g = e.Graphics;
 
-            // Positions, widths and the footer line below are all in millimetres from here on, so
-            // item coordinates are page millimetres rather than printer pixels or hundredths of an
-            // inch.
-            g.PageUnit = GraphicsUnit.Millimeter;
+            // Item positions, widths and the footer line are page millimetres, drawn in points (Mm
+            // points to the millimetre): Mono's libgdiplus places text in its device units, which
+            // are points on a printer, whatever PageUnit says, while lines follow PageUnit.
+            g.PageUnit = GraphicsUnit.Point;
+            const float Mm = 72 / 25.4f;
 
             System.Drawing.SolidBrush br;
             System.Drawing.Font ft;
@@ -181,12 +182,12 @@ namespace MaskFit02
                     // The clip box is StringLengthLimit millimetres wide and one measured line
                     // high, so text past the limit is cut at a character, and any second line
                     // falls outside the box.
-                    System.Drawing.RectangleF wR = new System.Drawing.RectangleF(wS.PosX, wS.PosY, wS.StringLengthLimit, wSzF.Height);
+                    System.Drawing.RectangleF wR = new System.Drawing.RectangleF(wS.PosX * Mm, wS.PosY * Mm, wS.StringLengthLimit * Mm, wSzF.Height);
                     g.DrawString(wS.PrintStr, ft, br, wR, sf);     //文字列描画
                 }
                 else    //文字列・行長制限無し
                 {
-                    drawPoint = new System.Drawing.PointF(wS.PosX, wS.PosY);
+                    drawPoint = new System.Drawing.PointF(wS.PosX * Mm, wS.PosY * Mm);
                     g.DrawString(wS.PrintStr, ft, br, drawPoint, sf);     //文字列描画
                 }
 
@@ -194,7 +195,7 @@ namespace MaskFit02
                 {
                     // The footer line runs across the page at 265 mm from the top, from 5 mm to
                     // 210 mm, which suits portrait Letter (about 216 x 279 mm).
-                    g.DrawLine(new System.Drawing.Pen(System.Drawing.Color.Black), 5, 265, 210, 265);
+                    g.DrawLine(new System.Drawing.Pen(System.Drawing.Color.Black), 5 * Mm, 265 * Mm, 210 * Mm, 265 * Mm);
                 }
 
 
@@ -217,9 +218,8 @@ namespace MaskFit02
                 e.HasMorePages = true;
 
             }
-            // The Graphics object belongs to the print event, and it is disposed only after the
-            // page has been drawn.
-            g.Dispose();
+            // The Graphics object belongs to the print controller, which ends the page with it (Mono
+            // crashes in cairo_show_page if it was disposed here).
         }
         /// <summary>
         /// プリント
@@ -307,8 +307,8 @@ namespace MaskFit02
             try
             {
                 // One preview column per ten items, by integer division: 25 items give 2 columns,
-                // and fewer than 10 give 0. Only a thrown exception leads to the fallback of 1.
-                PrintPreviewDialog1.PrintPreviewControl.Columns = int.Parse((PrintPmp.PrtItemCnt / 10).ToString());
+                // and fewer than 10 give 1 (Windows refuses 0 by throwing; Mono shows no page).
+                PrintPreviewDialog1.PrintPreviewControl.Columns = Math.Max(1, PrintPmp.PrtItemCnt / 10);
             }
             catch
             {

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using MaskFit02;
@@ -12,6 +14,8 @@ namespace MaskFit02.Tests
     /// </summary>
     public class PrintDataTests
     {
+        private static readonly string Sn = "S" + Guid.NewGuid().ToString("N").Substring(0, 10);
+
         private static string Due(int Years) => DateTime.Now.AddYears(Years).ToString("yyyy-MM-dd");
 
         private static FitTest_Datas Test(People_Datas p, Respirator_Datas r, string DueDate) => new FitTest_Datas
@@ -39,7 +43,7 @@ namespace MaskFit02.Tests
             d.FitTest_Data.Add(Test(d.People_Data[0], d.Respirator_Data[0], Due(-1)));
             d.FitTest_Data.Add(Test(d.People_Data[1], d.Respirator_Data[0], Due(1)));
             d.Daily_Data.Add(new Daily_Datas { SerialNumber = "S100", Date = Due(0), Particle = 3000, MaximumFitFactor = 12000 });
-            d.Daily_Data.Add(new Daily_Datas { SerialNumber = "S200", Date = Due(0), Particle = 4000, MaximumFitFactor = 15000 });
+            d.Daily_Data.Add(new Daily_Datas { SerialNumber = Sn, Date = Due(0), Particle = 4000, MaximumFitFactor = 15000 });
             Msr.Db1 = d;
             Msr.MonthStrMake();
             try
@@ -66,6 +70,8 @@ namespace MaskFit02.Tests
         /// Checks the rows on the tab, clicks the button, closes the window it opens and returns
         /// that window's title; PrtTexts then holds the texts of the pages.
         /// </summary>
+        private static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => All(x).Prepend(x));
+
         private static string Click(PrintData f, int TabNo, string Button, params int[] Rows)
         {
             Ctl<TabControl>(f, "tabControl1").SelectedIndex = TabNo;
@@ -81,7 +87,8 @@ namespace MaskFit02.Tests
                 foreach (Form o in Application.OpenForms.Cast<Form>().Where(o => o != f && o.Modal).ToList())
                 {
                     closed = o.Text;
-                    o.Close();
+                    Button ok = All(o).OfType<Button>().FirstOrDefault(b => b.Text == "OK" && Button == "button2");
+                    if (ok != null) ok.PerformClick(); else o.Close();
                 }
             };
             t.Start();
@@ -102,7 +109,7 @@ namespace MaskFit02.Tests
                     new[] { d.Respirator_Data[1].Model, d.Respirator_Data[0].Model },
                     new[] { d.Protocol_Data[1].ProtocolName, d.Protocol_Data[0].ProtocolName },
                     new[] { d.FitTest_Data[2].IdNumber, d.FitTest_Data[0].IdNumber },
-                    new[] { "S200", "S100" } };
+                    new[] { Sn, "S100" } };
                 for (int TabNo = 0; TabNo < 5; TabNo++)
                 {
                     int Row = TabNo == 3 ? 2 : 1;
@@ -154,6 +161,42 @@ namespace MaskFit02.Tests
                 Assert.Equal(Properties.Resources.MenuMain_Reports, Click(f, 1, "button2"));
                 Assert.Empty(PrintPmp.PrtList);
             });
+        }
+    
+        [Fact]
+        public void PrintWritesTheCheckedRecordsToThePdfPrinterInMillimetres()
+        {
+            string saved = Msr.Setting.ReportPrinter;
+            string dir = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
+            try
+            {
+                Run((f, d) => Click(f, 4, "button2", 1));
+                string words = null;
+                for (int i = 0; i < 60 && words == null; i++)
+                {
+                    System.Threading.Thread.Sleep(500);
+                    foreach (string pdf in Directory.Exists(dir) ? Directory.GetFiles(dir, "*.pdf") : new string[0])
+                    {
+                        Process p = Process.Start(new ProcessStartInfo("pdftotext", "-bbox \"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
+                        string o = p.StandardOutput.ReadToEnd();
+                        p.WaitForExit();
+                        if (o.Contains(Sn))
+                        {
+                            words = o;
+                            File.Delete(pdf);
+                        }
+                    }
+                }
+                Assert.NotNull(words);
+                Assert.DoesNotContain(">S100<", words);
+                // The serial number column sits at 30 mm, 85 points from the left.
+                string x = System.Text.RegularExpressions.Regex.Match(words, "xMin=\"([0-9.]+)\"[^>]*>" + Sn).Groups[1].Value;
+                Assert.InRange(double.Parse(x, System.Globalization.CultureInfo.InvariantCulture), 80, 90);
+            }
+            finally
+            {
+                Msr.Setting.ReportPrinter = saved;
+            }
         }
     }
 }
