@@ -84,12 +84,13 @@ namespace MaskFit02
             }
             else
             {
-                // Matching uses enum names as prefixes in ascending order and stops at the first
-                // hit, so a name that is a prefix of a later one (as "AF" is of "AF_DATA") wins;
-                // reordering the enum changes which kind a line is taken as.
+                // Matching uses the reply prefixes Init built (the enum names, "ER:..." for the
+                // errors) in ascending order and stops at the first hit, so a name that is a
+                // prefix of a later one (as "AF" is of "AF_DATA") wins; reordering the enum
+                // changes which kind a line is taken as.
                 for (int i = 0; i < 19; i++)
                 {
-                    string RecvStr = Enum.GetName(typeof(RecvKindEnum), i);
+                    string RecvStr = RecvKind[i].Str;
                     if (LineStr.StartsWith(RecvStr))
                     {
                         CommServer.UnitInfo[ch].CommandRecvFlag[i] = true;

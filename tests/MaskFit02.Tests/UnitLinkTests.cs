@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Xunit;
+
+namespace MaskFit02.Tests
+{
+    /// <summary>
+    /// The program's own link code (CommServer, CommUnit, CommSERIAL, CommTCP, CommNic, CommCP2102)
+    /// against the stand-in unit (stubs/unit/unit.py) on a serial pty and over the LAN.
+    /// </summary>
+    public class UnitLinkTests : IDisposable
+    {
+        // A registry of our own, so only our stand-ins' ports are seen (Mono and unit.py honour it).
+        static UnitLinkTests() => Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "mf02-registry-" + Process.GetCurrentProcess().Id));
+
+        private readonly List<Process> units = new List<Process>();
+        private readonly CommunicationSetup.EnumCommunicationKind kind = Msr.Setting.CommunicationKind;
+        private readonly string nic = Msr.Setting.Current_NicAdapterName;
+        private readonly int port = Msr.Setting.CurrentIP_PortNo;
+        private bool started;
+
+        public static string Root()
+        {
+            string d = AppDomain.CurrentDomain.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(d, "stubs"))) d = Path.GetDirectoryName(d);
+            return d;
+        }
+
+        /// <summary>Starts a stand-in unit with these arguments (e.g. "--tty /dev/ttyUSB40 --serial A1").</summary>
+        public static Process StartUnit(string args)
+        {
+            Process p = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Root(), "stubs", "unit", "unit.py") + "\" " + args) { UseShellExecute = false });
+            for (int i = 0; i < 50 && !(args.Contains("--tty /dev/ttyUSB40") ? File.Exists("/dev/ttyUSB40") : i > 5); i++) Thread.Sleep(100);
+            return p;
+        }
+
+        public static void Signal(Process p, string sig) => Process.Start("kill", "-" + sig + " " + p.Id).WaitForExit();
+
+        private void Start(CommunicationSetup.EnumCommunicationKind k, params string[] unitArgs)
+        {
+            Msr.Setting.CommunicationKind = k;
+            Msr.Setting.Current_NicAdapterName = "mfpc";
+            Msr.Setting.CurrentIP_PortNo = 9041;
+            if (k == CommunicationSetup.EnumCommunicationKind.Lan)
+                Process.Start("sh", "-c \"ip link show mfpc >/dev/null 2>&1 || (ip link add mfpc type veth peer name mfunit; ip link set mfpc up; ip link set mfunit up; ip addr add 127.0.0.2/8 dev mfpc)\"").WaitForExit();
+            foreach (string a in unitArgs) units.Add(StartUnit(a));
+            CommUnit.Init();
+            Assert.True(CommServer.Init(true));
+            started = true;
+            CommServer.InstructTryFlag = true;
+            for (int i = 0; i < 100 && CommServer.UnitInfo.Take(unitArgs.Length).Any(u => !u.SoftConnect); i++) Thread.Sleep(100);
+            Assert.All(CommServer.UnitInfo.Take(unitArgs.Length), u => Assert.True(u.Connect && u.SoftConnect));
+        }
+
+        public void Dispose()
+        {
+            if (started) CommServer.Exit();
+            foreach (Process p in units.Where(p => !p.HasExited)) Signal(p, "TERM");
+            Msr.Setting.CommunicationKind = kind;
+            Msr.Setting.Current_NicAdapterName = nic;
+            Msr.Setting.CurrentIP_PortNo = port;
+            Msr.RemoteCommOn = false;
+        }
+
+        private static bool Send(int ch, string cmd, RecvKindEnum ack)
+        {
+            lock (CommServer.CmdSendAckLock) return CommUnit.CmdSendAck(ch, cmd, ack);
+        }
+
+        [Fact]
+        public void SerialUnitIsFoundByItsDriverEntryAnswersAndGoesAway()
+        {
+            Start(CommunicationSetup.EnumCommunicationKind.SerialPort, "--tty /dev/ttyUSB40 --serial SN40A --mask-purge 7");
+            Assert.Equal("/dev/ttyUSB40", CommServer.UnitInfo[0].PortName);
+            Assert.Equal("SN40A", CommServer.UnitInfo[0].SerialName);
+            Assert.Equal("sn40a", CommSERIAL.TrySerialName[0]);     // Mono's registry keeps key names in lower case
+            Assert.Equal(0, CommCP2102.GetFreeSerialPort());           // the port in use is not free
+
+            Assert.True(Send(0, "PGT", RecvKindEnum.PGT));
+            Assert.Equal("PGT700", CommServer.UnitInfo[0].RecvStr);
+            // An error reply ends the wait at once, and is also recognised when a line is read on its own.
+            Assert.False(Send(0, "XYZ", RecvKindEnum.AN));
+            Assert.True(CommServer.UnitInfo[0].CommandRecvFlag[(int)RecvKindEnum.ER_COMMAND]);
+            CommSERIAL.Send(0, "REMOTE7");
+            Thread.Sleep(300);
+            Assert.False(CommUnit.RecvAckLineCmdChk(0));
+            Assert.True(CommServer.UnitInfo[0].CommandRecvFlag[(int)RecvKindEnum.ER_PARAMETER]);
+
+            Signal(units[0], "USR1");                                  // stops answering
+            Assert.False(Send(0, "N", RecvKindEnum.AN));
+            Signal(units[0], "TERM");                                  // unplugged
+            units[0].WaitForExit();
+            Thread.Sleep(300);
+            CommServer.UnitInfo[0].Use = true;
+            Assert.Equal(UnitEnum.CH1, CommSERIAL.SerialPortExistChk());
+            CommServer.UnitInfo[0].Use = false;
+        }
+
+        [Fact]
+        public void TwoLanUnitsConnectToTheListenerOnTheChosenAdapter()
+        {
+            Start(CommunicationSetup.EnumCommunicationKind.Lan, "--lan 127.0.0.2:9041 --serial LAN1 --n95", "--lan 127.0.0.2:9041 --serial LAN2");
+            Assert.Equal("127.0.0.2", CommNic.CurrentNicAdapter.IPaddress.ToString());
+            Assert.Equal(new[] { "LAN1", "LAN2" }, CommServer.UnitInfo.Take(2).Select(u => u.SerialName).OrderBy(s => s));
+            Assert.All(CommServer.UnitInfo.Take(2), u => Assert.StartsWith("127.", u.PortName));
+
+            int n95 = CommServer.UnitInfo[0].SerialName == "LAN1" ? 0 : 1;     // the channel of units[0]
+            lock (CommServer.CmdSendAckLock)
+            {
+                CommUnit.CmdSendAck_AllAtOnce("H1", RecvKindEnum.H, 3);
+                CommUnit.CmdRecvAck_AllAtOnce(RecvKindEnum.H, 3);
+            }
+            Assert.Equal("H1", CommServer.UnitInfo[n95].RecvStr);
+            Assert.True(CommServer.UnitInfo[1 - n95].CommandRecvFlag[(int)RecvKindEnum.ER_PARAMETER]);
+
+            Signal(units[1], "TERM");
+            units[1].WaitForExit();
+            Thread.Sleep(300);
+            Assert.False(Send(1 - n95, "N", RecvKindEnum.AN));
+            Send(1 - n95, "N", RecvKindEnum.AN);
+            Assert.True(CommTCP.TcpErrOccurrFlag[1 - n95]);
+            Assert.True(Send(n95, "N", RecvKindEnum.AN));
+        }
+    }
+}
