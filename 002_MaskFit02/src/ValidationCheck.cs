@@ -230,6 +230,7 @@ namespace MaskFit02
         private void ValidationCheck_FormClosed(object sender, FormClosedEventArgs e)
         {
             timer1.Stop();
+            timer1.Dispose();
             SerialRemote("REMOTE0");
             CommServer.InstructTryFlag = true;
             Msr.DuringFlag = false;

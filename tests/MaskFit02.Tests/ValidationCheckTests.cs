@@ -30,6 +30,7 @@ namespace MaskFit02.Tests
             Msr.DbClone = dbClone;
             Msr.DuringFlag = false;
             Msr.RemoteCommOn = false;
+            if (Directory.Exists(dir)) Directory.Delete(dir, true);
         }
 
         private static void Pump(Func<bool> until, int seconds)
