@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 
 namespace MaskFit02.Tests
@@ -100,6 +101,59 @@ namespace MaskFit02.Tests
             CommServer.UnitInfo[0].Use = false;
         }
 
+        // Runs act while a timer closes the first message box it opens; returns that box's caption (null: none).
+        private static string AnswerMessageBox(Action act)
+        {
+            string caption = null;
+            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 300 };
+            t.Tick += (s, e) =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name.Contains("MessageBox"));
+                if (box != null) { caption = box.Text; box.Close(); }
+            };
+            t.Start();
+            act();
+            t.Stop();
+            return caption;
+        }
+
+        [Fact]
+        public void CommunicationSetupRefusesABadPortThenSwitchesToLanAndHoldsIt()
+        {
+            string saved = Msr.SettingFullPassFileName;
+            Msr.SettingFullPassFileName = Path.Combine(Path.GetTempPath(), "mf02-" + Guid.NewGuid().ToString("N"), "SettingFile.json");
+            try
+            {
+                Start(CommunicationSetup.EnumCommunicationKind.SerialPort);
+                units.Add(StartUnit("--lan 127.0.0.2:9042 --serial CS42"));
+                using (CommunicationSetup form = new CommunicationSetup())
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    ((RadioButton)form.Controls.Find("radioButton2", true)[0]).Checked = true;
+                    ComboBox nics = (ComboBox)form.Controls.Find("comboBox1", true)[0];
+                    nics.SelectedIndex = nics.Items.Cast<string>().ToList().FindIndex(n => n.StartsWith("mfpc "));
+                    TextBox port = (TextBox)form.Controls.Find("textBox1", true)[0];
+                    Button save = (Button)form.Controls["button1"];
+                    port.Text = "0";
+                    Assert.NotNull(AnswerMessageBox(save.PerformClick));
+                    Assert.Equal(CommunicationSetup.EnumCommunicationKind.SerialPort, Msr.Setting.CommunicationKind);
+                    port.Text = "9042";
+                    Assert.Null(AnswerMessageBox(save.PerformClick));
+                    Assert.False(form.Visible);
+                }
+                for (int i = 0; i < 50 && !CommServer.UnitInfo[0].SoftConnect; i++) Thread.Sleep(100);
+                Assert.Equal("CS42", CommServer.UnitInfo[0].SerialName);     // the LAN link runs on the new port
+                Msr.Setting.CommunicationKind = CommunicationSetup.EnumCommunicationKind.SerialPort;
+                Settings.FileRead(Msr.SettingFullPassFileName);
+                Assert.Equal(new object[] { CommunicationSetup.EnumCommunicationKind.Lan, "mfpc", 9042 }, new object[] { Msr.Setting.CommunicationKind, Msr.Setting.Current_NicAdapterName, Msr.Setting.CurrentIP_PortNo });
+            }
+            finally
+            {
+                Msr.SettingFullPassFileName = saved;
+            }
+        }
+
         [Fact]
         public void TwoLanUnitsConnectToTheListenerOnTheChosenAdapter()
         {
@@ -107,6 +161,18 @@ namespace MaskFit02.Tests
             Assert.Equal("127.0.0.2", CommNic.CurrentNicAdapter.IPaddress.ToString());
             Assert.Equal(new[] { "LAN1", "LAN2" }, CommServer.UnitInfo.Take(2).Select(u => u.SerialName).OrderBy(s => s));
             Assert.All(CommServer.UnitInfo.Take(2), u => Assert.StartsWith("127.", u.PortName));
+            using (DeviceInfo info = new DeviceInfo())
+            {
+                info.Show();
+                Application.DoEvents();
+                DataGridView grid = (DataGridView)info.Controls["dataGridView1"];
+                for (int ch = 0; ch < 4; ch++)
+                {
+                    Assert.Equal(ch < 2 ? Properties.Resources.DeviceInfo_Connected : Properties.Resources.DeviceInfo_NotConnected, grid[ch, 0].Value);
+                    Assert.Equal(ch < 2 ? CommServer.UnitInfo[ch].PortName + CommServer.UnitInfo[ch].SerialName : "", "" + grid[ch, 1].Value + grid[ch, 2].Value);
+                }
+                info.Close();
+            }
 
             int n95 = CommServer.UnitInfo[0].SerialName == "LAN1" ? 0 : 1;     // the channel of units[0]
             lock (CommServer.CmdSendAckLock)
