@@ -2259,13 +2259,6 @@ namespace MaskFit02
                 }
             }
 
-            // A failed send returns before the miss counter is touched, so it does not count
-            // toward the 20-miss limit.
-            if (ret == false)
-            {
-                return false;
-            }
-
 
             if (CommServer.UnitInfo[ch].CommandRecvFlag[12] == true)
             {

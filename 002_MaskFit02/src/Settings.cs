@@ -211,7 +211,8 @@ namespace MaskFit02
         public static bool FilePresenceChk(string FullPassFname)
         {
             JsonFileClass.DirPresenceChk(Path.GetDirectoryName(FullPassFname));
-            FileInfo info1 = new FileInfo(FullPassFname);
+            // Mono (MONO_IOMAP) reads "\" as a separator when it opens a file, not in Exists.
+            FileInfo info1 = new FileInfo(FullPassFname.Replace('\\', Path.DirectorySeparatorChar));
             if (info1.Exists)
             {
                 return true;
