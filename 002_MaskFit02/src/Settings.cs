@@ -211,7 +211,6 @@ namespace MaskFit02
         public static bool FilePresenceChk(string FullPassFname)
         {
             JsonFileClass.DirPresenceChk(Path.GetDirectoryName(FullPassFname));
-            // Mono (MONO_IOMAP) reads "\" as a separator when it opens a file, not in Exists.
             FileInfo info1 = new FileInfo(FullPassFname.Replace('\\', Path.DirectorySeparatorChar));
             if (info1.Exists)
             {
