@@ -67,7 +67,7 @@ namespace MaskFit02
             this.dataGridView1.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
             this.timer1.Interval = 1000;
             this.timer1.Tick += new EventHandler(this.timer1_Tick);
-            this.ClientSize = new System.Drawing.Size(640, 120);
+            this.ClientSize = new System.Drawing.Size(640, 88);
             this.Controls.Add(this.dataGridView1);
             this.Name = "CommunicationChk";
             this.Text = Properties.Resources.CommunicationChk_Title;
