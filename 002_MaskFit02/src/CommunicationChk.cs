@@ -50,7 +50,7 @@ namespace MaskFit02
             {
                 CommServer.ClientInfoClass unit = CommServer.UnitInfo[ch];
                 bool connected = unit.Connect && unit.SoftConnect;
-                dataGridView1[ch, 0].Value = connected ? Properties.Resources._Common_Connected_to_PC : Properties.Resources.CommunicationChk_NotConnected;
+                dataGridView1[ch, 0].Value = connected ? Properties.Resources._Common_Connected_to_PC : Properties.Resources.DeviceInfo_NotConnected;
                 dataGridView1[ch, 1].Value = connected ? unit.PortName : "";
                 dataGridView1[ch, 2].Value = connected ? unit.SerialName : "";
             }

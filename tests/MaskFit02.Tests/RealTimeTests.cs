@@ -216,4 +216,66 @@ namespace MaskFit02.Tests
             }
         }
     }
+
+    /// <summary>
+    /// The job: Real-Time opened on a stand-in unit over the LAN, fit-factor mode from START to STOP.
+    /// </summary>
+    public class RealTimeJobTests
+    {
+        [Fact]
+        public void FitFactorModeWalksThePhasesShowsTheFitFactorAndStopEndsTheRun()
+        {
+            Settings.SettingClass1 saved = Msr.Setting;
+            Msr.Setting = Msr.ObjectCopy(saved);
+            Msr.Setting.CommunicationKind = CommunicationSetup.EnumCommunicationKind.Lan;
+            Msr.Setting.Current_NicAdapterName = "mfpc";
+            Msr.Setting.CurrentIP_PortNo = 9051;
+            System.Diagnostics.Process.Start("sh", "-c \"ip link show mfpc >/dev/null 2>&1 || (ip link add mfpc type veth peer name mfunit; ip link set mfpc up; ip link set mfunit up; ip addr add 127.0.0.2/8 dev mfpc)\"").WaitForExit();
+            System.Diagnostics.Process unit = UnitLinkTests.StartUnit("--lan 127.0.0.2:9051 --serial RT1 --ff 150 --ambient 3000");
+            CommUnit.Init();
+            CommServer.Init(true);
+            CommServer.InstructTryFlag = true;
+            try
+            {
+                Assert.True(Pump(() => CommServer.UnitInfo[0].SoftConnect, 10));
+                using (RealTimeData form = new RealTimeData())
+                {
+                    form.Show();
+                    Button start = (Button)form.Controls.Find("BtnStartStop", true)[0];
+                    DataGridView status = (DataGridView)form.Controls.Find("dataGridView2", true)[0];
+                    DataGridView values = (DataGridView)form.Controls.Find("dataGridView1", true)[0];
+                    Assert.True(Pump(() => status[0, 2].Value as string == "RT1", 10));
+                    start.PerformClick();
+                    List<string> phases = new List<string>();
+                    Assert.True(Pump(() => { phases.Add(((string)status[0, 0].Value ?? "").TrimEnd('.')); return "" + values[0, 2].Value != ""; }, 30));
+                    Assert.Equal(new[] { Properties.Resources.RealTimeData_Status_Ambient_Purge, Properties.Resources.RealTimeData_Status_Ambient_Sample, Properties.Resources.RealTimeData_Status_Mask_Purge, Properties.Resources.RealTimeData_Status_Mask_Sample },
+                        phases.Where(p => p != "" && p != Properties.Resources.RealTimeData_Status_Initialize).Distinct());
+                    Assert.Equal(new object[] { "3000", "20", "150" }, new[] { values[0, 0].Value, values[0, 1].Value, values[0, 2].Value });
+                    start.PerformClick();
+                    Assert.True(Pump(() => !Msr.DuringFlag, 10));
+                    Assert.False(CommServer.UnitInfo[0].MeasuringFlag);
+                    lock (CommServer.CmdSendAckLock) Assert.False(CommUnit.CmdSendAck(0, "REPORT", RecvKindEnum.AREPORT));
+                    Assert.True(CommServer.UnitInfo[0].CommandRecvFlag[(int)RecvKindEnum.ER_PARAMETER]); // the unit's run has ended
+                    form.Close();
+                }
+            }
+            finally
+            {
+                CommServer.Exit();
+                UnitLinkTests.Signal(unit, "TERM");
+                Msr.Setting = saved;
+                Msr.RemoteCommOn = false;
+            }
+        }
+
+        private static bool Pump(Func<bool> done, int seconds)
+        {
+            for (DateTime end = DateTime.Now.AddSeconds(seconds); DateTime.Now < end; Thread.Sleep(20))
+            {
+                Application.DoEvents();
+                if (done()) return true;
+            }
+            return false;
+        }
+    }
 }
