@@ -409,10 +409,7 @@ namespace MaskFit02
                     {
                         if (CommServer.UnitInfo[cntUnit].Connect == true && CommServer.UnitInfo[cntUnit].SoftConnect == true && CommServer.UnitInfo[cntUnit].Use == true)
                         {
-                            if (cntUnit != 0)
-                            {
-                                sendData2 = sendData2 << 1;
-                            }
+                            sendData2 = FitTestData.UnitBitPattern[cntUnit];
 
                             //2019/06/24 param追加
                             CommUnit.CmdSendAck_AllAtOnce(cmd[cntUnit], RecvKindEnum.AREALTIME, sendData2, N95Mode);
@@ -2429,9 +2426,9 @@ namespace MaskFit02
             // Runs on every idle tick. A newly soft-connected unit gets its unit number once and
             // is checked for execution. Its N95 box is disabled when its BV reply has "0" at
             // character 2. StopOperation resets the once-only flag.
-            int checkSendUnitNumber = 1;
             for (int cntUnit = 0; cntUnit < (int)UnitEnum.ENUM_MAX; cntUnit++)
             {
+                int checkSendUnitNumber = FitTestData.UnitBitPattern[cntUnit];
                 string pName;
                 string sName;
 
@@ -2477,8 +2474,6 @@ namespace MaskFit02
                                 }
                             }
                         }
-
-                        checkSendUnitNumber = checkSendUnitNumber << 1;
                     }
                 }
                 else
