@@ -590,15 +590,15 @@ namespace MaskFit02
             // ランチボタンの表示
             if (EditKind == EnumEditKind.CREATE)
             {
-                // A new protocol shows only button2, and an edited one only button1.
-                this.button1.Visible = false;
-                this.button2.Visible = true;
+                // A new protocol shows only button1 (create), and an edited one only button2 (save).
+                this.button1.Visible = true;
+                this.button2.Visible = false;
                 this.label1.Text = Properties.Resources.MSG_ProtocolDataEdit_Title1;
             }
             else
             {
-                this.button1.Visible = true;
-                this.button2.Visible = false;
+                this.button1.Visible = false;
+                this.button2.Visible = true;
                 this.label1.Text = Properties.Resources.MSG_ProtocolDataEdit_Title2;
             }
             // 言語タイトルの初期化
