@@ -182,7 +182,6 @@ namespace MaskFit02
             // Only people with Operator set are taken. Each one is copied field by field into a
             // new People_Datas, so later edits to an operator entry do not touch the original
             // person record.
-            Msr.Operator_Data.Clear();
             foreach (People_Datas pd in Msr.Db1.People_Data)
             {
                 if (pd.Operator == true)

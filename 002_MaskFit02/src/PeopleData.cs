@@ -219,6 +219,7 @@ namespace MaskFit02
         private void DataSave()
         {
             DatabaseSubClass.CurrentDatabaseSave("");
+            Msr.Operator_Data.Clear();
             DatabaseSubClass.OperatorList_Chg();
             Msr.DbClone = Msr.ObjectCopy(Msr.Db1);
             ListDisp();
