@@ -244,6 +244,7 @@ namespace MaskFit02
                 return;
             }
             EditKind = EnumEditKind.CREATE;
+            dataGridView1.CurrentCell = null;
             DataDisp(new People_Datas());
             Controls["FirstName"].Focus();
         }

@@ -33,6 +33,7 @@ namespace MaskFit02
         /// itself and each write raises the same event again.
         /// </summary>
         private bool PreventReEntryFlag;
+        private bool EditCommitDeferred;
 
         /// <summary>
         /// The values double as grid column indexes, since DataGridInit adds the columns in this
@@ -1129,6 +1130,15 @@ namespace MaskFit02
             {
                 return;
             }
+            // Mono's DataGridView raises this while it still commits the edited cell, and moving
+            // or clearing that cell here breaks the commit; such a change is handled just after.
+            if (!EditCommitDeferred && ((DataGridView)sender).IsCurrentCellInEditMode)
+            {
+                EditCommitDeferred = true;
+                BeginInvoke(new DataGridViewCellEventHandler(dataGridView1_CellValueChanged), sender, e);
+                return;
+            }
+            EditCommitDeferred = false;
             PreventReEntryFlag = true;
 
             // データグリッドへの編集結果を受け取る

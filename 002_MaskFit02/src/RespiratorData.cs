@@ -251,6 +251,7 @@ namespace MaskFit02
                 return;
             }
             EditKind = EnumEditKind.CREATE;
+            dataGridView1.CurrentCell = null;
             DataDisp(new Respirator_Datas { AutoDescription = true, FitFactorPassLevel = 100 });
             Controls["Manufacturer"].Focus();
         }

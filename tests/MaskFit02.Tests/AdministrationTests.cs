@@ -234,7 +234,11 @@ namespace MaskFit02.Tests
                 Click(form, "button2",
                     Editor(e =>
                     {
-                        Grid(e)[2, 0].Value = "40";
+                        // Typed in the cell, as a user does: the commit raises the editor's handler mid-edit.
+                        Grid(e).CurrentCell = Grid(e)[2, 0];
+                        Grid(e).BeginEdit(true);
+                        Grid(e).EditingControl.Text = "40";
+                        Grid(e).EndEdit();
                         Post(e, "button2");
                     }),
                     Answer(DialogResult.OK),
