@@ -65,10 +65,15 @@ namespace MaskFit02.Tests
             int ticks = 0;
             timer.Tick += (s, e) =>
             {
-                Form top = Application.OpenForms[Application.OpenForms.Count - 1];
-                if (++ticks > 400 || queue.Count == 0)
+                if (queue.Count == 0 || Application.OpenForms.Count == 0)
                 {
-                    if (top.Modal && queue.Count > 0) top.DialogResult = DialogResult.Cancel;
+                    timer.Dispose();
+                    return;
+                }
+                Form top = Application.OpenForms[Application.OpenForms.Count - 1];
+                if (++ticks > 400)
+                {
+                    if (top.Modal) top.DialogResult = DialogResult.Cancel;
                     else timer.Dispose();
                 }
                 else if (queue.Peek()(top))
