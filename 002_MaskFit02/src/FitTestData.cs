@@ -324,6 +324,7 @@ namespace MaskFit02
             SendAll("REMOTE1", RecvKindEnum.REMOTEOK, ConnectedBits(), true);
             FormLoadCompleted = 2;
             UnitConnectInfoDisp();
+            dataGridView1.CurrentCell = null;
             timer1.Start();
         }
 
@@ -419,7 +420,7 @@ namespace MaskFit02
             {
                 CommServer.ClientInfoClass u = CommServer.UnitInfo[ch];
                 bool c = u.Connect && u.SoftConnect;
-                UnitCheck[ch].Enabled = c;
+                UnitCheck[ch].Enabled = PeopleCombo[ch].Enabled = RespiratorCombo[ch].Enabled = ProtocolCombo[ch].Enabled = c;
                 if (c != WasConnected[ch])
                 {
                     UnitCheck[ch].Checked = c;
@@ -840,7 +841,7 @@ namespace MaskFit02
             dataGridView1.AllowUserToResizeRows = false;
             dataGridView1.RowHeadersWidth = 90;
             dataGridView1.Columns.Add("Status", Properties.Resources.RealTimeData_ListItemClm_Communication1);
-            dataGridView1.Columns[0].Width = 300;
+            dataGridView1.Columns[0].Width = 260;
             for (int i = 1; i <= 12; i++)
             {
                 dataGridView1.Columns.Add("Ex" + i, i.ToString());

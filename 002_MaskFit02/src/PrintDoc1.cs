@@ -217,9 +217,8 @@ namespace MaskFit02
                 e.HasMorePages = true;
 
             }
-            // The Graphics object belongs to the print event, and it is disposed only after the
-            // page has been drawn.
-            g.Dispose();
+            // The Graphics object belongs to the print event, which ends the page with it (Mono
+            // crashes in EndPage when the handler has disposed it).
         }
         /// <summary>
         /// プリント
