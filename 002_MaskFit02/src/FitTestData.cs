@@ -557,6 +557,14 @@ namespace MaskFit02
                     }
                 }
                 SendAll(r.MacroCommand(), RecvKindEnum.AMACRO, UnitBitPattern[ch]);
+                // A slow unit gets up to five more seconds to hand out the macro number.
+                for (int i = 0; i < 50 && !u.CommandRecvFlag[(int)RecvKindEnum.AMACRO] && !u.CommandRecvFlag[(int)RecvKindEnum.ER_COMMAND] && !u.CommandRecvFlag[(int)RecvKindEnum.ER_PARAMETER]; i++)
+                {
+                    lock (CommServer.CmdRecvAckLock)
+                    {
+                        CommUnit.CmdRecvAck_AllAtOnce(RecvKindEnum.AMACRO, UnitBitPattern[ch]);
+                    }
+                }
                 if (!u.CommandRecvFlag[(int)RecvKindEnum.AMACRO])
                 {
                     UnitEnd(ch, Properties.Resources._Common_Error_Stop1);

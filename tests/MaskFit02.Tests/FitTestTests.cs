@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using MaskFit02;
 using Xunit;
 
@@ -95,6 +99,97 @@ namespace MaskFit02.Tests
             finally
             {
                 Msr.Setting.TerminateFittestEarly = early;
+            }
+        }
+    }
+
+    public class FitTestJobTests
+    {
+        private static void Pump(int ms, Func<bool> until)
+        {
+            for (DateTime end = DateTime.Now.AddMilliseconds(ms); DateTime.Now < end && !until();)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+        }
+
+        [Fact]
+        public void FitTestOnTwoLanUnitsRecordsBothAndStopRecordsNothing()
+        {
+            Settings.SettingClass1 setting = Msr.ObjectCopy(Msr.Setting);
+            DatabaseClass db = Msr.Db1;
+            string settingFile = Msr.SettingFullPassFileName, dir = Path.Combine(Path.GetTempPath(), "mf02-fit-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            List<Process> units = new List<Process>();
+            // The confirmation box is answered OK as soon as it opens.
+            System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer { Interval = 200 };
+            ok.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList()) f.DialogResult = DialogResult.OK; };
+            try
+            {
+                Msr.SettingFullPassFileName = Path.Combine(dir, "SettingFile.json");
+                Msr.Setting.CommunicationKind = CommunicationSetup.EnumCommunicationKind.Lan;
+                Msr.Setting.Current_NicAdapterName = "mfpc";
+                Msr.Setting.CurrentIP_PortNo = 9121;
+                Msr.Setting.DatabasePath = dir;
+                Msr.Setting.CurrentDatabaseFileName = "Job";
+                Msr.Setting.AutomaticPrint = false;
+                Protocol_Datas p = new Protocol_Datas { ProtocolName = "P2", AmbientPurge = 1, AmbientSample = 2, MaskPurge = 1, Exercise1 = "A", MaskSample1 = 3, Exercise2 = "B", MaskSample2 = 2, Exclude2 = true, Period = 12 };
+                Msr.Db1 = new DatabaseClass();
+                Msr.Db1.People_Data.Add(new People_Datas { FirstName = "Ann", LastName = "Lee" });
+                Msr.Db1.Respirator_Data.Add(new Respirator_Datas { Manufacturer = "3M", Model = "1860", FitFactorPassLevel = 100 });
+                Msr.Db1.Protocol_Data.Add(p);
+                units.Add(UnitLinkTests.StartUnit("--lan 127.0.0.2:9121 --serial FF250 --ff 250"));
+                units.Add(UnitLinkTests.StartUnit("--lan 127.0.0.2:9121 --serial FF60 --ff 60"));
+                // Links other tests left running end first: each one's loop spins while a test runs.
+                if (CommServer.Thread1 != null)
+                {
+                    CommServer.Exit();
+                    Thread.Sleep(1500);
+                }
+                CommUnit.Init();
+                CommServer.Init(true);
+                CommServer.InstructTryFlag = true;
+                Pump(10000, () => CommServer.UnitInfo.Take(2).All(u => u.SoftConnect));
+                using (FitTestData form = new FitTestData(ShowConfirmScreenFlag: true))
+                {
+                    form.Show();
+                    Pump(1500, () => false);
+                    Button start = (Button)form.Controls.Find("BtnStartStop", true)[0];
+                    ok.Start();
+                    start.PerformClick();
+                    Assert.True(Msr.DuringFlag);
+                    Pump(30000, () => !Msr.DuringFlag);
+                    FitTest_Datas[] t = Msr.Db1.FitTest_Data.OrderBy(d => d.SerialNumber).ToArray();
+                    Assert.Equal(new object[] { "FF250", 250.0, 250.0, true, "FF60", 60.0, 60.0, false },
+                        new object[] { t[0].SerialNumber, t[0].FitFactor1, t[0].OverallFitFactor, t[0].OverallPass, t[1].SerialNumber, t[1].FitFactor1, t[1].OverallFitFactor, t[1].OverallPass });
+                    Assert.Equal(DateTime.Today.AddMonths(12).ToString("yyyy-MM-dd"), t[1].DueDate);
+                    DatabaseClass saved = new DatabaseClass();
+                    Assert.True(DatabaseSubClass.DatabaseFileRead(ref saved, Path.Combine(dir, "Job.mfdb"), false));
+                    Assert.Equal(2, saved.FitTest_Data.Count);
+
+                    start.PerformClick();
+                    Pump(2000, () => false);
+                    start.PerformClick();
+                    Pump(5000, () => !Msr.DuringFlag);
+                    Assert.False(Msr.DuringFlag);
+                    Assert.Equal(2, Msr.Db1.FitTest_Data.Count);
+                    form.Close();
+                }
+            }
+            finally
+            {
+                ok.Dispose();
+                Msr.DuringFlag = false;
+                CommServer.Exit();
+                foreach (Process u in units.Where(u => !u.HasExited))
+                {
+                    UnitLinkTests.Signal(u, "TERM");
+                }
+                Msr.Setting = setting;
+                Msr.Db1 = db;
+                Msr.SettingFullPassFileName = settingFile;
+                Msr.RemoteCommOn = false;
             }
         }
     }
