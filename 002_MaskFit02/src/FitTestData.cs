@@ -320,8 +320,10 @@ namespace MaskFit02
                 ProtocolCombo[ch].SelectedIndex = Msr.Setting.ProtocolNo >= 0 && Msr.Setting.ProtocolNo < Msr.Db1.Protocol_Data.Count ? Msr.Setting.ProtocolNo : ProtocolCombo[ch].Items.Count > 0 ? 0 : -1;
             }
             Msr.DuringFlag = false;
-            // Serial units are under remote control while the window is open, as in RealTimeData.
+            // As in RealTimeData, serial units are under remote control while the window is open,
+            // and units are looked for while it is.
             SendAll("REMOTE1", RecvKindEnum.REMOTEOK, ConnectedBits(), true);
+            CommServer.InstructTryFlag = true;
             FormLoadCompleted = 2;
             UnitConnectInfoDisp();
             dataGridView1.CurrentCell = null;
