@@ -364,6 +364,43 @@ namespace MaskFit02
             }
         }
         //---------------------------------------コマンド送信 -----------------------------------
+        /// <summary>
+        /// Sends one command to the units in SendBitPattern and reads their replies, under the send
+        /// and receive locks; nothing is sent to an empty pattern. N95Mode is read only for AMACRO
+        /// and AREALTIME.
+        /// </summary>
+        public static void CmdSendRecvAck_AllAtOnce(string SendStr, RecvKindEnum AckEnumNo, int SendBitPattern, int[] N95Mode)
+        {
+            if (SendBitPattern == 0)
+            {
+                return;
+            }
+            lock (CommServer.CmdSendAckLock)
+            {
+                CmdSendAck_AllAtOnce(SendStr, AckEnumNo, SendBitPattern, N95Mode);
+                lock (CommServer.CmdRecvAckLock)
+                {
+                    CmdRecvAck_AllAtOnce(AckEnumNo, SendBitPattern);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The bits of the units that are connected and soft-connected.
+        /// </summary>
+        public static int ConnectedBits()
+        {
+            int bits = 0;
+            for (int ch = 0; ch < 4; ch++)
+            {
+                if (CommServer.UnitInfo[ch].Connect && CommServer.UnitInfo[ch].SoftConnect)
+                {
+                    bits |= FitTestData.UnitBitPattern[ch];
+                }
+            }
+            return bits;
+        }
+
         public static bool CmdSendAck_AllAtOnce(string SendStr, RecvKindEnum AckEnumNo, int SendBitPattern, int[] N95Mode)
         {
             // An empty pattern counts as success so callers need not test for "no unit selected".

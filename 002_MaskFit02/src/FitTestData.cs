@@ -322,7 +322,7 @@ namespace MaskFit02
             Msr.DuringFlag = false;
             // As in RealTimeData, serial units are under remote control while the window is open,
             // and units are looked for while it is.
-            SendAll("REMOTE1", RecvKindEnum.REMOTEOK, ConnectedBits(), true);
+            SendAll("REMOTE1", RecvKindEnum.REMOTEOK, CommUnit.ConnectedBits(), true);
             CommServer.InstructTryFlag = true;
             FormLoadCompleted = 2;
             UnitConnectInfoDisp();
@@ -348,21 +348,8 @@ namespace MaskFit02
         private void FitTestData_FormClosed(object sender, FormClosedEventArgs e)
         {
             timer1.Stop();
-            SendAll("REMOTE0", RecvKindEnum.REMOTEOK, ConnectedBits(), true);
+            SendAll("REMOTE0", RecvKindEnum.REMOTEOK, CommUnit.ConnectedBits(), true);
             Msr.DuringFlag = false;
-        }
-
-        private static int ConnectedBits()
-        {
-            int bits = 0;
-            for (int ch = 0; ch < 4; ch++)
-            {
-                if (CommServer.UnitInfo[ch].Connect && CommServer.UnitInfo[ch].SoftConnect)
-                {
-                    bits |= UnitBitPattern[ch];
-                }
-            }
-            return bits;
         }
 
         /// <summary>
@@ -375,14 +362,7 @@ namespace MaskFit02
             {
                 return;
             }
-            lock (CommServer.CmdSendAckLock)
-            {
-                CommUnit.CmdSendAck_AllAtOnce(cmd, ack, bits, N95Mode);
-                lock (CommServer.CmdRecvAckLock)
-                {
-                    CommUnit.CmdRecvAck_AllAtOnce(ack, bits);
-                }
-            }
+            CommUnit.CmdSendRecvAck_AllAtOnce(cmd, ack, bits, N95Mode);
             if (cmd.StartsWith("REMOTE"))
             {
                 Msr.RemoteCommOn = cmd == "REMOTE1";

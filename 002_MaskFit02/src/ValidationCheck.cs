@@ -109,18 +109,7 @@ namespace MaskFit02
         /// </summary>
         private void Exchange(string cmd, RecvKindEnum ack, int bits)
         {
-            if (bits == 0)
-            {
-                return;
-            }
-            lock (CommServer.CmdSendAckLock)
-            {
-                CommUnit.CmdSendAck_AllAtOnce(cmd, ack, bits, N95Mode);
-                lock (CommServer.CmdRecvAckLock)
-                {
-                    CommUnit.CmdRecvAck_AllAtOnce(ack, bits);
-                }
-            }
+            CommUnit.CmdSendRecvAck_AllAtOnce(cmd, ack, bits, N95Mode);
         }
 
         /// <summary>
@@ -172,23 +161,8 @@ namespace MaskFit02
                 return;
             }
             CommServer.InstructTryFlag = false;
-            int bits = 0;
-            for (int ch = 0; ch < (int)UnitEnum.ENUM_MAX; ch++)
-            {
-                if (CommServer.UnitInfo[ch].Connect && CommServer.UnitInfo[ch].SoftConnect)
-                {
-                    bits |= FitTestData.UnitBitPattern[ch];
-                }
-            }
-            lock (CommServer.CmdSendAckLock)
-            {
-                CommUnit.CmdSendAck_AllAtOnce(cmd, RecvKindEnum.REMOTEOK, bits);
-                lock (CommServer.CmdRecvAckLock)
-                {
-                    CommUnit.CmdRecvAck_AllAtOnce(RecvKindEnum.REMOTEOK, bits);
-                }
-                Msr.RemoteCommOn = (cmd == "REMOTE1");
-            }
+            CommUnit.CmdSendRecvAck_AllAtOnce(cmd, RecvKindEnum.REMOTEOK, CommUnit.ConnectedBits(), null);
+            Msr.RemoteCommOn = (cmd == "REMOTE1");
         }
 
         private void ValidationCheck_Shown(object sender, EventArgs e)
