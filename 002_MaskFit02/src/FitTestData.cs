@@ -83,16 +83,11 @@ namespace MaskFit02
             /// </summary>
             public static UnitRun Of(Protocol_Datas p, Respirator_Datas r)
             {
-                List<string> ex = new List<string>();
-                List<int> ms = new List<int>();
-                List<bool> excl = new List<bool>();
-                for (int i = 1; i <= 12 && !string.IsNullOrEmpty((string)Fld(p, "Exercise" + i)); i++)
-                {
-                    ex.Add((string)Fld(p, "Exercise" + i));
-                    ms.Add((int)Fld(p, "MaskSample" + i));
-                    excl.Add((bool)Fld(p, "Exclude" + i));
-                }
-                return new UnitRun(p.AmbientPurge, p.AmbientSample, p.MaskPurge, p.Algorithm, ex.ToArray(), ms.ToArray(), excl.ToArray())
+                string[] ex;
+                int[] ms;
+                bool[] excl;
+                int n = ProtocolData.Exercises(p, out ex, out ms, out excl);
+                return new UnitRun(p.AmbientPurge, p.AmbientSample, p.MaskPurge, p.Algorithm, ex.Take(n).ToArray(), ms.Take(n).ToArray(), excl.Take(n).ToArray())
                 {
                     Protocol = p,
                     Respirator = r,
@@ -211,23 +206,52 @@ namespace MaskFit02
             }
 
             /// <summary>
-            /// The result: the person, protocol and respirator copied field by field, then the
+            /// The result: the person, protocol and respirator copied member by member, then the
             /// test's own values. The due date is Period months after the test date.
             /// </summary>
             public FitTest_Datas Record(string serial, string op, string opCompany, DateTime now)
             {
                 FitTest_Datas d = new FitTest_Datas();
-                foreach (object src in new object[] { Person, Protocol, Respirator })
-                {
-                    foreach (System.Reflection.FieldInfo fi in typeof(FitTest_Datas).GetFields())
-                    {
-                        System.Reflection.FieldInfo s = src.GetType().GetField(fi.Name);
-                        if (s != null && fi.Name != "t1" && s.FieldType == fi.FieldType)
-                        {
-                            fi.SetValue(d, s.GetValue(src));
-                        }
-                    }
-                }
+                d.FirstName = Person.FirstName;
+                d.MiddleName = Person.MiddleName;
+                d.LastName = Person.LastName;
+                d.IdNumber = Person.IdNumber;
+                d.Company = Person.Company;
+                d.Location = Person.Location;
+                d.PeopleNote = Person.PeopleNote;
+                d.Custom1Label = Person.Custom1Label;
+                d.Custom1Data = Person.Custom1Data;
+                d.Custom2Label = Person.Custom2Label;
+                d.Custom2Data = Person.Custom2Data;
+                d.Custom3Label = Person.Custom3Label;
+                d.Custom3Data = Person.Custom3Data;
+                d.Custom4Label = Person.Custom4Label;
+                d.Custom4Data = Person.Custom4Data;
+                d.MaskSize = Person.MaskSize;
+                d.ProtocolName = Protocol.ProtocolName;
+                d.AmbientPurge = Protocol.AmbientPurge;
+                d.AmbientSample = Protocol.AmbientSample;
+                d.MaskPurge = Protocol.MaskPurge;
+                d.Exercise1 = Protocol.Exercise1; d.MaskSample1 = Protocol.MaskSample1; d.Exclude1 = Protocol.Exclude1;
+                d.Exercise2 = Protocol.Exercise2; d.MaskSample2 = Protocol.MaskSample2; d.Exclude2 = Protocol.Exclude2;
+                d.Exercise3 = Protocol.Exercise3; d.MaskSample3 = Protocol.MaskSample3; d.Exclude3 = Protocol.Exclude3;
+                d.Exercise4 = Protocol.Exercise4; d.MaskSample4 = Protocol.MaskSample4; d.Exclude4 = Protocol.Exclude4;
+                d.Exercise5 = Protocol.Exercise5; d.MaskSample5 = Protocol.MaskSample5; d.Exclude5 = Protocol.Exclude5;
+                d.Exercise6 = Protocol.Exercise6; d.MaskSample6 = Protocol.MaskSample6; d.Exclude6 = Protocol.Exclude6;
+                d.Exercise7 = Protocol.Exercise7; d.MaskSample7 = Protocol.MaskSample7; d.Exclude7 = Protocol.Exclude7;
+                d.Exercise8 = Protocol.Exercise8; d.MaskSample8 = Protocol.MaskSample8; d.Exclude8 = Protocol.Exclude8;
+                d.Exercise9 = Protocol.Exercise9; d.MaskSample9 = Protocol.MaskSample9; d.Exclude9 = Protocol.Exclude9;
+                d.Exercise10 = Protocol.Exercise10; d.MaskSample10 = Protocol.MaskSample10; d.Exclude10 = Protocol.Exclude10;
+                d.Exercise11 = Protocol.Exercise11; d.MaskSample11 = Protocol.MaskSample11; d.Exclude11 = Protocol.Exclude11;
+                d.Exercise12 = Protocol.Exercise12; d.MaskSample12 = Protocol.MaskSample12; d.Exclude12 = Protocol.Exclude12;
+                d.Period = Protocol.Period;
+                d.Algorithm = Protocol.Algorithm;
+                d.Manufacturer = Respirator.Manufacturer;
+                d.Model = Respirator.Model;
+                d.MaskStyle = Respirator.MaskStyle;
+                d.Approval = Respirator.Approval;
+                d.Description = Respirator.Description;
+                d.Class = Respirator.Class;
                 d.ProtocolModel = Protocol.Model;
                 d.TestDate = now.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
                 d.TestTime = now.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
@@ -237,12 +261,25 @@ namespace MaskFit02
                 d.SerialNumber = serial;
                 d.FitFactorPassLevel = PassLevel;
                 double[] ff = ExerciseFF();
+                double[] f = new double[12];
+                bool[] pass = new bool[12];
                 for (int i = 0; i < ff.Length; i++)
                 {
-                    double v = double.IsNaN(ff[i]) ? 0 : ff[i];
-                    typeof(FitTest_Datas).GetField("FitFactor" + (i + 1)).SetValue(d, v);
-                    typeof(FitTest_Datas).GetField("Pass" + (i + 1)).SetValue(d, v >= PassLevel);
+                    f[i] = double.IsNaN(ff[i]) ? 0 : ff[i];
+                    pass[i] = f[i] >= PassLevel;
                 }
+                d.FitFactor1 = f[0]; d.Pass1 = pass[0];
+                d.FitFactor2 = f[1]; d.Pass2 = pass[1];
+                d.FitFactor3 = f[2]; d.Pass3 = pass[2];
+                d.FitFactor4 = f[3]; d.Pass4 = pass[3];
+                d.FitFactor5 = f[4]; d.Pass5 = pass[4];
+                d.FitFactor6 = f[5]; d.Pass6 = pass[5];
+                d.FitFactor7 = f[6]; d.Pass7 = pass[6];
+                d.FitFactor8 = f[7]; d.Pass8 = pass[7];
+                d.FitFactor9 = f[8]; d.Pass9 = pass[8];
+                d.FitFactor10 = f[9]; d.Pass10 = pass[9];
+                d.FitFactor11 = f[10]; d.Pass11 = pass[10];
+                d.FitFactor12 = f[11]; d.Pass12 = pass[11];
                 double o = Overall();
                 d.OverallFitFactor = double.IsNaN(o) ? 0 : o;
                 d.OverallPass = OverallPass();
@@ -250,11 +287,6 @@ namespace MaskFit02
                 d.AverageAmbient = double.IsNaN(a) ? 0 : a;
                 return d;
             }
-        }
-
-        private static object Fld(object o, string name)
-        {
-            return o.GetType().GetField(name).GetValue(o);
         }
 
         private readonly bool ShowConfirmScreenFlag;

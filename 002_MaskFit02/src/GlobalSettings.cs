@@ -82,10 +82,9 @@ namespace MaskFit02
             Msr.ChineseLangFontChkForm(this);
             Text = Properties.Resources.MenuMain_Settings;
             Settings.SettingClass1 s = Msr.Setting;
-            for (int i = 0; i <= Language.KorVersion; i++)
-            {
-                comboBox1.Items.Add(Properties.Resources.ResourceManager.GetString("GlobalSettings_Lang" + i, Properties.Resources.Culture));
-            }
+            comboBox1.Items.AddRange(new object[] { Properties.Resources.GlobalSettings_Lang0, Properties.Resources.GlobalSettings_Lang1, Properties.Resources.GlobalSettings_Lang2,
+                Properties.Resources.GlobalSettings_Lang3, Properties.Resources.GlobalSettings_Lang4, Properties.Resources.GlobalSettings_Lang5,
+                Properties.Resources.GlobalSettings_Lang6, Properties.Resources.GlobalSettings_Lang7 });
             comboBox1.SelectedIndex = (s.LangKind >= 0 && s.LangKind <= Language.KorVersion) ? s.LangKind : 0;
             checkBox1.Checked = s.UsePassword;
             textBox1.Text = s.Password;

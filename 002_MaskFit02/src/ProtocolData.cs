@@ -135,14 +135,10 @@ namespace MaskFit02
         /// </summary>
         private static int TotalTime(Protocol_Datas p)
         {
-            string[] names = { p.Exercise1, p.Exercise2, p.Exercise3, p.Exercise4, p.Exercise5, p.Exercise6, p.Exercise7, p.Exercise8, p.Exercise9, p.Exercise10, p.Exercise11, p.Exercise12 };
-            int[] sample = { p.MaskSample1, p.MaskSample2, p.MaskSample3, p.MaskSample4, p.MaskSample5, p.MaskSample6, p.MaskSample7, p.MaskSample8, p.MaskSample9, p.MaskSample10, p.MaskSample11, p.MaskSample12 };
-            bool[] exclude = { p.Exclude1, p.Exclude2, p.Exclude3, p.Exclude4, p.Exclude5, p.Exclude6, p.Exclude7, p.Exclude8, p.Exclude9, p.Exclude10, p.Exclude11, p.Exclude12 };
-            int vol = Array.FindIndex(names, string.IsNullOrEmpty);
-            if (vol < 0)
-            {
-                vol = 12;
-            }
+            string[] names;
+            int[] sample;
+            bool[] exclude;
+            int vol = Exercises(p, out names, out sample, out exclude);
             int total = 0;
             for (int i = 0; i < vol; i++)
             {
@@ -154,6 +150,19 @@ namespace MaskFit02
                 }
             }
             return total;
+        }
+
+        /// <summary>
+        /// The protocol's twelve exercise names, mask sample times and exclude flags; returns how
+        /// many come before the first one without a name.
+        /// </summary>
+        public static int Exercises(Protocol_Datas p, out string[] names, out int[] sample, out bool[] exclude)
+        {
+            names = new[] { p.Exercise1, p.Exercise2, p.Exercise3, p.Exercise4, p.Exercise5, p.Exercise6, p.Exercise7, p.Exercise8, p.Exercise9, p.Exercise10, p.Exercise11, p.Exercise12 };
+            sample = new[] { p.MaskSample1, p.MaskSample2, p.MaskSample3, p.MaskSample4, p.MaskSample5, p.MaskSample6, p.MaskSample7, p.MaskSample8, p.MaskSample9, p.MaskSample10, p.MaskSample11, p.MaskSample12 };
+            exclude = new[] { p.Exclude1, p.Exclude2, p.Exclude3, p.Exclude4, p.Exclude5, p.Exclude6, p.Exclude7, p.Exclude8, p.Exclude9, p.Exclude10, p.Exclude11, p.Exclude12 };
+            int vol = Array.FindIndex(names, string.IsNullOrEmpty);
+            return vol < 0 ? 12 : vol;
         }
 
         /// <summary>

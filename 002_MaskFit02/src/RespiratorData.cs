@@ -19,8 +19,7 @@ namespace MaskFit02
         private EnumEditKind EditKind = EnumEditKind.EDIT;
 
         /// <summary>
-        /// Respirator_Datas members shown, in screen order. Each control is named after its member
-        /// and labelled with the resource "RespiratorData_" + member.
+        /// Respirator_Datas members shown, in screen order; each control is named after its member.
         /// </summary>
         private static readonly string[] TextFields = { "Manufacturer", "Model", "MaskStyle", "Approval", "FitFactorPassLevel", "Description" };
         private static readonly string[] CheckFields = { "Class", "AutoDescription" };
@@ -55,16 +54,17 @@ namespace MaskFit02
             dataGridView1.AllowUserToAddRows = false;
             dataGridView1.AllowUserToDeleteRows = false;
             dataGridView1.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-            foreach (string f in new[] { "Description", "FitFactorPassLevel" })
-            {
-                dataGridView1.Columns.Add(f, FieldText(f));
-            }
+            dataGridView1.Columns.Add("Description", Properties.Resources.RespiratorData_Description);
+            dataGridView1.Columns.Add("FitFactorPassLevel", Properties.Resources.RespiratorData_FitFactorPassLevel);
             dataGridView1.Columns[0].Width = 330;
             dataGridView1.SelectionChanged += new EventHandler(dataGridView1_SelectionChanged);
 
+            string[] textLabels = { Properties.Resources.RespiratorData_Manufacturer, Properties.Resources.RespiratorData_Model, Properties.Resources.RespiratorData_MaskStyle,
+                Properties.Resources.RespiratorData_Approval, Properties.Resources.RespiratorData_FitFactorPassLevel, Properties.Resources.RespiratorData_Description };
+            string[] checkLabels = { Properties.Resources.RespiratorData_Class, Properties.Resources.RespiratorData_AutoDescription };
             for (int i = 0; i < TextFields.Length; i++)
             {
-                Controls.Add(new Label { Location = new Point(505, 14 + i * 34), Size = new Size(150, 20), ForeColor = Color.White, Text = FieldText(TextFields[i]) });
+                Controls.Add(new Label { Location = new Point(505, 14 + i * 34), Size = new Size(150, 20), ForeColor = Color.White, Text = textLabels[i] });
                 TextBox t = new TextBox { Name = TextFields[i], Location = new Point(660, 10 + i * 34), Size = new Size(230, 22) };
                 if (i < 3)
                 {
@@ -74,7 +74,7 @@ namespace MaskFit02
             }
             for (int i = 0; i < CheckFields.Length; i++)
             {
-                CheckBox c = new CheckBox { Name = CheckFields[i], Location = new Point(660, 220 + i * 30), Size = new Size(230, 24), ForeColor = Color.White, Text = FieldText(CheckFields[i]) };
+                CheckBox c = new CheckBox { Name = CheckFields[i], Location = new Point(660, 220 + i * 30), Size = new Size(230, 24), ForeColor = Color.White, Text = checkLabels[i] };
                 c.CheckedChanged += new EventHandler(Description_Refresh);
                 Controls.Add(c);
             }
@@ -107,11 +107,6 @@ namespace MaskFit02
             FormClosing += new FormClosingEventHandler(RespiratorData_FormClosing);
             ((System.ComponentModel.ISupportInitialize)(dataGridView1)).EndInit();
             ResumeLayout(false);
-        }
-
-        private static string FieldText(string field)
-        {
-            return Properties.Resources.ResourceManager.GetString("RespiratorData_" + field, Properties.Resources.Culture);
         }
 
         private void RespiratorData_FormClosing(object sender, FormClosingEventArgs e)
@@ -169,14 +164,14 @@ namespace MaskFit02
         {
             int keep = FormLoadCompleted;
             FormLoadCompleted = 1;
-            foreach (string f in TextFields)
-            {
-                Controls[f].Text = Convert.ToString(typeof(Respirator_Datas).GetField(f).GetValue(r));
-            }
-            foreach (string f in CheckFields)
-            {
-                ((CheckBox)Controls[f]).Checked = (bool)typeof(Respirator_Datas).GetField(f).GetValue(r);
-            }
+            Controls["Manufacturer"].Text = r.Manufacturer;
+            Controls["Model"].Text = r.Model;
+            Controls["MaskStyle"].Text = r.MaskStyle;
+            Controls["Approval"].Text = r.Approval;
+            Controls["FitFactorPassLevel"].Text = r.FitFactorPassLevel.ToString();
+            Controls["Description"].Text = r.Description;
+            ((CheckBox)Controls["Class"]).Checked = r.Class;
+            ((CheckBox)Controls["AutoDescription"]).Checked = r.AutoDescription;
             ((TextBox)Controls["Description"]).ReadOnly = r.AutoDescription;
             FormLoadCompleted = keep;
         }
@@ -187,17 +182,13 @@ namespace MaskFit02
         /// </summary>
         private bool DataGet(Respirator_Datas r)
         {
-            foreach (string f in TextFields)
-            {
-                if (f != "FitFactorPassLevel")
-                {
-                    typeof(Respirator_Datas).GetField(f).SetValue(r, Controls[f].Text);
-                }
-            }
-            foreach (string f in CheckFields)
-            {
-                typeof(Respirator_Datas).GetField(f).SetValue(r, ((CheckBox)Controls[f]).Checked);
-            }
+            r.Manufacturer = Controls["Manufacturer"].Text;
+            r.Model = Controls["Model"].Text;
+            r.MaskStyle = Controls["MaskStyle"].Text;
+            r.Approval = Controls["Approval"].Text;
+            r.Description = Controls["Description"].Text;
+            r.Class = ((CheckBox)Controls["Class"]).Checked;
+            r.AutoDescription = ((CheckBox)Controls["AutoDescription"]).Checked;
             if (r.AutoDescription)
             {
                 r.Description = DatabaseAddClass.MakeRespiratorDescription(r);

@@ -103,8 +103,47 @@ namespace MaskFit02.Tests
         }
     }
 
-    public class FitTestJobTests
+    /// <summary>
+    /// Main → Fit Test and Main → Fit Check through FitTestData as MenuMain opens it, with LAN
+    /// stand-in units, on a database and settings file of its own.
+    /// </summary>
+    public class FitTestJobTests : IDisposable
     {
+        private readonly Settings.SettingClass1 setting = Msr.ObjectCopy(Msr.Setting);
+        private readonly DatabaseClass db = Msr.Db1;
+        private readonly string settingFile = Msr.SettingFullPassFileName, dir = Path.Combine(Path.GetTempPath(), "mf02-fit-" + Guid.NewGuid().ToString("N"));
+        private readonly List<Process> units = new List<Process>();
+        // The confirmation box is answered OK as soon as it opens.
+        private readonly System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer { Interval = 200 };
+
+        public FitTestJobTests()
+        {
+            Directory.CreateDirectory(dir);
+            ok.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList()) f.DialogResult = DialogResult.OK; };
+            Msr.SettingFullPassFileName = Path.Combine(dir, "SettingFile.json");
+            Msr.Setting.CommunicationKind = CommunicationSetup.EnumCommunicationKind.Lan;
+            Msr.Setting.Current_NicAdapterName = "mfpc";
+            Msr.Setting.DatabasePath = dir;
+            Msr.Setting.CurrentDatabaseFileName = "Job";
+            Msr.Setting.AutomaticPrint = false;
+            Msr.Db1 = new DatabaseClass();
+        }
+
+        public void Dispose()
+        {
+            ok.Dispose();
+            Msr.DuringFlag = false;
+            CommServer.Exit();
+            foreach (Process u in units.Where(u => !u.HasExited))
+            {
+                UnitLinkTests.Signal(u, "TERM");
+            }
+            Msr.Setting = setting;
+            Msr.Db1 = db;
+            Msr.SettingFullPassFileName = settingFile;
+            Msr.RemoteCommOn = false;
+        }
+
         private static void Pump(int ms, Func<bool> until)
         {
             for (DateTime end = DateTime.Now.AddMilliseconds(ms); DateTime.Now < end && !until();)
@@ -114,82 +153,91 @@ namespace MaskFit02.Tests
             }
         }
 
+        /// <summary>
+        /// Two stand-in units, fit factor 250 and 60, on the listener at port; each command line
+        /// they log goes to log.
+        /// </summary>
+        private void Connect(int port, List<string> log = null)
+        {
+            Msr.Setting.CurrentIP_PortNo = port;
+            units.Add(UnitLinkTests.StartUnit("--lan 127.0.0.2:" + port + " --serial FF250 --ff 250", log));
+            units.Add(UnitLinkTests.StartUnit("--lan 127.0.0.2:" + port + " --serial FF60 --ff 60", log));
+            // Links other tests left running end first: each one's loop spins while a test runs.
+            if (CommServer.Thread1 != null)
+            {
+                CommServer.Exit();
+                Thread.Sleep(1500);
+            }
+            CommUnit.Init();
+            CommServer.Init(true);
+            CommServer.InstructTryFlag = true;
+            Pump(10000, () => CommServer.UnitInfo.Take(2).All(u => u.SoftConnect));
+        }
+
         [Fact]
         public void FitTestOnTwoLanUnitsRecordsBothAndStopRecordsNothing()
         {
-            Settings.SettingClass1 setting = Msr.ObjectCopy(Msr.Setting);
-            DatabaseClass db = Msr.Db1;
-            string settingFile = Msr.SettingFullPassFileName, dir = Path.Combine(Path.GetTempPath(), "mf02-fit-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            List<Process> units = new List<Process>();
-            // The confirmation box is answered OK as soon as it opens.
-            System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer { Interval = 200 };
-            ok.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList()) f.DialogResult = DialogResult.OK; };
-            try
+            Protocol_Datas p = new Protocol_Datas { ProtocolName = "P2", AmbientPurge = 1, AmbientSample = 2, MaskPurge = 1, Exercise1 = "A", MaskSample1 = 3, Exercise2 = "B", MaskSample2 = 2, Exclude2 = true, Period = 12 };
+            Msr.Db1.People_Data.Add(new People_Datas { FirstName = "Ann", LastName = "Lee" });
+            Msr.Db1.Respirator_Data.Add(new Respirator_Datas { Manufacturer = "3M", Model = "1860", FitFactorPassLevel = 100 });
+            Msr.Db1.Protocol_Data.Add(p);
+            Connect(9121);
+            using (FitTestData form = new FitTestData(ShowConfirmScreenFlag: true))
             {
-                Msr.SettingFullPassFileName = Path.Combine(dir, "SettingFile.json");
-                Msr.Setting.CommunicationKind = CommunicationSetup.EnumCommunicationKind.Lan;
-                Msr.Setting.Current_NicAdapterName = "mfpc";
-                Msr.Setting.CurrentIP_PortNo = 9121;
-                Msr.Setting.DatabasePath = dir;
-                Msr.Setting.CurrentDatabaseFileName = "Job";
-                Msr.Setting.AutomaticPrint = false;
-                Protocol_Datas p = new Protocol_Datas { ProtocolName = "P2", AmbientPurge = 1, AmbientSample = 2, MaskPurge = 1, Exercise1 = "A", MaskSample1 = 3, Exercise2 = "B", MaskSample2 = 2, Exclude2 = true, Period = 12 };
-                Msr.Db1 = new DatabaseClass();
-                Msr.Db1.People_Data.Add(new People_Datas { FirstName = "Ann", LastName = "Lee" });
-                Msr.Db1.Respirator_Data.Add(new Respirator_Datas { Manufacturer = "3M", Model = "1860", FitFactorPassLevel = 100 });
-                Msr.Db1.Protocol_Data.Add(p);
-                units.Add(UnitLinkTests.StartUnit("--lan 127.0.0.2:9121 --serial FF250 --ff 250"));
-                units.Add(UnitLinkTests.StartUnit("--lan 127.0.0.2:9121 --serial FF60 --ff 60"));
-                // Links other tests left running end first: each one's loop spins while a test runs.
-                if (CommServer.Thread1 != null)
-                {
-                    CommServer.Exit();
-                    Thread.Sleep(1500);
-                }
-                CommUnit.Init();
-                CommServer.Init(true);
-                CommServer.InstructTryFlag = true;
-                Pump(10000, () => CommServer.UnitInfo.Take(2).All(u => u.SoftConnect));
-                using (FitTestData form = new FitTestData(ShowConfirmScreenFlag: true))
-                {
-                    form.Show();
-                    Pump(1500, () => false);
-                    Button start = (Button)form.Controls.Find("BtnStartStop", true)[0];
-                    ok.Start();
-                    start.PerformClick();
-                    Assert.True(Msr.DuringFlag);
-                    Pump(30000, () => !Msr.DuringFlag);
-                    FitTest_Datas[] t = Msr.Db1.FitTest_Data.OrderBy(d => d.SerialNumber).ToArray();
-                    Assert.Equal(new object[] { "FF250", 250.0, 250.0, true, "FF60", 60.0, 60.0, false },
-                        new object[] { t[0].SerialNumber, t[0].FitFactor1, t[0].OverallFitFactor, t[0].OverallPass, t[1].SerialNumber, t[1].FitFactor1, t[1].OverallFitFactor, t[1].OverallPass });
-                    Assert.Equal(DateTime.Today.AddMonths(12).ToString("yyyy-MM-dd"), t[1].DueDate);
-                    DatabaseClass saved = new DatabaseClass();
-                    Assert.True(DatabaseSubClass.DatabaseFileRead(ref saved, Path.Combine(dir, "Job.mfdb"), false));
-                    Assert.Equal(2, saved.FitTest_Data.Count);
+                form.Show();
+                Pump(1500, () => false);
+                Button start = (Button)form.Controls.Find("BtnStartStop", true)[0];
+                ok.Start();
+                start.PerformClick();
+                Assert.True(Msr.DuringFlag);
+                Pump(30000, () => !Msr.DuringFlag);
+                FitTest_Datas[] t = Msr.Db1.FitTest_Data.OrderBy(d => d.SerialNumber).ToArray();
+                Assert.Equal(new object[] { "FF250", 250.0, 250.0, true, "FF60", 60.0, 60.0, false },
+                    new object[] { t[0].SerialNumber, t[0].FitFactor1, t[0].OverallFitFactor, t[0].OverallPass, t[1].SerialNumber, t[1].FitFactor1, t[1].OverallFitFactor, t[1].OverallPass });
+                Assert.Equal(DateTime.Today.AddMonths(12).ToString("yyyy-MM-dd"), t[1].DueDate);
+                DatabaseClass saved = new DatabaseClass();
+                Assert.True(DatabaseSubClass.DatabaseFileRead(ref saved, Path.Combine(dir, "Job.mfdb"), false));
+                Assert.Equal(2, saved.FitTest_Data.Count);
 
-                    start.PerformClick();
-                    Pump(2000, () => false);
-                    start.PerformClick();
-                    Pump(5000, () => !Msr.DuringFlag);
-                    Assert.False(Msr.DuringFlag);
-                    Assert.Equal(2, Msr.Db1.FitTest_Data.Count);
-                    form.Close();
-                }
+                start.PerformClick();
+                Pump(2000, () => false);
+                start.PerformClick();
+                Pump(5000, () => !Msr.DuringFlag);
+                Assert.False(Msr.DuringFlag);
+                Assert.Equal(2, Msr.Db1.FitTest_Data.Count);
+                form.Close();
             }
-            finally
+        }
+
+        [Fact]
+        public void FitCheckRunsTheSettingsTimesPassesAtThePassLevelAndRecordsNothing()
+        {
+            Msr.Setting.APTime = 1;
+            Msr.Setting.ASTime = 2;
+            Msr.Setting.MPTime = 3;
+            Msr.Setting.MSTime = 4;
+            Msr.Setting.PassLevel = 100;
+            List<string> log = new List<string>();
+            Connect(9122, log);
+            using (FitTestData form = new FitTestData(ShowConfirmScreenFlag: false))
             {
-                ok.Dispose();
-                Msr.DuringFlag = false;
-                CommServer.Exit();
-                foreach (Process u in units.Where(u => !u.HasExited))
+                form.Show();
+                Pump(1500, () => false);
+                ((Button)form.Controls.Find("BtnStartStop", true)[0]).PerformClick();
+                Assert.True(Msr.DuringFlag);
+                Pump(30000, () => !Msr.DuringFlag);
+                DataGridView grid = (DataGridView)form.Controls.Find("dataGridView1", true)[0];
+                for (int ch = 0; ch < 2; ch++)
                 {
-                    UnitLinkTests.Signal(u, "TERM");
+                    Assert.Equal(CommServer.UnitInfo[ch].SerialName == "FF250" ? Properties.Resources.PrintPmp_PASS : Properties.Resources.FitTestData_FAIL, grid[14, ch].Value);
                 }
-                Msr.Setting = setting;
-                Msr.Db1 = db;
-                Msr.SettingFullPassFileName = settingFile;
-                Msr.RemoteCommOn = false;
+                lock (log)
+                {
+                    Assert.Equal(2, log.Count(l => l.Contains("> MACRO AP1,AS2,MP3,MS4 <")));
+                }
+                Assert.Empty(Msr.Db1.FitTest_Data);
+                Assert.False(File.Exists(Path.Combine(dir, "Job.mfdb")));
+                form.Close();
             }
         }
     }

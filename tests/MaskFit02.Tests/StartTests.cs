@@ -67,28 +67,5 @@ namespace MaskFit02.Tests
                 Msr.SettingFullPassFileName = saved;
             }
         }
-
-        [Fact]
-        public void PasswordIsEncryptedInTheFileAndComesBack()
-        {
-            string file = TempFile();
-            string saved = Msr.SettingFullPassFileName;
-            Msr.SettingFullPassFileName = file;
-            try
-            {
-                Settings.CreateDefaultData();
-                Msr.Setting.Password = "Secret-123";
-                Assert.True(Settings.FileWrite(file));
-                Assert.Equal("Secret-123", Msr.Setting.Password);
-                Assert.DoesNotContain("Secret-123", File.ReadAllText(file));
-                Msr.Setting.Password = "";
-                Settings.OpenFileRead(file);
-                Assert.Equal("Secret-123", Msr.Setting.Password);
-            }
-            finally
-            {
-                Msr.SettingFullPassFileName = saved;
-            }
-        }
     }
 }

@@ -31,10 +31,18 @@ namespace MaskFit02.Tests
             return d;
         }
 
-        /// <summary>Starts a stand-in unit with these arguments (e.g. "--tty /dev/ttyUSB40 --serial A1").</summary>
-        public static Process StartUnit(string args)
+        /// <summary>
+        /// Starts a stand-in unit with these arguments (e.g. "--tty /dev/ttyUSB40 --serial A1"); the
+        /// lines it logs go to log when one is given.
+        /// </summary>
+        public static Process StartUnit(string args, List<string> log = null)
         {
-            Process p = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Root(), "stubs", "unit", "unit.py") + "\" " + args) { UseShellExecute = false });
+            Process p = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Root(), "stubs", "unit", "unit.py") + "\" " + args) { UseShellExecute = false, RedirectStandardError = log != null });
+            if (log != null)
+            {
+                p.ErrorDataReceived += (s, e) => { lock (log) log.Add(e.Data); };
+                p.BeginErrorReadLine();
+            }
             for (int i = 0; i < 50 && !(args.Contains("--tty /dev/ttyUSB40") ? File.Exists("/dev/ttyUSB40") : i > 5); i++) Thread.Sleep(100);
             return p;
         }
