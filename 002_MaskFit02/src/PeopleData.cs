@@ -20,12 +20,12 @@ namespace MaskFit02
         private EnumEditKind EditKind = EnumEditKind.EDIT;
 
         /// <summary>
-        /// People_Datas members shown, in screen order. Each control is named after its member and
-        /// labelled with the resource "PeopleData_" + member. The dates are kept as the file keeps
-        /// them, "yyyy-MM-dd", or "" when unset (the picker's box is cleared).
+        /// People_Datas members shown, in screen order; each control is named after its member.
+        /// The dates are kept as the file keeps them, "yyyy-MM-dd", or "" when unset (the picker's
+        /// box is cleared).
         /// </summary>
         private static readonly string[] TextFields = { "FirstName", "MiddleName", "LastName", "Furikana", "IdNumber", "Company", "Location", "PeopleNote",
-            "Custom1Label", "Custom1Data", "Custom2Label", "Custom2Data", "Custom3Label", "Custom3Data", "Custom4Label", "Custom4Data" };
+            "Custom1Label", "Custom1Data", "Custom2Label", "Custom2Data", "Custom3Label", "Custom3Data", "Custom4Label", "Custom4Data", "Respirator", "MaskSize" };
         private static readonly string[] DateFields = { "DueDate", "TestDate" };
         private static readonly string[] CheckFields = { "Inactive", "MedicalClearance", "Operator" };
         private const string DateFormat = "yyyy-MM-dd";
@@ -60,28 +60,37 @@ namespace MaskFit02
             dataGridView1.AllowUserToAddRows = false;
             dataGridView1.AllowUserToDeleteRows = false;
             dataGridView1.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-            foreach (string f in new[] { "LastName", "FirstName", "IdNumber", "Company" })
-            {
-                dataGridView1.Columns.Add(f, FieldText(f));
-            }
+            dataGridView1.Columns.Add("LastName", Properties.Resources.PeopleData_LastName);
+            dataGridView1.Columns.Add("FirstName", Properties.Resources.PeopleData_FirstName);
+            dataGridView1.Columns.Add("IdNumber", Properties.Resources.PeopleData_IdNumber);
+            dataGridView1.Columns.Add("Company", Properties.Resources.PeopleData_Company);
             dataGridView1.SelectionChanged += new EventHandler(dataGridView1_SelectionChanged);
 
-            // The names and note in the first column, the custom pairs in the second.
+            string[] textLabels = { Properties.Resources.PeopleData_FirstName, Properties.Resources.PeopleData_MiddleName, Properties.Resources.PeopleData_LastName,
+                Properties.Resources.PeopleData_Furikana, Properties.Resources.PeopleData_IdNumber, Properties.Resources.PeopleData_Company,
+                Properties.Resources.PeopleData_Location, Properties.Resources.PeopleData_PeopleNote, Properties.Resources.PeopleData_Custom1Label,
+                Properties.Resources.PeopleData_Custom1Data, Properties.Resources.PeopleData_Custom2Label, Properties.Resources.PeopleData_Custom2Data,
+                Properties.Resources.PeopleData_Custom3Label, Properties.Resources.PeopleData_Custom3Data, Properties.Resources.PeopleData_Custom4Label,
+                Properties.Resources.PeopleData_Custom4Data, Properties.Resources.PeopleData_Respirator, Properties.Resources.PeopleData_MaskSize };
+            string[] dateLabels = { Properties.Resources.PeopleData_DueDate, Properties.Resources.PeopleData_TestDate };
+            string[] checkLabels = { Properties.Resources.PeopleData_Inactive, Properties.Resources.PeopleData_MedicalClearance, Properties.Resources.PeopleData_Operator };
+            // The names and note in the first column, the custom pairs, respirator and mask size in
+            // the second.
             for (int i = 0; i < TextFields.Length; i++)
             {
-                Controls.Add(FieldLabel(TextFields[i], i < 8 ? 445 : 775, 14 + (i < 8 ? i : i - 8) * 32));
+                Controls.Add(FieldLabel(textLabels[i], i < 8 ? 445 : 775, 14 + (i < 8 ? i : i - 8) * 32));
                 Controls.Add(new TextBox { Name = TextFields[i], Location = new Point(i < 8 ? 565 : 895, 10 + (i < 8 ? i : i - 8) * 32), Size = new Size(195, 22) });
             }
             for (int i = 0; i < DateFields.Length; i++)
             {
-                Controls.Add(FieldLabel(DateFields[i], 445, 270 + i * 32));
+                Controls.Add(FieldLabel(dateLabels[i], 445, 270 + i * 32));
                 Controls.Add(new DateTimePicker { Name = DateFields[i], Location = new Point(565, 266 + i * 32), Size = new Size(195, 22),
                     Format = DateTimePickerFormat.Custom, CustomFormat = DateFormat, ShowCheckBox = true });
             }
             for (int i = 0; i < CheckFields.Length; i++)
             {
                 Controls.Add(new CheckBox { Name = CheckFields[i], Location = new Point(565, 334 + i * 30), Size = new Size(195, 24), ForeColor = Color.White,
-                    Text = FieldText(CheckFields[i]) });
+                    Text = checkLabels[i] });
             }
 
             Button[] buttons = { button1, button2, button3, button11 };
@@ -114,15 +123,9 @@ namespace MaskFit02
             ResumeLayout(false);
         }
 
-        private static string FieldText(string field)
+        private static Label FieldLabel(string text, int x, int y)
         {
-            return Properties.Resources.ResourceManager.GetString("PeopleData_" + field, Properties.Resources.Culture);
-        }
-
-        private static Label FieldLabel(string field, int x, int y)
-        {
-            return new Label { Location = new Point(x, y), Size = new Size(115, 20), ForeColor = Color.White,
-                Text = FieldText(field) };
+            return new Label { Location = new Point(x, y), Size = new Size(115, 20), ForeColor = Color.White, Text = text };
         }
 
         private void PeopleData_FormClosing(object sender, FormClosingEventArgs e)
@@ -178,38 +181,56 @@ namespace MaskFit02
 
         private void DataDisp(People_Datas p)
         {
-            foreach (string f in TextFields)
+            string[] texts = { p.FirstName, p.MiddleName, p.LastName, p.Furikana, p.IdNumber, p.Company, p.Location, p.PeopleNote,
+                p.Custom1Label, p.Custom1Data, p.Custom2Label, p.Custom2Data, p.Custom3Label, p.Custom3Data, p.Custom4Label, p.Custom4Data, p.Respirator, p.MaskSize };
+            for (int i = 0; i < TextFields.Length; i++)
             {
-                Controls[f].Text = (string)typeof(People_Datas).GetField(f).GetValue(p) ?? "";
+                Controls[TextFields[i]].Text = texts[i] ?? "";
             }
-            foreach (string f in DateFields)
+            string[] dates = { p.DueDate, p.TestDate };
+            for (int i = 0; i < DateFields.Length; i++)
             {
-                DateTimePicker d = (DateTimePicker)Controls[f];
+                DateTimePicker d = (DateTimePicker)Controls[DateFields[i]];
                 DateTime dt;
-                d.Checked = DateTime.TryParseExact((string)typeof(People_Datas).GetField(f).GetValue(p), DateFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out dt);
+                d.Checked = DateTime.TryParseExact(dates[i], DateFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out dt);
                 d.Value = d.Checked ? dt : DateTime.Today;
             }
-            foreach (string f in CheckFields)
-            {
-                ((CheckBox)Controls[f]).Checked = (bool)typeof(People_Datas).GetField(f).GetValue(p);
-            }
+            ((CheckBox)Controls["Inactive"]).Checked = p.Inactive;
+            ((CheckBox)Controls["MedicalClearance"]).Checked = p.MedicalClearance;
+            ((CheckBox)Controls["Operator"]).Checked = p.Operator;
         }
 
         private void DataGet(People_Datas p)
         {
-            foreach (string f in TextFields)
-            {
-                typeof(People_Datas).GetField(f).SetValue(p, Controls[f].Text);
-            }
-            foreach (string f in DateFields)
-            {
-                DateTimePicker d = (DateTimePicker)Controls[f];
-                typeof(People_Datas).GetField(f).SetValue(p, d.Checked ? d.Value.ToString(DateFormat, CultureInfo.InvariantCulture) : "");
-            }
-            foreach (string f in CheckFields)
-            {
-                typeof(People_Datas).GetField(f).SetValue(p, ((CheckBox)Controls[f]).Checked);
-            }
+            p.FirstName = Controls["FirstName"].Text;
+            p.MiddleName = Controls["MiddleName"].Text;
+            p.LastName = Controls["LastName"].Text;
+            p.Furikana = Controls["Furikana"].Text;
+            p.IdNumber = Controls["IdNumber"].Text;
+            p.Company = Controls["Company"].Text;
+            p.Location = Controls["Location"].Text;
+            p.PeopleNote = Controls["PeopleNote"].Text;
+            p.Custom1Label = Controls["Custom1Label"].Text;
+            p.Custom1Data = Controls["Custom1Data"].Text;
+            p.Custom2Label = Controls["Custom2Label"].Text;
+            p.Custom2Data = Controls["Custom2Data"].Text;
+            p.Custom3Label = Controls["Custom3Label"].Text;
+            p.Custom3Data = Controls["Custom3Data"].Text;
+            p.Custom4Label = Controls["Custom4Label"].Text;
+            p.Custom4Data = Controls["Custom4Data"].Text;
+            p.Respirator = Controls["Respirator"].Text;
+            p.MaskSize = Controls["MaskSize"].Text;
+            p.DueDate = DateGet("DueDate");
+            p.TestDate = DateGet("TestDate");
+            p.Inactive = ((CheckBox)Controls["Inactive"]).Checked;
+            p.MedicalClearance = ((CheckBox)Controls["MedicalClearance"]).Checked;
+            p.Operator = ((CheckBox)Controls["Operator"]).Checked;
+        }
+
+        private string DateGet(string name)
+        {
+            DateTimePicker d = (DateTimePicker)Controls[name];
+            return d.Checked ? d.Value.ToString(DateFormat, CultureInfo.InvariantCulture) : "";
         }
 
         /// <summary>

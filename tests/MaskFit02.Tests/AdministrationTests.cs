@@ -123,13 +123,15 @@ namespace MaskFit02.Tests
                 Click(form, "button1");
                 form.Controls["FirstName"].Text = "Ann";
                 form.Controls["LastName"].Text = "Lee";
+                form.Controls["MaskSize"].Text = "M";
                 ((CheckBox)form.Controls["Operator"]).Checked = true;
                 DateTimePicker due = (DateTimePicker)form.Controls["DueDate"];
                 due.Checked = true;
                 due.Value = new DateTime(2026, 1, 2);
                 Click(form, "button2", Answer(DialogResult.OK));
                 People_Datas ann = Saved().People_Data[2];
-                Assert.Equal(new[] { "Ann", "Lee", "2026-01-02", "" }, new[] { ann.FirstName, ann.LastName, ann.DueDate, ann.TestDate });
+                // The respirator left empty is kept as "", as the sample people have it.
+                Assert.Equal(new[] { "Ann", "Lee", "2026-01-02", "", "M", "" }, new[] { ann.FirstName, ann.LastName, ann.DueDate, ann.TestDate, ann.MaskSize, ann.Respirator });
                 Assert.True(ann.Operator);
                 Assert.Equal(2, Msr.SelectPeopleNo);
                 Assert.Equal(3, Msr.DbClone.People_Data.Count);
@@ -137,8 +139,9 @@ namespace MaskFit02.Tests
                 Grid(form).CurrentCell = Grid(form)[0, 0];
                 Assert.Equal("John", form.Controls["FirstName"].Text);
                 form.Controls["Company"].Text = "Acme";
+                form.Controls["Respirator"].Text = "3M 1860";
                 Click(form, "button2", Answer(DialogResult.OK));
-                Assert.Equal(new[] { "Acme", "1357", "2019-06-02" }, new[] { Saved().People_Data[0].Company, Saved().People_Data[0].IdNumber, Saved().People_Data[0].DueDate });
+                Assert.Equal(new[] { "Acme", "1357", "2019-06-02", "3M 1860", "" }, new[] { Saved().People_Data[0].Company, Saved().People_Data[0].IdNumber, Saved().People_Data[0].DueDate, Saved().People_Data[0].Respirator, Saved().People_Data[0].MaskSize });
                 Assert.Equal("Ann", Msr.Operator_Data.Single().FirstName);
 
                 Grid(form).CurrentCell = Grid(form)[0, 1];
