@@ -118,11 +118,13 @@ namespace MaskFit02
 
             Graphics g = e.Graphics;
 
-            // Item positions, widths and the footer line are page millimetres, drawn in points (Mm
-            // points to the millimetre): Mono's libgdiplus places text in its device units, which
-            // are points on a printer, whatever PageUnit says, while lines follow PageUnit.
-            g.PageUnit = GraphicsUnit.Point;
-            const float Mm = 72 / 25.4f;
+            // Item positions, widths and the footer line are page millimetres, drawn in device units
+            // (Mm to the millimetre): Mono's libgdiplus places text in its device units whatever
+            // PageUnit says, while lines and clip boxes follow PageUnit. A printer's device units are
+            // points; a preview draws into a page image of DpiX pixels to the inch.
+            bool Preview = ((PrintDocument)sender).PrintController.IsPreview;
+            g.PageUnit = Preview ? GraphicsUnit.Pixel : GraphicsUnit.Point;
+            float Mm = (Preview ? g.DpiX : 72) / 25.4f;
 
             System.Drawing.SolidBrush br;
             System.Drawing.Font ft;

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -27,8 +29,7 @@ namespace MaskFit02.Tests
         };
 
         /// <summary>
-        /// Runs a PrintData screen on a database of the demo people, respirators and protocols,
-        /// Doe's fit tests due in a year (0) and a year ago (1), Smith's due in a year (2), and two
+        /// Runs a PrintData screen on a database of the demo people, respirators and protocols, Doe's fit tests due in a year (0) and a year ago (1), Smith's due in a year (2), and two
         /// daily checks. Returns the texts of the pages.
         /// </summary>
         private static void Run(Action<PrintData, DatabaseClass> Body)
@@ -99,6 +100,23 @@ namespace MaskFit02.Tests
 
         private static List<string> PrtTexts => PrintPmp.PrtList.Select(p => p.PrintStr).ToList();
 
+        /// <summary>
+        /// Draws only the items with a length limit into preview pages, as the preview does, and
+        /// tells whether any of them left ink on a page.
+        /// </summary>
+        private static bool LimitedItemsShowInPreview()
+        {
+            PrintPmp.PrtList.RemoveAll(p => p.StringLengthLimit <= 0);
+            PreviewPrintController c = new PreviewPrintController();
+            PrintDoc1.printDocument1.PrintController = c;
+            PrintDoc1.printDocument1.Print();
+            Bitmap b = (Bitmap)c.GetPreviewPageInfo()[0].Image;
+            for (int x = 0; x < b.Width; x++)
+                for (int y = 0; y < b.Height; y++)
+                    if (b.GetPixel(x, y).GetBrightness() < 0.5) return true;
+            return false;
+        }
+
         [Fact]
         public void EachTabPreviewsTheCheckedRecordsOnly()
         {
@@ -118,6 +136,8 @@ namespace MaskFit02.Tests
                     Assert.DoesNotContain(Want[TabNo][1], PrtTexts);
                     Assert.Equal(TabNo == 3, PrtTexts.Contains(Properties.Resources.PrintPmp_FIT_TEST_REPORT));
                     Assert.False(PrintDoc1.printDocument1.DefaultPageSettings.Landscape);
+                    // The respirators' model and style, the fit test report's header values.
+                    Assert.True(TabNo % 2 == 0 || LimitedItemsShowInPreview());
                 }
 
                 // Cards print landscape, one card per test, or one per person and protocol.
@@ -126,9 +146,11 @@ namespace MaskFit02.Tests
                 Assert.Equal(PrintStyleKindEnum.Test_Card, Msr.PrintStyleKind);
                 Assert.True(PrintDoc1.printDocument1.DefaultPageSettings.Landscape);
                 Assert.Equal(3, PrintPmp.PrtList.Count(p => p.AfterNewPage));
+                Assert.True(LimitedItemsShowInPreview());
                 Ctl<CheckBox>(f, "checkBox1").Checked = true;
                 Click(f, 3, "button1", 0, 1, 2);
                 Assert.Equal(2, PrintPmp.PrtList.Count(p => p.AfterNewPage));
+                Assert.True(LimitedItemsShowInPreview());
             });
         }
 
