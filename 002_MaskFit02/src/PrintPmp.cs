@@ -894,7 +894,7 @@ namespace MaskFit02
                     printstruct3 = Msr.ObjectCopy(printstruct);
                     printstruct3.PrintStr = "     *";
                     printstruct3.PosX = 165;
-                    if (!ListExcludeChk[cnt])
+                    if (ListExcludeChk[cnt])
                     {
                         PrtList.Add(printstruct3);
                     }

@@ -29,7 +29,8 @@ namespace MaskFit02.Tests
         };
 
         /// <summary>
-        /// Runs a PrintData screen on a database of the demo people, respirators and protocols, Doe's fit tests due in a year (0) and a year ago (1), Smith's due in a year (2), and two
+        /// Runs a PrintData screen on a database of the demo people, respirators and protocols (the
+        /// second protocol's second exercise excluded), Doe's fit tests due in a year (0) and a year ago (1), Smith's due in a year (2), and two
         /// daily checks. Returns the texts of the pages.
         /// </summary>
         private static void Run(Action<PrintData, DatabaseClass> Body)
@@ -40,6 +41,7 @@ namespace MaskFit02.Tests
             DatabaseAddClass.DatabaseAdd_People(ref d);
             DatabaseAddClass.DatabaseAdd_Respirator(ref d);
             DatabaseAddClass.DatabaseAdd_Protocol(ref d);
+            d.Protocol_Data[1].Exclude2 = true;
             d.FitTest_Data.Add(Test(d.People_Data[0], d.Respirator_Data[0], Due(1)));
             d.FitTest_Data.Add(Test(d.People_Data[0], d.Respirator_Data[0], Due(-1)));
             d.FitTest_Data.Add(Test(d.People_Data[1], d.Respirator_Data[0], Due(1)));
@@ -136,6 +138,12 @@ namespace MaskFit02.Tests
                     Assert.DoesNotContain(Want[TabNo][1], PrtTexts);
                     Assert.Equal(TabNo == 3, PrtTexts.Contains(Properties.Resources.PrintPmp_FIT_TEST_REPORT));
                     Assert.False(PrintDoc1.printDocument1.DefaultPageSettings.Landscape);
+                    if (TabNo == 2)
+                    {
+                        // The EXCLUDE column marks the excluded second exercise only.
+                        float[] Rows = PrintPmp.PrtList.Where(p => p.PosX == 85 && p.PosY >= 65).Select(p => p.PosY).ToArray();
+                        Assert.Equal(new[] { Rows[1] }, PrintPmp.PrtList.Where(p => p.PrintStr.Trim() == "*").Select(p => p.PosY));
+                    }
                     // The respirators' model and style, the fit test report's header values.
                     Assert.True(TabNo % 2 == 0 || LimitedItemsShowInPreview());
                 }
