@@ -279,8 +279,9 @@ namespace MaskFit02
         /// <param name="PrinterSele">プリンタの選択</param>
         public static void PrintPagePreview(bool CopyFlg, int PrinterSele, FormWindowState ParentFormWindowState)
         {
-            // A new dialog is made for every preview, and only the one made last is disposed in
-            // PrintPageExit.
+            // A new dialog is made for every preview: the one before is disposed here, the last one
+            // in PrintPageExit.
+            PrintPreviewDialog1.Dispose();
             PrintPreviewDialog1 = new PrintPreviewDialog();
             if (CopyFlg == true)     //コピー部数
             {

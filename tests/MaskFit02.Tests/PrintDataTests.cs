@@ -133,7 +133,10 @@ namespace MaskFit02.Tests
                 for (int TabNo = 0; TabNo < 5; TabNo++)
                 {
                     int Row = TabNo == 3 ? 2 : 1;
+                    PrintPreviewDialog Before = PrintDoc1.PrintPreviewDialog1;
                     Assert.NotNull(Click(f, TabNo, "button1", Row));
+                    // The dialog of the preview before is disposed, not left to the finalizer.
+                    Assert.True(Before.IsDisposed);
                     Assert.Contains(Want[TabNo][0], PrtTexts);
                     Assert.DoesNotContain(Want[TabNo][1], PrtTexts);
                     Assert.Equal(TabNo == 3, PrtTexts.Contains(Properties.Resources.PrintPmp_FIT_TEST_REPORT));
