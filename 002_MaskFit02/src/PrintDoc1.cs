@@ -118,11 +118,13 @@ namespace MaskFit02
 
             Graphics g = e.Graphics;
 
-            // Item positions, widths and the footer line are page millimetres, drawn in points (Mm
-            // points to the millimetre): Mono's libgdiplus places text in its device units, which
-            // are points on a printer, whatever PageUnit says, while lines follow PageUnit.
-            g.PageUnit = GraphicsUnit.Point;
-            const float Mm = 72 / 25.4f;
+            // Item positions, widths and the footer line are page millimetres, drawn in device units
+            // (Mm to the millimetre): Mono's libgdiplus places text in its device units whatever
+            // PageUnit says, while lines and clip boxes follow PageUnit. A printer's device units are
+            // points; a preview draws into a page image of DpiX pixels to the inch.
+            bool Preview = ((PrintDocument)sender).PrintController.IsPreview;
+            g.PageUnit = Preview ? GraphicsUnit.Pixel : GraphicsUnit.Point;
+            float Mm = (Preview ? g.DpiX : 72) / 25.4f;
 
             System.Drawing.SolidBrush br;
             System.Drawing.Font ft;
@@ -277,8 +279,9 @@ namespace MaskFit02
         /// <param name="PrinterSele">プリンタの選択</param>
         public static void PrintPagePreview(bool CopyFlg, int PrinterSele, FormWindowState ParentFormWindowState)
         {
-            // A new dialog is made for every preview, and only the one made last is disposed in
-            // PrintPageExit.
+            // A new dialog is made for every preview: the one before is disposed here, the last one
+            // in PrintPageExit.
+            PrintPreviewDialog1.Dispose();
             PrintPreviewDialog1 = new PrintPreviewDialog();
             if (CopyFlg == true)     //コピー部数
             {
