@@ -217,6 +217,7 @@ public class MenuMain : Form
 			};
 			Hide();
 			form.ShowDialog();
+			form.Dispose();
 			Show();
 			// If the user leaves SelectDatabase without choosing a database, the click ends here
 			// and the requested form does not open.
@@ -310,6 +311,7 @@ public class MenuMain : Form
 		form.StartPosition = FormStartPosition.CenterScreen;
 		Hide();
 		form.ShowDialog();
+		form.Dispose();
 		// After any form opened from the Main menu closes, a Bluetooth link is restarted: Exit
 		// first, then Init(false).
 		if (MenuKind == MenuKindEnum.Main && Msr.Setting.CommunicationKind == CommunicationSetup.EnumCommunicationKind.Bluetooth)
@@ -346,6 +348,7 @@ public class MenuMain : Form
 		form.StartPosition = FormStartPosition.CenterScreen;
 		Hide();
 		form.ShowDialog();
+		form.Dispose();
 		if (MenuKind == MenuKindEnum.Main && Msr.Setting.CommunicationKind == CommunicationSetup.EnumCommunicationKind.Bluetooth)
 		{
 			CommServer.Exit();
@@ -386,6 +389,7 @@ public class MenuMain : Form
 		form.StartPosition = FormStartPosition.CenterScreen;
 		Hide();
 		form.ShowDialog();
+		form.Dispose();
 		if (MenuKind == MenuKindEnum.Main && Msr.Setting.CommunicationKind == CommunicationSetup.EnumCommunicationKind.Bluetooth)
 		{
 			CommServer.Exit();
@@ -420,6 +424,7 @@ public class MenuMain : Form
 			Text = "";
 			Msr.SoftwareTitleDisp(this);
 			form.ShowDialog();
+			form.Dispose();
 			Show();
 			break;
 		}
@@ -448,6 +453,7 @@ public class MenuMain : Form
 			Text = "";
 			Msr.SoftwareTitleDisp(this);
 			form.ShowDialog();
+			form.Dispose();
 			Show();
 			// The title is rebuilt from the database that is now selected. The network part is
 			// added only for LAN.
@@ -480,6 +486,7 @@ public class MenuMain : Form
 		Text = "";
 		Msr.SoftwareTitleDisp(this);
 		form.ShowDialog();
+		form.Dispose();
 		Show();
 		if (MenuKind == MenuKindEnum.Main && Msr.Setting.CommunicationKind == CommunicationSetup.EnumCommunicationKind.Bluetooth)
 		{

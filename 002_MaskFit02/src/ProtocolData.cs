@@ -174,6 +174,7 @@ namespace MaskFit02
             Msr.SelectProtocolNo = no;
             Form form = new ProtocolDataEdit { StartPosition = FormStartPosition.CenterScreen };
             form.ShowDialog();
+            form.Dispose();
             // A closed editor leaves -1 when nothing was created.
             if (Msr.SelectProtocolNo < 0)
             {

@@ -28,6 +28,22 @@ namespace MaskFit02.Tests
 
                 ((Button)grid.Controls["button4"]).PerformClick();
                 Assert.Equal(Properties.Resources.MenuMain_People, b1.Text);
+                // A form the menu opened is disposed once closed: left to the finalizer, one that
+                // showed a message box lays itself out with its fonts already finalized (Mono).
+                Form opened = null;
+                Timer exit = new Timer { Interval = 100 };
+                exit.Tick += (s, e) =>
+                {
+                    if (Application.OpenForms[Application.OpenForms.Count - 1] is SelectDatabase f && f.Visible)
+                    {
+                        exit.Dispose();
+                        opened = f;
+                        ((Button)f.Controls.Find("button11", true)[0]).PerformClick();
+                    }
+                };
+                exit.Start();
+                ((Button)grid.Controls["button5"]).PerformClick();
+                Assert.True(opened.IsDisposed);
                 ((Button)grid.Controls["button8"]).PerformClick();
                 Assert.Equal(Properties.Resources.MenuMain_Fit_Test, b1.Text);
                 menu.Hide();
