@@ -122,9 +122,9 @@ namespace MaskFit02
             // (Mm to the millimetre): Mono's libgdiplus places text in its device units whatever
             // PageUnit says, while lines and clip boxes follow PageUnit. A printer's device units are
             // points; a preview draws into a page image of DpiX pixels to the inch.
-            bool Preview = ((PrintDocument)sender).PrintController.IsPreview;
-            g.PageUnit = Preview ? GraphicsUnit.Pixel : GraphicsUnit.Point;
-            float Mm = (Preview ? g.DpiX : 72) / 25.4f;
+            bool wPreview = ((PrintDocument)sender).PrintController.IsPreview;
+            g.PageUnit = wPreview ? GraphicsUnit.Pixel : GraphicsUnit.Point;
+            float Mm = (wPreview ? g.DpiX : 72) / 25.4f;
 
             System.Drawing.SolidBrush br;
             System.Drawing.Font ft;
