@@ -121,7 +121,9 @@ namespace MaskFit02
             // Item positions, widths and the footer line are page millimetres, drawn in device units
             // (Mm to the millimetre): Mono's libgdiplus places text in its device units whatever
             // PageUnit says, while lines and clip boxes follow PageUnit. A printer's device units are
-            // points; a preview draws into a page image of DpiX pixels to the inch.
+            // points; a preview draws into a page image of DpiX pixels to the inch. On a printer,
+            // libgdiplus also lays text out at 96 units to the inch, so fonts are made at 72/96 of
+            // their size there to print at their point size.
             bool wPreview = ((PrintDocument)sender).PrintController.IsPreview;
             g.PageUnit = wPreview ? GraphicsUnit.Pixel : GraphicsUnit.Point;
             float Mm = (wPreview ? g.DpiX : 72) / 25.4f;
@@ -160,7 +162,7 @@ namespace MaskFit02
                 }
 
 
-                ft = new System.Drawing.Font(wS.Font, wS.FontSize, fstyle);     //フォント・フォント名,フォントサイズ,フォントスタイル
+                ft = new System.Drawing.Font(wS.Font, wPreview ? wS.FontSize : wS.FontSize * 72 / 96, fstyle);     //フォント・フォント名,フォントサイズ,フォントスタイル
                 br = new System.Drawing.SolidBrush(wS.ForeColor);     //ブラシ・文字の色
                 //文字列揃え
 

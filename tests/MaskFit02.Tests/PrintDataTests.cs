@@ -222,9 +222,12 @@ namespace MaskFit02.Tests
                 }
                 Assert.NotNull(words);
                 Assert.DoesNotContain(">S100<", words);
-                // The serial number column sits at 30 mm, 85 points from the left.
-                string x = System.Text.RegularExpressions.Regex.Match(words, "xMin=\"([0-9.]+)\"[^>]*>" + Sn).Groups[1].Value;
-                Assert.InRange(double.Parse(x, System.Globalization.CultureInfo.InvariantCulture), 80, 90);
+                // The serial number column sits at 30 mm, 85 points from the left, in 8 point text
+                // (its glyph box under 8 points high, where text at 4/3 of its size is near 10).
+                var m = System.Text.RegularExpressions.Regex.Match(words, "xMin=\"([0-9.]+)\" yMin=\"([0-9.]+)\"[^>]*yMax=\"([0-9.]+)\">" + Sn);
+                Func<int, double> At = i => double.Parse(m.Groups[i].Value, System.Globalization.CultureInfo.InvariantCulture);
+                Assert.InRange(At(1), 80, 90);
+                Assert.InRange(At(3) - At(2), 6, 8);
             }
             finally
             {
