@@ -122,11 +122,17 @@ namespace MaskFit02
             // (Mm to the millimetre): Mono's libgdiplus places text in its device units whatever
             // PageUnit says, while lines and clip boxes follow PageUnit. A printer's device units are
             // points; a preview draws into a page image of DpiX pixels to the inch. On a printer,
-            // libgdiplus also lays text out at 96 units to the inch, so fonts are made at 72/96 of
-            // their size there to print at their point size.
+            // libgdiplus lays text out at 96 units to the inch, so the page is drawn there in 96ths
+            // of an inch scaled to points: text prints at its size and breaks as in the preview.
             bool wPreview = ((PrintDocument)sender).PrintController.IsPreview;
             g.PageUnit = wPreview ? GraphicsUnit.Pixel : GraphicsUnit.Point;
-            float Mm = (wPreview ? g.DpiX : 72) / 25.4f;
+            if (!wPreview)
+            {
+                // Every page of a print job draws on the same Graphics, so the scale is set anew.
+                g.ResetTransform();
+                g.ScaleTransform(72f / 96, 72f / 96);
+            }
+            float Mm = (wPreview ? g.DpiX : 96) / 25.4f;
 
             System.Drawing.SolidBrush br;
             System.Drawing.Font ft;
@@ -162,7 +168,7 @@ namespace MaskFit02
                 }
 
 
-                ft = new System.Drawing.Font(wS.Font, wPreview ? wS.FontSize : wS.FontSize * 72 / 96, fstyle);     //フォント・フォント名,フォントサイズ,フォントスタイル
+                ft = new System.Drawing.Font(wS.Font, wS.FontSize, fstyle);     //フォント・フォント名,フォントサイズ,フォントスタイル
                 br = new System.Drawing.SolidBrush(wS.ForeColor);     //ブラシ・文字の色
                 //文字列揃え
 

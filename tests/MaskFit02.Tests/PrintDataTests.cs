@@ -24,7 +24,7 @@ namespace MaskFit02.Tests
         {
             Manufacturer = r.Manufacturer, Model = r.Model, MaskStyle = r.MaskStyle, MaskSize = "M", Description = r.Description,
             FirstName = p.FirstName, MiddleName = p.MiddleName, LastName = p.LastName, IdNumber = p.IdNumber,
-            TestDate = DateTime.Now.ToString("yyyy-MM-dd"), DueDate = DueDate, ProtocolName = "P1",
+            TestDate = DateTime.Now.ToString("yyyy-MM-dd"), DueDate = DueDate, ProtocolName = "P1", SerialNumber = Sn,
             Exercise1 = "Normal breathing", MaskSample1 = 40, FitFactor1 = 250, Pass1 = true, OverallFitFactor = 250, OverallPass = true,
         };
 
@@ -203,7 +203,8 @@ namespace MaskFit02.Tests
             string dir = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
             try
             {
-                Run((f, d) => Click(f, 4, "button2", 1));
+                // The fit test reports of two tests: two pages, each with the unit's serial number.
+                Run((f, d) => Click(f, 3, "button2", 0, 2));
                 string words = null;
                 for (int i = 0; i < 60 && words == null; i++)
                 {
@@ -221,13 +222,17 @@ namespace MaskFit02.Tests
                     }
                 }
                 Assert.NotNull(words);
-                Assert.DoesNotContain(">S100<", words);
-                // The serial number column sits at 30 mm, 85 points from the left, in 8 point text
-                // (its glyph box under 8 points high, where text at 4/3 of its size is near 10).
-                var m = System.Text.RegularExpressions.Regex.Match(words, "xMin=\"([0-9.]+)\" yMin=\"([0-9.]+)\"[^>]*yMax=\"([0-9.]+)\">" + Sn);
-                Func<int, double> At = i => double.Parse(m.Groups[i].Value, System.Globalization.CultureInfo.InvariantCulture);
-                Assert.InRange(At(1), 80, 90);
-                Assert.InRange(At(3) - At(2), 6, 8);
+                // On both pages the serial number sits at 141 mm, 400 points from the left, in 8
+                // point text (its glyph box under 8 points high, where text at 4/3 of its size is
+                // near 10).
+                var ms = System.Text.RegularExpressions.Regex.Matches(words, "xMin=\"([0-9.]+)\" yMin=\"([0-9.]+)\"[^>]*yMax=\"([0-9.]+)\">" + Sn);
+                Assert.Equal(2, ms.Count);
+                foreach (System.Text.RegularExpressions.Match m in ms)
+                {
+                    Func<int, double> At = i => double.Parse(m.Groups[i].Value, System.Globalization.CultureInfo.InvariantCulture);
+                    Assert.InRange(At(1), 395, 405);
+                    Assert.InRange(At(3) - At(2), 6, 8);
+                }
             }
             finally
             {
