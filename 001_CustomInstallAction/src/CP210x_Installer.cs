@@ -14,16 +14,16 @@ namespace CustomInstallAction
         private IContainer components;
 
         [DllImport("kernel32", EntryPoint = "GetModuleHandle")]
-        public static extern int GetModuleHandle(string lpModuleName);
+        public static extern IntPtr GetModuleHandle(string lpModuleName);
 
         [DllImport("kernel32", EntryPoint = "GetProcAddress")]
-        public static extern int GetProcAddress(int hModule, string lpProcName);
+        public static extern IntPtr GetProcAddress(IntPtr hModule, string lpProcName);
 
         [DllImport("kernel32", EntryPoint = "GetCurrentProcess")]
-        public static extern int GetCurrentProcess();
+        public static extern IntPtr GetCurrentProcess();
 
         [DllImport("kernel32", EntryPoint = "IsWow64Process")]
-        public static extern int IsWow64Process(int hProcess, ref int Wow64Process);
+        public static extern int IsWow64Process(IntPtr hProcess, ref int Wow64Process);
         public CP210x_Installer()
         {
             InitializeComponent();
@@ -53,8 +53,9 @@ namespace CustomInstallAction
 
             if (found == true)
             {
-                // Only exactly 1 selects x64. 0 and -1 both fall through to x86.
-                if (IsWow64() == 1) //Win64
+                // A 64-bit process runs only on 64-bit Windows, where IsWow64Process gives 0; a
+                // 32-bit one is on 64-bit Windows when IsWow64 is exactly 1 (0 and -1 mean x86).
+                if (IntPtr.Size == 8 || IsWow64() == 1) //Win64
                 {
                     // Commit returns without waiting for the installer to exit.
                     Process.Start(sPath + "CP210x Driver\\CP210xVCPInstaller_x64.exe");
@@ -71,9 +72,9 @@ namespace CustomInstallAction
             int retVal = -1;
             // The export is looked up first, so IsWow64Process is called only where kernel32
             // provides it. Otherwise -1 is returned.
-            int ptr = GetProcAddress(GetModuleHandle("kernel32"), "IsWow64Process");
+            IntPtr ptr = GetProcAddress(GetModuleHandle("kernel32"), "IsWow64Process");
 
-            if (ptr != 0 && IsWow64Process(GetCurrentProcess(), ref retVal) == 0)
+            if (ptr != IntPtr.Zero && IsWow64Process(GetCurrentProcess(), ref retVal) == 0)
             {
                 retVal = -1;
             }

@@ -229,9 +229,9 @@ namespace MaskFit02
 				    // is sent. Otherwise an old reply could be matched as the acknowledgement.
 				    RecvByteBuff[ch].Clear();
 				}else{
-				    // One free port that fails to open ends the whole search. The remaining free
-				    // ports are not tried.
-				    return false;       //つなげず
+				    // A free port that fails to open (e.g. held by another program) is skipped, and
+				    // the search goes on with the next free port.
+				    continue;       //つなげず
 				}
 			
 				if(IsOk == false){
@@ -523,9 +523,9 @@ namespace MaskFit02
 
             while (oneloop)
             {
-                // Waiting 200 ms between checks lets trailing bytes arrive. The loop ends only
-                // when a check finds nothing pending, so a device that keeps sending keeps this
-                // loop running.
+                // Waiting 200 ms between checks lets trailing bytes arrive. The loop ends when a
+                // check finds nothing pending (or the port cannot be read), so a device that keeps
+                // sending keeps this loop running.
                 System.Threading.Thread.Sleep(200);
 
                 //記録用のスレッド制御を開放する
@@ -539,9 +539,9 @@ namespace MaskFit02
                 }
                 catch (Exception)
                 {
-                    // A failed BytesToRead retries after the next sleep instead of exiting. A port
-                    // that keeps throwing keeps the loop running indefinitely.
-                    continue;
+                    // A port that cannot be read (closed or never opened) ends the wait with
+                    // failure, as RecvDataLine does.
+                    return false;
                 }
 
                 //受信文字列がなくなったら抜ける

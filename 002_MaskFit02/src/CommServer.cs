@@ -307,9 +307,10 @@ namespace MaskFit02
                 }
 
                 // The count doubles as the next channel index to probe, so units fill slots 0, 1,
-                // 2, 3 in order. At 4 the search stops; with serial port InstructTryFlag stays
-                // false after Init, so this loop only searches in LAN mode.
-                if (prevConnectVol >= 4 || !InstructTryFlag) continue;
+                // 2, 3 in order. At 4 the search stops, while the connected units below are still
+                // soft-connected; with serial port InstructTryFlag stays false after Init, so this
+                // loop only runs in LAN mode until a window sets it.
+                if (!InstructTryFlag) continue;
 
                 lock (ConnectVolLock)
                 {
@@ -319,7 +320,13 @@ namespace MaskFit02
                 // ConnectVol is read and then incremented in separate lock blocks; this holds only
                 // because DoWork is the single thread that increments it. Init and Serial_Clear
                 // reset it to zero from other threads.
-                if (SearchConnectUnit(i))
+                if (prevConnectVol >= 4)
+                {
+                    // No slot is left to search: the pause of a failed probe keeps the "N"
+                    // exchanges below at the same pace.
+                    Thread.Sleep(1000);
+                }
+                else if (SearchConnectUnit(i))
                 {
                     lock (ConnectVolLock)
                     {

@@ -254,7 +254,7 @@ namespace MaskFit02
             }
 
             //受信データをバッファに取得する。
-            for(int i=0; i<RecvArray.Length; i++)
+            for(int i=0; i<DataLen; i++)
             {
                 // The lock is taken per byte, so another thread taking this channel's lock can
                 // interleave between bytes but never mid-Add.
@@ -319,7 +319,7 @@ namespace MaskFit02
             }
 
             //改行(CR) \r を末尾に付加する
-            byte[] QuerySendArray = Encoding.UTF7.GetBytes(SendStr + "\r");
+            byte[] QuerySendArray = Encoding.UTF8.GetBytes(SendStr + "\r");
 
             //PCからユニットに要求を送る
             try

@@ -80,6 +80,8 @@ namespace MaskFit02
                 CommServer.UnitInfo[ch].ErrStatus = dataList[2];
                 CommServer.UnitInfo[ch].CommandRecvFlag[(int)RecvKindEnum.AF_DATA] = true;
                 CmdStorageFlag[ch] = true;
+                // The sample is taken; the next line is a reply again.
+                AF_CmdStorageFlag[ch] = false;
                 return true;
             }
             else

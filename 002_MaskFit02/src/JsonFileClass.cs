@@ -110,8 +110,11 @@ namespace MaskFit02
                     stream.Close();
                 }
             }
-            catch { }
-            // True is returned even when creating or writing the file threw an error.
+            catch
+            {
+                // The folder is missing or read-only, or the disk is full: no file was written.
+                return false;
+            }
             return true;
 
         }

@@ -311,6 +311,8 @@ namespace MaskFit02
                 float y = ProgressBarName.Height / 2 - (g.MeasureString(s, f).Height / 2);
                 PointF p = new PointF(x, y);
                 g.DrawString(s, f, sb, p);
+                f.Dispose();
+                sb.Dispose();
             }
 
         }

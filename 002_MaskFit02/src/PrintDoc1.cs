@@ -84,7 +84,8 @@ namespace MaskFit02
         {
             PrintOutItemCnt = 0;
             PrintPageCnt = 0;
-            // This replaces the document without disposing the earlier one.
+            // The earlier document is disposed before it is replaced.
+            printDocument1?.Dispose();
             printDocument1 = new PrintDocument();
             foreach (PaperSize wPs in printDocument1.PrinterSettings.PaperSizes)
             {
@@ -200,6 +201,8 @@ namespace MaskFit02
                     drawPoint = new System.Drawing.PointF(wS.PosX * Mm, wS.PosY * Mm);
                     g.DrawString(wS.PrintStr, ft, br, drawPoint, sf);     //文字列描画
                 }
+                ft.Dispose();
+                br.Dispose();
 
                 if (wS.AfterFooterLine == true)     //フッター線・フラグ
                 {
@@ -279,6 +282,7 @@ namespace MaskFit02
 
                 printDocument1.Print();
             }
+            wP.Dispose();
         }
         /// <summary>
         /// プレビュー

@@ -1218,8 +1218,11 @@ namespace MaskFit02
                             else
                             {
                                 MaskSampleTime[e.RowIndex] = val2;
+                                // A newly named row just below the filled ones joins them before
+                                // the totals are redrawn.
+                                ExerciseVol = GetLineVol(dataGridView1);
                                 TotalTimeDispRefresh(dataGridView1);
-                                TotalTime[e.RowIndex] = int.Parse(label3.Text);
+                                TotalTime[e.RowIndex] = int.Parse((string)_grid[(int)DataGridlawItemEnum.TotalTime, e.RowIndex].Value);
                             }
                         }
                         // Recounted, because a row whose name and time are both blank now ends the

@@ -1655,7 +1655,7 @@ namespace MaskFit02
 
                     //リスト化（20個まで）、20以下は気にしない
                     MaAmbientList[cntUnit].Add(d);
-                    if (MaAmbientList[cntUnit].Count >= 20)
+                    if (MaAmbientList[cntUnit].Count > 20)
                     {
                         MaAmbientList[cntUnit].RemoveAt(0);
                     }
@@ -2425,7 +2425,8 @@ namespace MaskFit02
 
             // Runs on every idle tick. A newly soft-connected unit gets its unit number once and
             // is checked for execution. Its N95 box is disabled when its BV reply has "0" at
-            // character 2. StopOperation resets the once-only flag.
+            // character 2, or is too short to read (as StartOperation takes it). StopOperation
+            // resets the once-only flag.
             for (int cntUnit = 0; cntUnit < (int)UnitEnum.ENUM_MAX; cntUnit++)
             {
                 int checkSendUnitNumber = FitTestData.UnitBitPattern[cntUnit];
@@ -2454,7 +2455,7 @@ namespace MaskFit02
                             {
                                 CommUnit.CmdRecvAck_AllAtOnce(RecvKindEnum.BV, checkSendUnitNumber);
 
-                                if (CommServer.UnitInfo[cntUnit].RecvStr.Substring(2, 1) == "0")
+                                if (CommServer.UnitInfo[cntUnit].RecvStr.Length < 3 || CommServer.UnitInfo[cntUnit].RecvStr.Substring(2, 1) == "0")
                                 {
                                     switch (cntUnit)
                                     {

@@ -66,8 +66,8 @@ namespace MaskFit02
         }
 
         /// <summary>
-        /// Loads the file into Msr.Setting. If reading or parsing throws, it returns at once and
-        /// Msr.Setting keeps whatever it held before.
+        /// Loads the file into Msr.Setting. If reading or parsing throws, or the file is empty, it
+        /// returns at once and Msr.Setting keeps whatever it held before.
         /// </summary>
         public static void FileRead(string FullPassFname)
         {
@@ -78,6 +78,11 @@ namespace MaskFit02
                 obj1 = JsonConvert.DeserializeObject<SettingClass1>(str);
             }
             catch (Exception)
+            {
+                return;
+            }
+            // An empty file (e.g. after an interrupted write) parses as null: read as no settings.
+            if (obj1 == null)
             {
                 return;
             }
@@ -168,7 +173,7 @@ namespace MaskFit02
             }
             if (string.IsNullOrEmpty(Msr.Setting.SoundNo_ENG))
             {
-                Msr.Setting.SoundNo_ENG = "_C";
+                Msr.Setting.SoundNo_ENG = "_E";
                 flag = true;
             }
             if (Msr.Setting.APTime == 0)

@@ -9,7 +9,7 @@
 #include <time.h>
 #include <sys/utsname.h>
 
-#define KERNEL32_MODULE ((void *)0x10000) /* small pseudo handle: callers may keep it in an int */
+#define KERNEL32_MODULE ((void *)0x10000) /* pseudo handle of this module */
 #define ES_CONTINUOUS 0x80000000u
 
 int QueryPerformanceFrequency(int64_t *freq)
@@ -68,8 +68,7 @@ void *GetProcAddress(void *module, const char *name)
         { "GetModuleHandleA", (void *)GetModuleHandleA },
         { "GetProcAddress", (void *)GetProcAddress },
     };
-    /* The module handle may have passed through a 32-bit int. */
-    if ((uint32_t)(uintptr_t)module != (uint32_t)(uintptr_t)KERNEL32_MODULE || name == NULL)
+    if (module != KERNEL32_MODULE || name == NULL)
         return NULL;
     for (size_t i = 0; i < sizeof exports / sizeof exports[0]; i++)
         if (strcmp(exports[i].name, name) == 0)

@@ -270,7 +270,7 @@ def main():
             continue
         log("connected to", ARGS.lan)
         try:
-            serve(u, lambda: s.recv(4096), s.sendall, "utf-7")   # CommTCP sends UTF-7
+            serve(u, lambda: s.recv(4096), s.sendall, "utf-8")
         except OSError:
             pass
         s.close()

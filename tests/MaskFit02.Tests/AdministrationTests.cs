@@ -205,7 +205,7 @@ namespace MaskFit02.Tests
                 Application.DoEvents();
                 DataGridView list = Grid(form);
                 int n = list.Rows.Count;
-                string total = null;
+                string total = null, lastRow = null;
                 Click(form, "button1",
                     Editor(e =>
                     {
@@ -216,6 +216,7 @@ namespace MaskFit02.Tests
                             Grid(e)[1, i].Value = rows[i][0];
                             Grid(e)[2, i].Value = rows[i][1];
                         }
+                        lastRow = (string)Grid(e)[3, 2].Value;
                         Grid(e)[0, 1].Value = true;
                         total = e.Controls.Find("label3", true)[0].Text;
                         Post(e, "button1");
@@ -233,6 +234,7 @@ namespace MaskFit02.Tests
                     Editor(e => Post(e, "button11")));
                 Assert.Equal(Properties.Resources.MSG_Duplication, messages.Last());
                 Assert.Equal("100", total);
+                Assert.Equal("30", lastRow);     // a row named, then timed, just below the others
                 Assert.Equal(new object[] { "My Test", total }, new[] { list[0, n].Value, list[1, n].Value });
                 Protocol_Datas p = Saved().Protocol_Data.Last();
                 Assert.Equal(new object[] { "My Test", "B", 20, true, "" }, new object[] { p.ProtocolName, p.Exercise2, p.MaskSample2, p.Exclude2, p.Exercise4 });

@@ -51,7 +51,7 @@ namespace MaskFit02.Tests
         {
             string shallow = Driver(root), deeper = Driver(Path.Combine(root, "a"));
             Commit();
-            string bits = Environment.Is64BitOperatingSystem && !Environment.Is64BitProcess ? "x64" : "x86";
+            string bits = Environment.Is64BitOperatingSystem ? "x64" : "x86";
             Assert.Equal("CP210xVCPInstaller_" + bits + ".exe ran, arguments: \n", WaitRead(shallow, 10000));
             Assert.Null(WaitRead(deeper, 0));
         }

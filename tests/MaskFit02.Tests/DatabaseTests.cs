@@ -87,6 +87,7 @@ namespace MaskFit02.Tests
             Assert.Equal(Properties.Resources.SelectDatabase_MSG_NameUsed, SelectDatabase.DatabaseCreate("LAB1", false));
             Assert.Equal(2, Read(Dir + "Lab1.mfdb").People_Data.Count);
             Assert.Empty(Msr.DbClone.People_Data);
+            Assert.False(JsonFileClass.DatabaseFileCreate(Dir + "missing", "Lab2"));     // no folder, no file
         }
 
         [Fact]

@@ -118,6 +118,16 @@ namespace MaskFit02.Tests
         }
 
         [Fact]
+        public void ANewUnitWhoseBVReplyIsTooShortGetsNoN95Box()
+        {
+            SetField("FormLoadCompleted", 2);
+            CommServer.UnitInfo[0].SendUnitNumberCompleteFlag = false;
+            CommServer.UnitInfo[0].RecvStr = "";     // unit 0 has no link: no BV reply
+            form.UnitConnectInfoDisp();
+            Assert.False(Field<CheckBox>("checkBox5").Enabled);
+        }
+
+        [Fact]
         public void PlugGoesOffAtTheOnLevelAndOnAgainAtTheOffLevelOnlyAfterTheMinute()
         {
             Msr.Setting.GeneratorUse = true;

@@ -77,6 +77,9 @@ namespace MaskFit02.Tests
                 Assert.Equal("192.168.2.2", Msr.Setting.Generator_IPAddr);
                 Assert.True(Msr.Setting.Generator_WiFi);
                 Assert.Contains("\"MinParticlePassLevel\": 1000", File.ReadAllText(file));
+                File.WriteAllText(file, "");                   // an interrupted write: the settings stay
+                Settings.FileRead(file);
+                Assert.Equal(7, Msr.Setting.APTime);
             }
             finally
             {

@@ -15,10 +15,13 @@ namespace MaskFit02.Tests
     /// </summary>
     public class UnitLinkTests : IDisposable
     {
-        // A registry of our own, so only our stand-ins' ports are seen (Mono and unit.py honour it).
-        static UnitLinkTests() => Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "mf02-registry-" + Process.GetCurrentProcess().Id));
+        // A registry of our own, so only our stand-ins' ports are seen (Mono and unit.py honour it);
+        // on tmpfs, which lists the newest entry first.
+        static UnitLinkTests() => Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", "/dev/shm/mf02-registry-" + Process.GetCurrentProcess().Id);
 
+        private const string Adapters = @"SYSTEM\CurrentControlSet\Enum\USB\VID_10C4&PID_EA60\";
         private readonly List<Process> units = new List<Process>();
+        private readonly List<string> log = new List<string>();
         private readonly CommunicationSetup.EnumCommunicationKind kind = Msr.Setting.CommunicationKind;
         private readonly string nic = Msr.Setting.Current_NicAdapterName;
         private readonly int port = Msr.Setting.CurrentIP_PortNo;
@@ -56,7 +59,7 @@ namespace MaskFit02.Tests
             Msr.Setting.CurrentIP_PortNo = 9041;
             if (k == CommunicationSetup.EnumCommunicationKind.Lan)
                 Process.Start("sh", "-c \"ip link show mfpc >/dev/null 2>&1 || (ip link add mfpc type veth peer name mfunit; ip link set mfpc up; ip link set mfunit up; ip addr add 127.0.0.2/8 dev mfpc)\"").WaitForExit();
-            foreach (string a in unitArgs) units.Add(StartUnit(a));
+            foreach (string a in unitArgs) units.Add(StartUnit(a, log));
             CommUnit.Init();
             Assert.True(CommServer.Init(true));
             started = true;
@@ -83,7 +86,24 @@ namespace MaskFit02.Tests
         [Fact]
         public void SerialUnitIsFoundByItsDriverEntryAnswersAndGoesAway()
         {
-            Start(CommunicationSetup.EnumCommunicationKind.SerialPort, "--tty /dev/ttyUSB40 --serial SN40A --mask-purge 7");
+            Start(CommunicationSetup.EnumCommunicationKind.SerialPort);
+            CommServer.InstructTryFlag = false;
+            units.Add(StartUnit("--tty /dev/ttyUSB40 --serial SN40A --mask-purge 7"));
+            // An adapter seen later, whose port does not open (here not a tty), is tried first.
+            using (Microsoft.Win32.RegistryKey k = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(Adapters + @"SN39B\Device Parameters"))
+                k.SetValue("PortName", "/dev/ttyUSB39");
+            Process.Start("ln", "-sf /dev/null /dev/ttyUSB39").WaitForExit();
+            try
+            {
+                CommServer.InstructTryFlag = true;
+                for (int i = 0; i < 100 && !CommServer.UnitInfo[0].SoftConnect; i++) Thread.Sleep(100);
+            }
+            finally
+            {
+                File.Delete("/dev/ttyUSB39");
+                Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(Adapters + "SN39B");
+            }
+            Assert.True(CommServer.UnitInfo[0].SoftConnect);
             Assert.Equal("/dev/ttyUSB40", CommServer.UnitInfo[0].PortName);
             Assert.Equal("SN40A", CommServer.UnitInfo[0].SerialName);
             Assert.Equal("sn40a", CommSERIAL.TrySerialName[0]);     // Mono's registry keeps key names in lower case
@@ -98,6 +118,25 @@ namespace MaskFit02.Tests
             Thread.Sleep(300);
             Assert.False(CommUnit.RecvAckLineCmdChk(0));
             Assert.True(CommServer.UnitInfo[0].CommandRecvFlag[(int)RecvKindEnum.ER_PARAMETER]);
+            // A sample line read after AF is taken as the sample; the line after it is a reply again.
+            lock (CommServer.CmdSendAckLock)
+            {
+                CommUnit.RecvAckFlagClr(0);
+                foreach (string cmd in new[] { "F", "N" })
+                {
+                    CommSERIAL.Send(0, cmd);
+                    Thread.Sleep(300);
+                    CommUnit.SkyReadReceiveFIFO(0);
+                }
+            }
+            Assert.True(CommServer.UnitInfo[0].CommandRecvFlag[(int)RecvKindEnum.AF_DATA]);
+            Assert.True(CommServer.UnitInfo[0].CommandRecvFlag[(int)RecvKindEnum.AN]);
+            // Draining a port that was never opened fails at once.
+            bool? drained = null;
+            Thread drain = new Thread(() => drained = CommSERIAL.RecvUntil(3)) { IsBackground = true };
+            drain.Start();
+            Assert.True(drain.Join(5000));
+            Assert.False(drained);
 
             Signal(units[0], "USR1");                                  // stops answering
             Assert.False(Send(0, "N", RecvKindEnum.AN));
@@ -190,6 +229,8 @@ namespace MaskFit02.Tests
             }
             Assert.Equal("H1", CommServer.UnitInfo[n95].RecvStr);
             Assert.True(CommServer.UnitInfo[1 - n95].CommandRecvFlag[(int)RecvKindEnum.ER_PARAMETER]);
+            CommUnit.SendUnitNumber(n95, "1+1");
+            lock (log) Assert.Contains(log, l => l != null && l.StartsWith("unit LAN1: > STATUS ") && l.EndsWith(",1+1, < STATUSOK"));
 
             Signal(units[1], "TERM");
             units[1].WaitForExit();
@@ -198,6 +239,16 @@ namespace MaskFit02.Tests
             Send(1 - n95, "N", RecvKindEnum.AN);
             Assert.True(CommTCP.TcpErrOccurrFlag[1 - n95]);
             Assert.True(Send(n95, "N", RecvKindEnum.AN));
+        }
+
+        [Fact]
+        public void FourLanUnitsFillEverySlotAndAreStillKeptAlive()
+        {
+            Start(CommunicationSetup.EnumCommunicationKind.Lan, Enumerable.Range(1, 4).Select(i => "--lan 127.0.0.2:9041 --serial Q" + i).ToArray());
+            Func<int> keepAlives = () => { lock (log) return log.Count(l => l != null && l.Contains(": > N < AN")); };
+            int before = keepAlives();
+            Thread.Sleep(3000);
+            Assert.True(keepAlives() >= before + 4);
         }
     }
 }
