@@ -228,7 +228,7 @@ namespace MaskFit02.Tests
     }
 
     /// <summary>
-    /// The job: Real-Time opened on a stand-in unit over the LAN, fit-factor mode from START to STOP.
+    /// The job: Real-Time opened on stand-in units over the LAN, fit-factor mode from START to STOP.
     /// </summary>
     public class RealTimeJobTests
     {
@@ -241,7 +241,7 @@ namespace MaskFit02.Tests
             Msr.Setting.Current_NicAdapterName = "mfpc";
             Msr.Setting.CurrentIP_PortNo = 9051;
             System.Diagnostics.Process.Start("sh", "-c \"ip link show mfpc >/dev/null 2>&1 || (ip link add mfpc type veth peer name mfunit; ip link set mfpc up; ip link set mfunit up; ip addr add 127.0.0.2/8 dev mfpc)\"").WaitForExit();
-            System.Diagnostics.Process unit = UnitLinkTests.StartUnit("--lan 127.0.0.2:9051 --serial RT1 --ff 150 --ambient 3000");
+            List<System.Diagnostics.Process> units = new List<System.Diagnostics.Process> { UnitLinkTests.StartUnit("--lan 127.0.0.2:9051 --serial RT1 --ff 40") };
             CommUnit.Init();
             CommServer.Init(true);
             CommServer.InstructTryFlag = true;
@@ -255,24 +255,34 @@ namespace MaskFit02.Tests
                     DataGridView status = (DataGridView)form.Controls.Find("dataGridView2", true)[0];
                     DataGridView values = (DataGridView)form.Controls.Find("dataGridView1", true)[0];
                     Assert.True(Pump(() => status[0, 2].Value as string == "RT1", 10));
+                    // Units that connect while the window is open get their own BV (no N95 option: box off).
+                    units.Add(UnitLinkTests.StartUnit("--lan 127.0.0.2:9051 --serial RT2 --ff 40"));
+                    Assert.True(Pump(() => status[1, 2].Value as string == "RT2", 10));
+                    units.Add(UnitLinkTests.StartUnit("--lan 127.0.0.2:9051 --serial RT3 --ff 150 --ambient 3000"));
+                    Assert.True(Pump(() => status[2, 2].Value as string == "RT3", 10));
+                    Assert.False(form.Controls.Find("checkBox6", true)[0].Enabled);
+                    // Only unit 3 runs: its REALTIME goes to its own bit.
+                    ((CheckBox)form.Controls.Find("checkBox1", true)[0]).Checked = false;
+                    ((CheckBox)form.Controls.Find("checkBox2", true)[0]).Checked = false;
                     start.PerformClick();
                     List<string> phases = new List<string>();
-                    Assert.True(Pump(() => { phases.Add(((string)status[0, 0].Value ?? "").TrimEnd('.')); return "" + values[0, 2].Value != ""; }, 30));
+                    Assert.True(Pump(() => { phases.Add(((string)status[2, 0].Value ?? "").TrimEnd('.')); return "" + values[2, 2].Value != ""; }, 30));
                     Assert.Equal(new[] { Properties.Resources.RealTimeData_Status_Ambient_Purge, Properties.Resources.RealTimeData_Status_Ambient_Sample, Properties.Resources.RealTimeData_Status_Mask_Purge, Properties.Resources.RealTimeData_Status_Mask_Sample },
                         phases.Where(p => p != "" && p != Properties.Resources.RealTimeData_Status_Initialize).Distinct());
-                    Assert.Equal(new object[] { "3000", "20", "150" }, new[] { values[0, 0].Value, values[0, 1].Value, values[0, 2].Value });
+                    Assert.Equal(new object[] { "3000", "20", "150" }, new[] { values[2, 0].Value, values[2, 1].Value, values[2, 2].Value });
+                    Assert.Equal("", values[0, 2].Value);
                     start.PerformClick();
                     Assert.True(Pump(() => !Msr.DuringFlag, 10));
-                    Assert.False(CommServer.UnitInfo[0].MeasuringFlag);
-                    lock (CommServer.CmdSendAckLock) Assert.False(CommUnit.CmdSendAck(0, "REPORT", RecvKindEnum.AREPORT));
-                    Assert.True(CommServer.UnitInfo[0].CommandRecvFlag[(int)RecvKindEnum.ER_PARAMETER]); // the unit's run has ended
+                    Assert.False(CommServer.UnitInfo[2].MeasuringFlag);
+                    lock (CommServer.CmdSendAckLock) Assert.False(CommUnit.CmdSendAck(2, "REPORT", RecvKindEnum.AREPORT));
+                    Assert.True(CommServer.UnitInfo[2].CommandRecvFlag[(int)RecvKindEnum.ER_PARAMETER]); // the unit's run has ended
                     form.Close();
                 }
             }
             finally
             {
                 CommServer.Exit();
-                UnitLinkTests.Signal(unit, "TERM");
+                units.ForEach(u => UnitLinkTests.Signal(u, "TERM"));
                 Msr.Setting = saved;
                 Msr.RemoteCommOn = false;
             }
