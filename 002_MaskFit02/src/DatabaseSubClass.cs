@@ -165,6 +165,11 @@ namespace MaskFit02
             {
                 return false;
             }
+            // An empty file (e.g. after an interrupted write) parses as null: no database is read.
+            if (rd2 == null)
+            {
+                return false;
+            }
             // The caller receives a copy, not the object the parser produced.
             rd = Msr.ObjectCopy<DatabaseClass>(rd2);
             if (Flg)

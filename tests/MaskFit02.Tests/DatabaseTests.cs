@@ -103,6 +103,8 @@ namespace MaskFit02.Tests
             Assert.True(SelectDatabase.DatabaseSelect("Site"));
             Assert.Equal(new[] { "New" }, Msr.Operator_Data.Select(p => p.LastName));
             Assert.False(SelectDatabase.DatabaseSelect("Gone"));
+            File.WriteAllText(Dir + "Blank.mfdb", "");         // an interrupted write
+            Assert.False(SelectDatabase.DatabaseSelect("Blank"));
             Assert.Equal("Site", SavedName());
             Assert.Equal("New", Msr.Db1.People_Data[0].LastName);
         }
