@@ -22,7 +22,7 @@ namespace MaskFit02
             Msr.Setting.CurrentDatabaseFileName = "";
             Msr.Setting.ProtocolNo = 0;
             Msr.Setting.Current_NicAdapterName = "";
-            Msr.Setting.CurrentIP_PortNo = 0x2328;
+            Msr.Setting.CurrentIP_PortNo = 9000;
             Msr.Setting.CommunicationKind = CommunicationSetup.EnumCommunicationKind.Serial_USB;
             Msr.Setting.TerminateFittestEarly = true;
             Msr.Setting.AutomaticPrint = false;
@@ -37,20 +37,20 @@ namespace MaskFit02
                 Msr.Setting.LangKind = 4;
             }
             Msr.Setting.AutoSaveKind1 = 0;
-            // 0x7530 is 30000, the same upper bound ValChk_Generator accepts.
-            Msr.Setting.HighConcWarningLevel = 0x7530;
-            Msr.Setting.ValidationCheckParameter.MinParticlePassLevel = 0x3e8;
+            // 30000, the same upper bound ValChk_Generator accepts.
+            Msr.Setting.HighConcWarningLevel = 30000;
+            Msr.Setting.ValidationCheckParameter.MinParticlePassLevel = 1000;
             Msr.Setting.ValidationCheckParameter.ZeroCountPassLevel = 30;
-            Msr.Setting.ValidationCheckParameter.MaxFFPassLevel = 0x2710;
+            Msr.Setting.ValidationCheckParameter.MaxFFPassLevel = 10000;
             Msr.Setting.ValidationCheckParameter.MinParticlePassLevel_N95 = 30;
             Msr.Setting.ValidationCheckParameter.ZeroCountPassLevel_N95 = 30;
             Msr.Setting.ValidationCheckParameter.MaxFFPassLevel_N95 = 200;
             Msr.Setting.DatabasePath = "";
             Msr.Setting.GeneratorUse = false;
-            Msr.Setting.GenaratorON = 0xbb8;
-            Msr.Setting.GenaratorOFF = 0x1388;
+            Msr.Setting.GenaratorON = 3000;
+            Msr.Setting.GenaratorOFF = 5000;
             Msr.Setting.GenaratorONN95 = 100;
-            Msr.Setting.GenaratorOFFN95 = 0x1f4;
+            Msr.Setting.GenaratorOFFN95 = 500;
             Msr.Setting.GeneratorControl = 0;
             Msr.Setting.Generator_LAN = false;
             Msr.Setting.Generator_WiFi = true;
@@ -71,18 +71,18 @@ namespace MaskFit02
         /// </summary>
         public static void FileRead(string FullPassFname)
         {
-            SettingClass1 obj1;
+            SettingClass1 parsed;
             try
             {
                 string str = File.ReadAllText(FullPassFname);
-                obj1 = JsonConvert.DeserializeObject<SettingClass1>(str);
+                parsed = JsonConvert.DeserializeObject<SettingClass1>(str);
             }
             catch (Exception)
             {
                 return;
             }
             // An empty file (e.g. after an interrupted write) parses as null: read as no settings.
-            if (obj1 == null)
+            if (parsed == null)
             {
                 return;
             }
@@ -91,38 +91,38 @@ namespace MaskFit02
             bool flag = false;
             // Pass levels are checked on the parsed object before it is copied into Msr.Setting,
             // so an out-of-range level is never made current.
-            if (!ValChk_MinAmbientPassLevel(obj1.ValidationCheckParameter.MinParticlePassLevel))
+            if (!ValChk_MinAmbientPassLevel(parsed.ValidationCheckParameter.MinParticlePassLevel))
             {
-                obj1.ValidationCheckParameter.MinParticlePassLevel = 0x3e8;
+                parsed.ValidationCheckParameter.MinParticlePassLevel = 1000;
                 flag = true;
             }
-            if (!ValChk_ZeroCountPassLevel(obj1.ValidationCheckParameter.ZeroCountPassLevel))
+            if (!ValChk_ZeroCountPassLevel(parsed.ValidationCheckParameter.ZeroCountPassLevel))
             {
-                obj1.ValidationCheckParameter.ZeroCountPassLevel = 30;
+                parsed.ValidationCheckParameter.ZeroCountPassLevel = 30;
                 flag = true;
             }
-            if (!ValChk_MaxFF_PassLevel(obj1.ValidationCheckParameter.MaxFFPassLevel))
+            if (!ValChk_MaxFF_PassLevel(parsed.ValidationCheckParameter.MaxFFPassLevel))
             {
-                obj1.ValidationCheckParameter.MaxFFPassLevel = 0x2710;
+                parsed.ValidationCheckParameter.MaxFFPassLevel = 10000;
                 flag = true;
             }
-            if (!ValChk_MinAmbientPassLevel_N95(obj1.ValidationCheckParameter.MinParticlePassLevel_N95))
+            if (!ValChk_MinAmbientPassLevel_N95(parsed.ValidationCheckParameter.MinParticlePassLevel_N95))
             {
-                obj1.ValidationCheckParameter.MinParticlePassLevel_N95 = 30;
+                parsed.ValidationCheckParameter.MinParticlePassLevel_N95 = 30;
                 flag = true;
             }
-            if (!ValChk_ZeroCountPassLevel_N95(obj1.ValidationCheckParameter.ZeroCountPassLevel_N95))
+            if (!ValChk_ZeroCountPassLevel_N95(parsed.ValidationCheckParameter.ZeroCountPassLevel_N95))
             {
-                obj1.ValidationCheckParameter.ZeroCountPassLevel_N95 = 30;
+                parsed.ValidationCheckParameter.ZeroCountPassLevel_N95 = 30;
                 flag = true;
             }
-            if (!ValChk_MaxFF_PassLevel_N95(obj1.ValidationCheckParameter.MaxFFPassLevel_N95))
+            if (!ValChk_MaxFF_PassLevel_N95(parsed.ValidationCheckParameter.MaxFFPassLevel_N95))
             {
-                obj1.ValidationCheckParameter.MaxFFPassLevel_N95 = 200;
+                parsed.ValidationCheckParameter.MaxFFPassLevel_N95 = 200;
                 flag = true;
             }
             // From here on, repairs act on the live settings object rather than the parsed copy.
-            Msr.Setting = Msr.ObjectCopy<SettingClass1>(obj1);
+            Msr.Setting = Msr.ObjectCopy<SettingClass1>(parsed);
             // The file holds the password encrypted; it is decrypted here so Msr.Setting always
             // carries plain text in memory. Setting the flag means any stored password causes a
             // rewrite on every load.
@@ -135,12 +135,12 @@ namespace MaskFit02
             // replaced with its default.
             if (Msr.Setting.GenaratorON == 0)
             {
-                Msr.Setting.GenaratorON = 0xbb8;
+                Msr.Setting.GenaratorON = 3000;
                 flag = true;
             }
             if (Msr.Setting.GenaratorOFF == 0)
             {
-                Msr.Setting.GenaratorOFF = 0x1388;
+                Msr.Setting.GenaratorOFF = 5000;
                 flag = true;
             }
             if (Msr.Setting.GenaratorONN95 == 0)
@@ -150,7 +150,7 @@ namespace MaskFit02
             }
             if (Msr.Setting.GenaratorOFFN95 == 0)
             {
-                Msr.Setting.GenaratorOFFN95 = 0x1f4;
+                Msr.Setting.GenaratorOFFN95 = 500;
                 flag = true;
             }
             // At least one generator link must be selected; with neither, Wi-Fi becomes the
@@ -216,8 +216,8 @@ namespace MaskFit02
         public static bool FilePresenceChk(string FullPassFname)
         {
             JsonFileClass.DirPresenceChk(Path.GetDirectoryName(FullPassFname));
-            FileInfo info1 = new FileInfo(FullPassFname.Replace('\\', Path.DirectorySeparatorChar));
-            if (info1.Exists)
+            FileInfo info = new FileInfo(FullPassFname.Replace('\\', Path.DirectorySeparatorChar));
+            if (info.Exists)
             {
                 return true;
             }
@@ -238,13 +238,13 @@ namespace MaskFit02
             }
             JsonFileClass.DirPresenceChk(Path.GetDirectoryName(FullPassFname));
             // Serializing a copy keeps the JSON step from touching the live settings object.
-            SettingClass1 obj1 = Msr.ObjectCopy<SettingClass1>(Msr.Setting);
-            string text1 = JsonConvert.SerializeObject(obj1, Formatting.Indented);
+            SettingClass1 copy = Msr.ObjectCopy<SettingClass1>(Msr.Setting);
+            string json = JsonConvert.SerializeObject(copy, Formatting.Indented);
             try
             {
                 // Written as UTF-16 (Encoding.Unicode), and File.ReadAllText detects that from the
                 // byte order mark when reading.
-                File.WriteAllText(FullPassFname, text1, Encoding.Unicode);
+                File.WriteAllText(FullPassFname, json, Encoding.Unicode);
             }
             catch (Exception)
             {
@@ -263,8 +263,8 @@ namespace MaskFit02
         /// </summary>
         public static void FileWriteOKCancel(string FullPassFname)
         {
-            DialogResult result1 = MessageBox.Show("設定 保存しますか?", MaskFit02.Properties.Resources.ExitStr2, MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
-            if (result1 != DialogResult.OK)
+            DialogResult result = MessageBox.Show("設定 保存しますか?", MaskFit02.Properties.Resources.ExitStr2, MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+            if (result != DialogResult.OK)
             {
                 return;
             }
@@ -276,8 +276,8 @@ namespace MaskFit02
         /// </summary>
         public static void FileWriteYesNo(string FullPassFname)
         {
-            DialogResult result1 = MessageBox.Show("設定 保存しますか?", MaskFit02.Properties.Resources.ExitStr2, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
-            if (result1 != DialogResult.Yes)
+            DialogResult result = MessageBox.Show("設定 保存しますか?", MaskFit02.Properties.Resources.ExitStr2, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+            if (result != DialogResult.Yes)
             {
                 return;
             }
@@ -338,7 +338,7 @@ namespace MaskFit02
         /// </summary>
         public static bool ValChk_MaxFF_PassLevel(int v)
         {
-            if (v >= 0x2710)
+            if (v >= 10000)
             {
                 return true;
             }
@@ -384,7 +384,7 @@ namespace MaskFit02
         /// </summary>
         public static bool ValChk_Generator(int v)
         {
-            if ((v >= 100) && (0x7530 >= v))
+            if ((v >= 100) && (30000 >= v))
             {
                 return true;
             }
