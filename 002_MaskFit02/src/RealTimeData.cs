@@ -1244,7 +1244,7 @@ namespace MaskFit02
             // Use flags are refreshed again here. Then the phase, the mask-sampling latch and the
             // plug flag are reset for the new run.
             CopyGridChechkBoxToUseFlag();
-            CheckSeqCnt = 0;
+            CheckSeqCnt = (int)SeqStatusEnum.Init;
             MaskSamplingFlag = false;
             OnOffFlg = false;
         }
@@ -1334,11 +1334,11 @@ namespace MaskFit02
 
             switch (CheckSeqCnt)
             {
-                case 0: status = Properties.Resources.RealTimeData_Status_Initialize; break;
-                case 1: status = Properties.Resources.RealTimeData_Status_Ambient_Purge; break;
-                case 2: status = Properties.Resources.RealTimeData_Status_Ambient_Sample; break;
-                case 3: status = Properties.Resources.RealTimeData_Status_Mask_Purge; break;
-                case 4: status = Properties.Resources.RealTimeData_Status_Mask_Sample; break;
+                case (int)SeqStatusEnum.Init: status = Properties.Resources.RealTimeData_Status_Initialize; break;
+                case (int)SeqStatusEnum.AmbientPurge: status = Properties.Resources.RealTimeData_Status_Ambient_Purge; break;
+                case (int)SeqStatusEnum.AmbientSample: status = Properties.Resources.RealTimeData_Status_Ambient_Sample; break;
+                case (int)SeqStatusEnum.MaskPurge: status = Properties.Resources.RealTimeData_Status_Mask_Purge; break;
+                case (int)SeqStatusEnum.MaskSample: status = Properties.Resources.RealTimeData_Status_Mask_Sample; break;
             }
 
             DataGridView _grid = Grid[(int)GridEnum.Communication];
@@ -1497,7 +1497,7 @@ namespace MaskFit02
         private void CheckSeqMgtA()
         {
             // Concentration mode stays on status 2, which shows the ambient-sample text.
-            CheckSeqCnt = 2;
+            CheckSeqCnt = (int)SeqStatusEnum.AmbientSample;
             for (int cntUnit = 0; cntUnit < (int)UnitEnum.ENUM_MAX; cntUnit++)
             {
                 if (CommServer.UnitInfo[cntUnit].Connect == true && CommServer.UnitInfo[cntUnit].SoftConnect == true && CommServer.UnitInfo[cntUnit].Use == true && CommServer.UnitInfo[cntUnit].MeasuringFlag == true)
@@ -1598,7 +1598,7 @@ namespace MaskFit02
                 if (CommServer.UnitInfo[cntUnit].Connect == true && CommServer.UnitInfo[cntUnit].SoftConnect == true && CommServer.UnitInfo[cntUnit].Use == true && CommServer.UnitInfo[cntUnit].MeasuringFlag == true)
                 {
                     // Both flags must be set after the F exchange for the unit's sample to count.
-                    if (CommServer.UnitInfo[cntUnit].CommandRecvFlag[7] == true && CommServer.UnitInfo[cntUnit].CommandRecvFlag[8] == true)
+                    if (CommServer.UnitInfo[cntUnit].CommandRecvFlag[(int)RecvKindEnum.AF] == true && CommServer.UnitInfo[cntUnit].CommandRecvFlag[(int)RecvKindEnum.AF_DATA] == true)
                     {
                         CommServer.UnitInfo[cntUnit].AREPORT_NonRecvCnt = 0;
                     }
@@ -2173,9 +2173,9 @@ namespace MaskFit02
                     // On entering mask sample, the flag that RealtimeSeq_EachCh tests after each
                     // REPORT exchange is cleared for all four units. A value left over from
                     // earlier phases is then not taken as a fresh report.
-                    for (int i = 0; i < 4; i++)
+                    for (int i = 0; i < (int)UnitEnum.ENUM_MAX; i++)
                     {
-                        CommServer.UnitInfo[i].CommandRecvFlag[12] = false;
+                        CommServer.UnitInfo[i].CommandRecvFlag[(int)RecvKindEnum.AREPORT] = false;
                     }
                 }
             }
@@ -2257,7 +2257,7 @@ namespace MaskFit02
             }
 
 
-            if (CommServer.UnitInfo[ch].CommandRecvFlag[12] == true)
+            if (CommServer.UnitInfo[ch].CommandRecvFlag[(int)RecvKindEnum.AREPORT] == true)
             {
                 CommServer.UnitInfo[ch].AREPORT_NonRecvCnt = 0;
             }
