@@ -377,7 +377,6 @@ namespace MaskFit02
                 }
             }
 
-            bool ret = false;
             // Fit-factor mode sends a REALTIME command to each unit. Concentration mode opens the
             // valves, and each tick then reads samples with F.
             if (!ConcentrationModeCheck.Checked)
@@ -1427,9 +1426,8 @@ namespace MaskFit02
             {
                 if (CommServer.UnitInfo[i].Connect == true && CommServer.UnitInfo[i].SoftConnect == true && CommServer.UnitInfo[i].Use == true && CommServer.UnitInfo[i].MeasuringFlag == true)
                 {
-                    foreach (double dt in ChartDataList[i])
+                    foreach (double d in ChartDataList[i])
                     {
-                        double d = (double)dt;
                         if (d != Double.NaN)
                         {
                             // NaN padding never becomes the maximum, since comparisons with NaN
@@ -2124,16 +2122,16 @@ namespace MaskFit02
             if (!MaskSamplingFlag)
             {
                 // ambient purgetime = 5
-                if (ChangeSecond < (long)5)
+                if (ChangeSecond < 5)
                 {
                     SetCheckCnt = (int)SeqStatusEnum.AmbientPurge;
                 }
                 // ambient sample time = 5
-                else if (ChangeSecond < (long)10)
+                else if (ChangeSecond < 10)
                 {
                     SetCheckCnt = (int)SeqStatusEnum.AmbientSample;
                 }
-                else if (ChangeSecond < ((long)10 + (long)MaskPurgeTimeN95[CH]))
+                else if (ChangeSecond < (10 + MaskPurgeTimeN95[CH]))
                 {
                     SetCheckCnt = (int)SeqStatusEnum.MaskPurge;
                 }
