@@ -2279,8 +2279,8 @@ namespace MaskFit02
                 return false;
             }
 
-            bool rett = CheckSeqEachUnit(ch);
-            if (rett == false)
+            bool reportValid = CheckSeqEachUnit(ch);
+            if (reportValid == false)
             {
                 return false;
             }
@@ -2537,10 +2537,9 @@ namespace MaskFit02
             string strMsg = (string)e.Argument;
 
             int ProgressCnt = 0;
-            string RefPreMassage1 = strMsg;
 
 
-            MsgBoxDisp1.ReportProgress(ProgressCnt, RefPreMassage1);
+            MsgBoxDisp1.ReportProgress(ProgressCnt, strMsg);
 
             e.Cancel = true;
         }
@@ -2553,11 +2552,9 @@ namespace MaskFit02
         private void MsgBoxDisp1_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
             int ProgressCount = e.ProgressPercentage;
-            string PreMassage1 = (string)e.UserState;
+            string PreMessage1 = (string)e.UserState;
 
-            DialogResult Retunrt = MessageBox.Show(PreMassage1, global::MaskFit02.Properties.Resources.ExitStr2, MessageBoxButtons.OKCancel, MessageBoxIcon.None);
-
-            MsgBoxDisp1Result = Retunrt;
+            MsgBoxDisp1Result = MessageBox.Show(PreMessage1, global::MaskFit02.Properties.Resources.ExitStr2, MessageBoxButtons.OKCancel, MessageBoxIcon.None);
         }
 
         /// <summary>
@@ -2570,11 +2567,11 @@ namespace MaskFit02
             QueryPerformanceFrequency(ref frequency);
             ScreenDisp_DoFlag = true;
             int ProgressCnt = 0;
-            string RefPreMassage1 = "";
+            string RefPreMessage1 = "";
             while (ScreenDisp1.CancellationPending == false)
             {
-                RefPreMassage1 = ("スレッド開始後、" + ProgressCnt.ToString() + " カウント経過しました。");
-                ScreenDisp1.ReportProgress(ProgressCnt, RefPreMassage1);
+                RefPreMessage1 = ("スレッド開始後、" + ProgressCnt.ToString() + " カウント経過しました。");
+                ScreenDisp1.ReportProgress(ProgressCnt, RefPreMessage1);
 
                 if (Msr.Setting.CommunicationKind == CommunicationSetup.EnumCommunicationKind.Serial_USB)
                 {
@@ -2610,7 +2607,7 @@ namespace MaskFit02
         private void ScreenDisp1_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
             int ProgressCount = e.ProgressPercentage;
-            string PreMassage1 = (string)e.UserState;
+            string PreMessage1 = (string)e.UserState;
 
             if (PreventReEntryFlag == true)
             {
