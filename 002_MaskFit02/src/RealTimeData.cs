@@ -1067,7 +1067,7 @@ namespace MaskFit02
 
             //2018.0704 画像配置の為（サイズ比率計算は、全体が４等分で配置されるものとして　縦２をLAW行４列）
             _grid.Width = 922;
-            _grid.Height = MAX_HISTORY;
+            _grid.Height = 110;
 
             _grid.ColumnHeadersDefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
 
