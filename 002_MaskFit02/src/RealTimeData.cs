@@ -879,11 +879,11 @@ namespace MaskFit02
             for (int cntUnit = 0; cntUnit < (int)UnitEnum.ENUM_MAX; cntUnit++)
             {
                 DataGridView _grid = Grid[(int)GridEnum.FitFactor];
-                _grid[cntUnit, 0].Value = "";
-                _grid[cntUnit, 1].Value = "";
-                _grid[cntUnit, 2].Value = "";
-                _grid[cntUnit, 3].Value = "";
-                _grid[cntUnit, 3].Style.ForeColor = Color.White;
+                _grid[cntUnit, (int)GridFitFactorEnum.Ambient].Value = "";
+                _grid[cntUnit, (int)GridFitFactorEnum.Mask].Value = "";
+                _grid[cntUnit, (int)GridFitFactorEnum.FitFactor].Value = "";
+                _grid[cntUnit, (int)GridFitFactorEnum.ErrStatus].Value = "";
+                _grid[cntUnit, (int)GridFitFactorEnum.ErrStatus].Style.ForeColor = Color.White;
 
                 _grid = Grid[(int)GridEnum.Communication];
                 _grid[cntUnit, 0].Value = "";
@@ -1124,8 +1124,8 @@ namespace MaskFit02
             _grid.RowHeadersWidth = 217;
             _grid.RowHeadersDefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
 
-            // The row loop runs to UnitEnum.ENUM_MAX, which matches the four row texts above.
-            for (int i = 0; i < (int)UnitEnum.ENUM_MAX; i++)
+            // The row loop runs to GridFitFactorEnum.ENUM_MAX, which matches the four row texts above.
+            for (int i = 0; i < (int)GridFitFactorEnum.ENUM_MAX; i++)
             {
                 _grid.Rows[i].HeaderCell.Value = rowHeaderText[i];
                 _grid.Rows[i].Height = 22;
@@ -1530,8 +1530,8 @@ namespace MaskFit02
             {
                 ret = true;
                 DataGridView _grid = Grid[(int)GridEnum.FitFactor];
-                _grid[ch, 3].Value = "";
-                _grid[ch, 3].Style.ForeColor = Color.Black;
+                _grid[ch, (int)GridFitFactorEnum.ErrStatus].Value = "";
+                _grid[ch, (int)GridFitFactorEnum.ErrStatus].Style.ForeColor = Color.Black;
             }
             else
             {
@@ -1547,16 +1547,16 @@ namespace MaskFit02
                 }
                 {
                     DataGridView _grid = Grid[(int)GridEnum.FitFactor];
-                    _grid[ch, 3].Value = s;
+                    _grid[ch, (int)GridFitFactorEnum.ErrStatus].Value = s;
 
                     //2019/07/11（アルコール警告を含む場合は赤表示しない）
                     if (s.IndexOf(global::MaskFit02.Properties.Resources.WARN_Alcohol) == -1)
                     {
-                        _grid[ch, 3].Style.ForeColor = Color.Red;
+                        _grid[ch, (int)GridFitFactorEnum.ErrStatus].Style.ForeColor = Color.Red;
                     }
                     else
                     {
-                        _grid[ch, 3].Style.ForeColor = Color.Black;
+                        _grid[ch, (int)GridFitFactorEnum.ErrStatus].Style.ForeColor = Color.Black;
                     }
                 }
             }
@@ -1616,8 +1616,8 @@ namespace MaskFit02
 
                         string strErr = MaskFit02.Properties.Resources._Common_Error_Stop1;
                         DataGridView _grid = Grid[(int)GridEnum.FitFactor];
-                        _grid[cntUnit, 3].Value = strErr;
-                        _grid[cntUnit, 3].Style.ForeColor = Color.Red;
+                        _grid[cntUnit, (int)GridFitFactorEnum.ErrStatus].Value = strErr;
+                        _grid[cntUnit, (int)GridFitFactorEnum.ErrStatus].Style.ForeColor = Color.Red;
 
                         continue;
                     }
@@ -1745,7 +1745,7 @@ namespace MaskFit02
 
                     DataGridView _grid = dataGridView1;
                     // Rounded up for display, e.g. 12.2 shows as 13.
-                    _grid[cntUnit, 0].Value = Math.Ceiling(ambient[cntUnit]).ToString("F0");
+                    _grid[cntUnit, (int)GridFitFactorEnum.Ambient].Value = Math.Ceiling(ambient[cntUnit]).ToString("F0");
                 }
 
             }
@@ -1864,21 +1864,21 @@ namespace MaskFit02
             }
 
             DataGridView _grid = dataGridView1;
-            _grid[ch, 0].Value = Math.Ceiling(cf).ToString("F0");
+            _grid[ch, (int)GridFitFactorEnum.Ambient].Value = Math.Ceiling(cf).ToString("F0");
             double chartCalc = 0;
 
-            _grid[ch, 1].Value = Math.Ceiling(MCa).ToString("F0");
+            _grid[ch, (int)GridFitFactorEnum.Mask].Value = Math.Ceiling(MCa).ToString("F0");
 
             switch (ch)
             {
                 case 0:
                     if (ansDouble < 1)
                     {
-                        _grid[ch, 2].Value = FitFactors.NormalFormat(ansDouble, checkBox5.Checked);
+                        _grid[ch, (int)GridFitFactorEnum.FitFactor].Value = FitFactors.NormalFormat(ansDouble, checkBox5.Checked);
                     }
                     else
                     {
-                        _grid[ch, 2].Value = FitFactors.NormalFormat(ansDouble, checkBox5.Checked);
+                        _grid[ch, (int)GridFitFactorEnum.FitFactor].Value = FitFactors.NormalFormat(ansDouble, checkBox5.Checked);
                     }
 
                     // Values above FitFactors.Infinity, and N95 values above 200, are parsed from
@@ -1904,11 +1904,11 @@ namespace MaskFit02
                 case 1:
                     if (ansDouble < 1)
                     {
-                        _grid[ch, 2].Value = FitFactors.NormalFormat(ansDouble, checkBox6.Checked);
+                        _grid[ch, (int)GridFitFactorEnum.FitFactor].Value = FitFactors.NormalFormat(ansDouble, checkBox6.Checked);
                     }
                     else
                     {
-                        _grid[ch, 2].Value = FitFactors.NormalFormat(ansDouble, checkBox6.Checked);
+                        _grid[ch, (int)GridFitFactorEnum.FitFactor].Value = FitFactors.NormalFormat(ansDouble, checkBox6.Checked);
                     }
                     if (ansDouble > FitFactors.Infinity)
                     {
@@ -1929,11 +1929,11 @@ namespace MaskFit02
                 case 2:
                     if (ansDouble < 1)
                     {
-                        _grid[ch, 2].Value = FitFactors.NormalFormat(ansDouble, checkBox7.Checked);
+                        _grid[ch, (int)GridFitFactorEnum.FitFactor].Value = FitFactors.NormalFormat(ansDouble, checkBox7.Checked);
                     }
                     else
                     {
-                        _grid[ch, 2].Value = FitFactors.NormalFormat(ansDouble, checkBox7.Checked);
+                        _grid[ch, (int)GridFitFactorEnum.FitFactor].Value = FitFactors.NormalFormat(ansDouble, checkBox7.Checked);
                     }
                     if (ansDouble > FitFactors.Infinity)
                     {
@@ -1954,11 +1954,11 @@ namespace MaskFit02
                 case 3:
                     if (ansDouble < 1)
                     {
-                        _grid[ch, 2].Value = FitFactors.NormalFormat(ansDouble, checkBox8.Checked);
+                        _grid[ch, (int)GridFitFactorEnum.FitFactor].Value = FitFactors.NormalFormat(ansDouble, checkBox8.Checked);
                     }
                     else
                     {
-                        _grid[ch, 2].Value = FitFactors.NormalFormat(ansDouble, checkBox8.Checked);
+                        _grid[ch, (int)GridFitFactorEnum.FitFactor].Value = FitFactors.NormalFormat(ansDouble, checkBox8.Checked);
                     }
                     if (ansDouble > FitFactors.Infinity)
                     {
@@ -2009,8 +2009,8 @@ namespace MaskFit02
                     CommTCP.TcpErrOccurrFlag[cntUnit] = false;
                     string strErr = MaskFit02.Properties.Resources._Common_TCP_Error;
                     DataGridView _grid = Grid[(int)GridEnum.FitFactor];
-                    _grid[cntUnit, 3].Value = strErr;
-                    _grid[cntUnit, 3].Style.ForeColor = Color.Red;
+                    _grid[cntUnit, (int)GridFitFactorEnum.ErrStatus].Value = strErr;
+                    _grid[cntUnit, (int)GridFitFactorEnum.ErrStatus].Style.ForeColor = Color.Red;
 
                     ListCheckExecuteChk[cntUnit].Enabled = true;
                     CommServer.UnitInfo[cntUnit].MeasuringFlag = false;
@@ -2272,8 +2272,8 @@ namespace MaskFit02
                     CommServer.UnitInfo[ch].MiddleStopOrFailFlag = true;
                     string strErr = MaskFit02.Properties.Resources._Common_Error_Stop1;
                     DataGridView _grid = Grid[(int)GridEnum.FitFactor];
-                    _grid[ch, 3].Value = strErr;
-                    _grid[ch, 3].Style.ForeColor = Color.Red;
+                    _grid[ch, (int)GridFitFactorEnum.ErrStatus].Value = strErr;
+                    _grid[ch, (int)GridFitFactorEnum.ErrStatus].Style.ForeColor = Color.Red;
                 }
 
                 return false;
