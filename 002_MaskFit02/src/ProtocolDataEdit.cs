@@ -535,13 +535,13 @@ namespace MaskFit02
             groupBox6.Text = Properties.Resources.ProtocolDataEdit_Groupbox_Oth;
             checkBox2.Text = Properties.Resources.ProtocolDataEdit_Width_2_Ambient_Sample;
             checkBox1.Text = Properties.Resources.ProtocolDataEdit_TerminateFitTestFail;
-            // LangKind 5, 6 and 7 each get their own fonts below; other values keep the designer
+            // The Chinese and Korean settings each get their own fonts below; other values keep the designer
             // fonts.
-            if (Msr.Setting.LangKind == 5)
+            if (Msr.Setting.LangKind == Language.SCHINESE)
             {
                 checkBox1.Font = new Font("SimSun", 9.0f, FontStyle.Regular);
             }
-            else if (Msr.Setting.LangKind == 6)
+            else if (Msr.Setting.LangKind == Language.TCHINESE)
             {
                 checkBox1.Font = new Font("PMingLiU", 9.0f, FontStyle.Regular);
             }
@@ -560,7 +560,7 @@ namespace MaskFit02
             }
 
             // 言語による字体調整
-            if (Msr.Setting.LangKind == 7)
+            if (Msr.Setting.LangKind == Language.KorVersion)
             {
                 textBox1.Font = new Font("맑은 고딕", 9.0f, FontStyle.Regular);  // Protocol Name
                 textBox2.Font = new Font("맑은 고딕", 9.0f, FontStyle.Bold);  // Mask Purge Time
@@ -603,7 +603,7 @@ namespace MaskFit02
                 this.label1.Text = Properties.Resources.MSG_ProtocolDataEdit_Title2;
             }
             // 言語タイトルの初期化
-            if (Msr.Setting.LangKind == 7)
+            if (Msr.Setting.LangKind == Language.KorVersion)
             {
                 this.label1.Font = new Font("MS UI Gothic", 14.0f, this.label1.Font.Style);
             }
