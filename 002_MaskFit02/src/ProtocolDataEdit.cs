@@ -319,14 +319,14 @@ namespace MaskFit02
 
             for (int i = 0; i < 12; i++)
             {
-                string str = ExerciseName[i];
-                int num = MaskSampleTime[i];
-                if (string.IsNullOrEmpty(str) || num < 0)
+                string name = ExerciseName[i];
+                int sample = MaskSampleTime[i];
+                if (string.IsNullOrEmpty(name) || sample < 0)
                 {
                     sampleTimes[i] = 0;
                     continue;
                 }
-                sampleTimes[i] = num;
+                sampleTimes[i] = sample;
             }
 
             LocalProtocolData.Exercise1 = ExerciseName[0];
@@ -737,40 +737,40 @@ namespace MaskFit02
                 }
 
                 string exerciseName = ExerciseName[i];
-                string name = "";
+                string nextName = "";
                 // The next row decides whether this row is the last exercise. Row 11 has no next
-                // row, so its name stays "" and it counts as last.
+                // row, so nextName stays "" and it counts as last.
                 if (i != 11)
                 {
-                    name = ExerciseName[i + 1];
+                    nextName = ExerciseName[i + 1];
                 }
                 if (string.IsNullOrEmpty(exerciseName) == false)
                 {
                     _grid[(int)DataGridlawItemEnum.ExeClude, i].Value = ExcludeChk[i];
                     _grid[(int)DataGridlawItemEnum.ExerciseName, i].Value = ExerciseName[i];
                     _grid[(int)DataGridlawItemEnum.SampleTime, i].Value = MaskSampleTime[i].ToString("F0");
-                    int num = 0;
-                    if (name == "")
+                    int total = 0;
+                    if (nextName == "")
                     {
                         // Only the last exercise of an Algorithm 1 protocol is computed with Flg
                         // true.
                         if (LocalProtocolData.Algorithm == 1)
                         {
-                            num = LawDataListTotalTimeCalc(i, true);
+                            total = LawDataListTotalTimeCalc(i, true);
                         }
                         else
                         {
-                            num = LawDataListTotalTimeCalc(i, false);
+                            total = LawDataListTotalTimeCalc(i, false);
                         }
                     }
                     else
                     {
 
-                        num = LawDataListTotalTimeCalc(i, false);
+                        total = LawDataListTotalTimeCalc(i, false);
                     }
-                    _grid[(int)DataGridlawItemEnum.TotalTime, i].Value = num.ToString("F0");
+                    _grid[(int)DataGridlawItemEnum.TotalTime, i].Value = total.ToString("F0");
                     // Appends one entry per row, with -1 for an empty row.
-                    TotalTime.Add(num);
+                    TotalTime.Add(total);
                 }
                 else
                 {
@@ -809,31 +809,31 @@ namespace MaskFit02
 
                 _grid[(int)DataGridlawItemEnum.ExeClude, i].Value = ExcludeChk[i];
                 _grid[(int)DataGridlawItemEnum.ExerciseName, i].Value = ExerciseName[i];
-                int num = MaskSampleTime[i];
+                int sample = MaskSampleTime[i];
                 // A negative sample time means none was entered, so both time cells show blank.
-                if (num >= 0)
+                if (sample >= 0)
                 {
-                    _grid[(int)DataGridlawItemEnum.SampleTime, i].Value = num.ToString("F0");
-                    int num2 = 0;
+                    _grid[(int)DataGridlawItemEnum.SampleTime, i].Value = sample.ToString("F0");
+                    int total = 0;
                     // This is the same last-row rule as in InitLawDataDisp, but here the last row
                     // is ExerciseVol - 1.
                     if (i == ExerciseVol - 1)
                     {
                         if (LocalProtocolData.Algorithm == 1)
                         {
-                            num2 = LawDataListTotalTimeCalc(i, true);
+                            total = LawDataListTotalTimeCalc(i, true);
                         }
                         else
                         {
-                            num2 = LawDataListTotalTimeCalc(i, false);
+                            total = LawDataListTotalTimeCalc(i, false);
                         }
                     }
                     else
                     {
-                        num2 = LawDataListTotalTimeCalc(i, false);
+                        total = LawDataListTotalTimeCalc(i, false);
                     }
-                    _grid[(int)DataGridlawItemEnum.TotalTime, i].Value = num2.ToString("F0");
-                    TotalTime[i] = num2;
+                    _grid[(int)DataGridlawItemEnum.TotalTime, i].Value = total.ToString("F0");
+                    TotalTime[i] = total;
                 }
                 else
                 {
@@ -884,28 +884,28 @@ namespace MaskFit02
             // Sums only the leading ExerciseVol rows.
             for (int i = 0; i < ExerciseVol; i++)
             {
-                int num = 0;
+                int rowTotal = 0;
                 if (i == ExerciseVol - 1)
                 {
                     if (LocalProtocolData.Algorithm == 1)
                     {
-                        num = LawDataListTotalTimeCalc(i, true);
+                        rowTotal = LawDataListTotalTimeCalc(i, true);
                     }
                     else
                     {
-                        num = LawDataListTotalTimeCalc(i, false);
+                        rowTotal = LawDataListTotalTimeCalc(i, false);
                     }
                 }
                 else
                 {
-                    num = LawDataListTotalTimeCalc(i, false);
+                    rowTotal = LawDataListTotalTimeCalc(i, false);
                 }
                 // A negative row time is left out of the sum.
-                if (num < 0)
+                if (rowTotal < 0)
                 {
                     continue;
                 }
-                Total += num;
+                Total += rowTotal;
             }
             return Total;
         }
@@ -938,12 +938,12 @@ namespace MaskFit02
             // message text.
             if (!f || val < 11 || val > 25)
             {
-                string str = string.Format(
+                string message = string.Format(
                     Properties.Resources.MSG_MaskPurgeTime,
                     11,
                     25);
                 MessageBox.Show(
-                    str,
+                    message,
                     this.Text,
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Hand);
@@ -954,12 +954,12 @@ namespace MaskFit02
             // Ambient sample must be 5 to 99. The box takes at most 2 characters (MaxLength).
             if (!f2 || val < 5 || val > 99)
             {
-                string str2 = string.Format(
+                string message = string.Format(
                     Properties.Resources.MSG_AmbientSampleTime,
                     5,
                     99);
                 MessageBox.Show(
-                    str2,
+                    message,
                     this.Text,
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Hand);
@@ -970,12 +970,12 @@ namespace MaskFit02
             // Ambient purge must be 4 to 25.
             if (!f3 || val < 4 || val > 25)
             {
-                string str3 = string.Format(
+                string message = string.Format(
                     Properties.Resources.MSG_AmbientPurge,
                     4,
                     25);
                 MessageBox.Show(
-                    str3,
+                    message,
                     this.Text,
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Hand);
@@ -1150,18 +1150,18 @@ namespace MaskFit02
                     {
                         // The committed Exclude value is copied into the list before the totals
                         // are recomputed.
-                        var exe = (bool)_grid[e.ColumnIndex, e.RowIndex].Value;
-                        ExcludeChk[e.RowIndex] = exe;
+                        var exclude = (bool)_grid[e.ColumnIndex, e.RowIndex].Value;
+                        ExcludeChk[e.RowIndex] = exclude;
                         TotalTimeDispRefresh(dataGridView1);
                     }
                     break;
                 case (int)DataGridlawItemEnum.ExerciseName:
                     {
-                        var exe = (string)_grid[(int)DataGridlawItemEnum.ExerciseName, e.RowIndex].Value;
+                        var name = (string)_grid[(int)DataGridlawItemEnum.ExerciseName, e.RowIndex].Value;
                         // Clearing a name deletes the row. All four lists drop that index and get
                         // a blank entry at the end, so they stay at 12 entries and the rows below
                         // move up one.
-                        if (string.IsNullOrEmpty(exe))
+                        if (string.IsNullOrEmpty(name))
                         {
                             ExerciseName.RemoveAt(e.RowIndex);
                             ExcludeChk.RemoveAt(e.RowIndex);
@@ -1180,7 +1180,7 @@ namespace MaskFit02
                         }
                         else
                         {
-                            ExerciseName[e.RowIndex] = exe;
+                            ExerciseName[e.RowIndex] = name;
                         }
                         // Re-locks the rows after the first blank one.
                         BackColorConvMagic1(dataGridView1);
@@ -1188,9 +1188,9 @@ namespace MaskFit02
                     break;
                 case (int)DataGridlawItemEnum.SampleTime:
                     {
-                        var val = (string)_grid[e.ColumnIndex, e.RowIndex].Value;
+                        var text = (string)_grid[e.ColumnIndex, e.RowIndex].Value;
                         // An empty sample time is stored as -1.
-                        if (string.IsNullOrEmpty(val))
+                        if (string.IsNullOrEmpty(text))
                         {
                             MaskSampleTime[e.RowIndex] = -1;
                             _grid[(int)DataGridlawItemEnum.SampleTime, e.RowIndex].Value = "";
@@ -1199,14 +1199,14 @@ namespace MaskFit02
                         }
                         else
                         {
-                            int val2;
-                            bool num = int.TryParse(val, out val2);
+                            int sample;
+                            bool num = int.TryParse(text, out sample);
                             if (!num)
                             {
-                                string str = Properties.Resources.MSG_InputWarning +
+                                string message = Properties.Resources.MSG_InputWarning +
                                     " Sample Time No." + (e.RowIndex + 1).ToString();
                                 MessageBox.Show(
-                                    str,
+                                    message,
                                     this.Text,
                                     MessageBoxButtons.OK,
                                     MessageBoxIcon.Hand);
@@ -1217,7 +1217,7 @@ namespace MaskFit02
                             }
                             else
                             {
-                                MaskSampleTime[e.RowIndex] = val2;
+                                MaskSampleTime[e.RowIndex] = sample;
                                 // A newly named row just below the filled ones joins them before
                                 // the totals are redrawn.
                                 ExerciseVol = GetLineVol(dataGridView1);
