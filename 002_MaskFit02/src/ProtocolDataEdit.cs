@@ -299,8 +299,7 @@ namespace MaskFit02
             {
                 // A row without a name gets sample time -1 and no exclusion, whatever was stored,
                 // so every empty row carries the blank marker.
-                string str = ExerciseName[i];
-                if (string.IsNullOrEmpty(str))
+                if (string.IsNullOrEmpty(ExerciseName[i]))
                 {
                     MaskSampleTime[i] = -1;
                     ExcludeChk[i] = false;
@@ -933,10 +932,9 @@ namespace MaskFit02
             }
 
             int val;
-            bool f = int.TryParse(textBox2.Text, out val);
             // Mask purge must parse as an integer from 11 to 25. The same limits are put into the
             // message text.
-            if (!f || val < 11 || val > 25)
+            if (!int.TryParse(textBox2.Text, out val) || val < 11 || val > 25)
             {
                 string message = string.Format(
                     Properties.Resources.MSG_MaskPurgeTime,
@@ -950,9 +948,8 @@ namespace MaskFit02
                 return false;
             }
 
-            bool f2 = int.TryParse(textBox3.Text, out val);
             // Ambient sample must be 5 to 99. The box takes at most 2 characters (MaxLength).
-            if (!f2 || val < 5 || val > 99)
+            if (!int.TryParse(textBox3.Text, out val) || val < 5 || val > 99)
             {
                 string message = string.Format(
                     Properties.Resources.MSG_AmbientSampleTime,
@@ -966,9 +963,8 @@ namespace MaskFit02
                 return false;
             }
 
-            bool f3 = int.TryParse(textBox4.Text, out val);
             // Ambient purge must be 4 to 25.
-            if (!f3 || val < 4 || val > 25)
+            if (!int.TryParse(textBox4.Text, out val) || val < 4 || val > 25)
             {
                 string message = string.Format(
                     Properties.Resources.MSG_AmbientPurge,
@@ -999,8 +995,7 @@ namespace MaskFit02
                     return false;
                 }
 
-                bool f4 = int.TryParse(SampleTime, out val);
-                if (!f4)
+                if (!int.TryParse(SampleTime, out val))
                 {
                     MessageBox.Show(
                         (i + 1).ToString() + Properties.Resources.MSG_InputNumber,
@@ -1200,8 +1195,7 @@ namespace MaskFit02
                         else
                         {
                             int sample;
-                            bool num = int.TryParse(text, out sample);
-                            if (!num)
+                            if (!int.TryParse(text, out sample))
                             {
                                 string message = Properties.Resources.MSG_InputWarning +
                                     " Sample Time No." + (e.RowIndex + 1).ToString();
@@ -1286,11 +1280,9 @@ namespace MaskFit02
             int result = 12;
             for (int i = 0; i < 12; i++)
             {
-                string str = ExerciseName[i];
-                int num = MaskSampleTime[i];
                 // A row counts as blank only when both name and time are missing. A name without a
                 // time, or a time without a name, still counts as filled.
-                if (string.IsNullOrEmpty(str) && num < 0)
+                if (string.IsNullOrEmpty(ExerciseName[i]) && MaskSampleTime[i] < 0)
                 {
                     result = i;
                     break;
@@ -1368,8 +1360,7 @@ namespace MaskFit02
             }
 
             int val;
-            bool f = int.TryParse(_textBox.Text, out val);
-            if (f == false)
+            if (int.TryParse(_textBox.Text, out val) == false)
             {
                 MessageBox.Show(
                     Properties.Resources.MSG_InputWarning,
