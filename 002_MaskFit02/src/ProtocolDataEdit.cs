@@ -701,7 +701,7 @@ namespace MaskFit02
             textBox4.Text = LocalProtocolData.AmbientPurge.ToString("F0");
             // Only Algorithm 1 checks the box; any other value leaves it clear. Setting Checked
             // here raises checkBox_CheckedChanged, which returns because loading has not finished.
-            checkBox2.Checked = (LocalProtocolData.Algorithm == 1 ? true : false);
+            checkBox2.Checked = LocalProtocolData.Algorithm == 1;
             checkBox1.Checked = LocalProtocolData.EndOnExFitFactorFail;
             // NumericUpDown throws if Period is outside its Minimum and Maximum, 1 to 99.
             numericUpDown1.Value = LocalProtocolData.Period;
