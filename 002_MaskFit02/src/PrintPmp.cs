@@ -2013,7 +2013,7 @@ namespace MaskFit02
             String str2 = "";
             // LangKind 4 to 7 put the last name first; all other values put the first name first.
             // The cards follow the same rule.
-            if (Msr.Setting.LangKind == 4 || Msr.Setting.LangKind == 5 || Msr.Setting.LangKind == 6 || Msr.Setting.LangKind == 7)
+            if (Msr.Setting.LangKind == Language.Japanese || Msr.Setting.LangKind == Language.SCHINESE || Msr.Setting.LangKind == Language.TCHINESE || Msr.Setting.LangKind == Language.KorVersion)
             {
                 str2 = Msr.DbClone.FitTest_Data[PrtItemNo].LastName;
                 str2 = str2 + " ";
@@ -2285,7 +2285,7 @@ namespace MaskFit02
 
             string _str = "";
             string _str2 = "";
-            if (Msr.Setting.LangKind == 4 || Msr.Setting.LangKind == 5 || Msr.Setting.LangKind == 6 || Msr.Setting.LangKind == 7)
+            if (Msr.Setting.LangKind == Language.Japanese || Msr.Setting.LangKind == Language.SCHINESE || Msr.Setting.LangKind == Language.TCHINESE || Msr.Setting.LangKind == Language.KorVersion)
             {
                 _str = Msr.DbClone.FitTest_Data[PrtItemNo].LastName;
                 _str = _str + " ";
@@ -2324,7 +2324,7 @@ namespace MaskFit02
             Tmp24.StringLengthLimit = 27;
             // Shrinking applies only for LangKind 4 to 7. Other languages keep 10pt and the limit
             // of 27 whatever the length. 18 bytes means 9 characters or more.
-            if (Msr.Setting.LangKind == 4 || Msr.Setting.LangKind == 6 || Msr.Setting.LangKind == 5 || Msr.Setting.LangKind == 7)
+            if (Msr.Setting.LangKind == Language.Japanese || Msr.Setting.LangKind == Language.TCHINESE || Msr.Setting.LangKind == Language.SCHINESE || Msr.Setting.LangKind == Language.KorVersion)
             {
                 //1行の文字数が18Byte以上かどうか
                 if (StrLength(wk) >= 18)
@@ -2348,7 +2348,7 @@ namespace MaskFit02
             {
                 Tmp24.PrintStr = wk;
             }
-            if (Msr.Setting.LangKind == 4 || Msr.Setting.LangKind == 6 || Msr.Setting.LangKind == 5 || Msr.Setting.LangKind == 7)
+            if (Msr.Setting.LangKind == Language.Japanese || Msr.Setting.LangKind == Language.TCHINESE || Msr.Setting.LangKind == Language.SCHINESE || Msr.Setting.LangKind == Language.KorVersion)
             {
                 if (StrLength(wk) >= 18)
                 {
@@ -2374,7 +2374,7 @@ namespace MaskFit02
             Tmp25 = Msr.ObjectCopy(printstruct);
             string wk1 = Msr.DbClone.FitTest_Data[PrtItemNo].MaskStyle;
             Tmp25.StringLengthLimit = 27;
-            if (Msr.Setting.LangKind == 4 || Msr.Setting.LangKind == 6 || Msr.Setting.LangKind == 5 || Msr.Setting.LangKind == 7)
+            if (Msr.Setting.LangKind == Language.Japanese || Msr.Setting.LangKind == Language.TCHINESE || Msr.Setting.LangKind == Language.SCHINESE || Msr.Setting.LangKind == Language.KorVersion)
             {
                 //1行の文字数が18Byte以上かどうか
                 if (StrLength(wk1) >= 18)
@@ -2396,7 +2396,7 @@ namespace MaskFit02
             {
                 Tmp25.PrintStr = wk1;
             }
-            if (Msr.Setting.LangKind == 4 || Msr.Setting.LangKind == 6 || Msr.Setting.LangKind == 5 || Msr.Setting.LangKind == 7)
+            if (Msr.Setting.LangKind == Language.Japanese || Msr.Setting.LangKind == Language.TCHINESE || Msr.Setting.LangKind == Language.SCHINESE || Msr.Setting.LangKind == Language.KorVersion)
             {
                 if (StrLength(wk1) >= 18)
                 {
@@ -2583,7 +2583,7 @@ namespace MaskFit02
             string _str = "";
             string _str2 = "";
             
-            if (Msr.Setting.LangKind == 4 || Msr.Setting.LangKind == 5 || Msr.Setting.LangKind == 6 || Msr.Setting.LangKind == 7)
+            if (Msr.Setting.LangKind == Language.Japanese || Msr.Setting.LangKind == Language.SCHINESE || Msr.Setting.LangKind == Language.TCHINESE || Msr.Setting.LangKind == Language.KorVersion)
             {
                 _str = Msr.DbClone.FitTest_Data[PrtItemNo[0]].LastName;
                 _str = _str + " ";
@@ -3311,7 +3311,7 @@ namespace MaskFit02
                     String F_MiddleName = "";
                     // With LangKind 4 the fit test's middle name is ignored, so only people whose
                     // People middle name is empty can match.
-                    if (Msr.Setting.LangKind == 4)
+                    if (Msr.Setting.LangKind == Language.Japanese)
                     {
                         F_MiddleName = "";
                     }
