@@ -55,10 +55,7 @@ namespace MaskFit02
         /// <param name="ParentFormWindowState"></param>
         public static void Preview(bool Flg, int PrinterSele, FormWindowState ParentFormWindowState)
         {
-            // The flag is copied as it stands, and both entry points pass their arguments on
-            // unchanged.
-            bool wFlg = Flg;
-            PrintPagePreview(wFlg, PrinterSele, ParentFormWindowState);
+            PrintPagePreview(Flg, PrinterSele, ParentFormWindowState);
         }
         /// <summary>
         /// プリント
@@ -67,8 +64,7 @@ namespace MaskFit02
         /// <param name="PrinterSele"></param>
         public static void Print(bool Flg, int PrinterSele)
         {
-            bool wFlg = Flg;
-            PrintPage(wFlg, PrinterSele);
+            PrintPage(Flg, PrinterSele);
         }
         /// <summary>
         /// プリント初期処理。

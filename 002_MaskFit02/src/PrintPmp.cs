@@ -1090,12 +1090,9 @@ namespace MaskFit02
                     PrintStruct Tmp2 = new PrintStruct();
                     Tmp2 = Msr.ObjectCopy(printstruct);
 
-                    String str = Msr.DbClone.Daily_Data[idx].Date;
                     // The date is stored as text and reformatted by MakeDateStrFromStr for
                     // printing.
-                    String str1 = Msr.MakeDateStrFromStr(str);
-
-                    Tmp2.PrintStr = str1;
+                    Tmp2.PrintStr = Msr.MakeDateStrFromStr(Msr.DbClone.Daily_Data[idx].Date);
                     Tmp2.PosX = 58;
                     PrtList.Add(Tmp2);
                     
@@ -1118,7 +1115,7 @@ namespace MaskFit02
                     Tmp4 = Msr.ObjectCopy(printstruct);
                     // Both branches format with F0, so values under 1 print as "0" or "1" (0.6
                     // prints "1"). They are placed at X 121 instead of 123.
-                    if (Msr.DbClone.Daily_Data[idx].Zero < (double)1)
+                    if (Msr.DbClone.Daily_Data[idx].Zero < 1)
                     {
                         Tmp4.PrintStr = Msr.DbClone.Daily_Data[idx].Zero.ToString("F0");
                         Tmp4.PosX = 121;
@@ -1138,7 +1135,7 @@ namespace MaskFit02
                     Tmp5 = Msr.ObjectCopy(printstruct);
                     // Only values below 1 go through DetailedFormat, which starts at X 148 instead
                     // of 156.
-                    if (Msr.DbClone.Daily_Data[idx].MaximumFitFactor < (double)1)
+                    if (Msr.DbClone.Daily_Data[idx].MaximumFitFactor < 1)
                     {
                         Tmp5.PrintStr = FitFactors.DetailedFormat(Msr.DbClone.Daily_Data[idx].MaximumFitFactor, Msr.DbClone.Daily_Data[idx].N95Compliant, false);
                         Tmp5.PosX = 148;
@@ -1455,14 +1452,9 @@ namespace MaskFit02
             PrintStruct Tmp5 = new PrintStruct();
             Tmp5 = Msr.ObjectCopy(printstruct);
 
-            String str1 = Msr.DbClone.FitTest_Data[PrtItemNo].TestDate;
-            String str1w = Msr.MakeDateStrFromStr(str1);
-            String str2 = Msr.DbClone.FitTest_Data[PrtItemNo].TestTime;
             // Date and time are joined by one space. A null TestTime concatenates as empty and
             // leaves only the trailing space.
-            String str3 = str1w + " " + str2;
-
-            Tmp5.PrintStr = str3;
+            Tmp5.PrintStr = Msr.MakeDateStrFromStr(Msr.DbClone.FitTest_Data[PrtItemNo].TestDate) + " " + Msr.DbClone.FitTest_Data[PrtItemNo].TestTime;
             Tmp5.PosY = 71;
             PrtList.Add(Tmp5);
 
@@ -1472,10 +1464,7 @@ namespace MaskFit02
             PrintStruct Tmp6 = new PrintStruct();
             Tmp6 = Msr.ObjectCopy(printstruct);
 
-            String str4 = Msr.DbClone.FitTest_Data[PrtItemNo].DueDate;
-            String str4w = Msr.MakeDateStrFromStr(str4);            
-
-            Tmp6.PrintStr = str4w;
+            Tmp6.PrintStr = Msr.MakeDateStrFromStr(Msr.DbClone.FitTest_Data[PrtItemNo].DueDate);
             Tmp6.PosY = 75;
             PrtList.Add(Tmp6);
 
@@ -2430,9 +2419,7 @@ namespace MaskFit02
             //TestDate
             PrintStruct Tmp27 = new PrintStruct();
             Tmp27 = Msr.ObjectCopy(printstruct);
-            String str1 = Msr.DbClone.FitTest_Data[PrtItemNo].TestDate;
-            String str1w = Msr.MakeDateStrFromStr(str1);
-            Tmp27.PrintStr = str1w;
+            Tmp27.PrintStr = Msr.MakeDateStrFromStr(Msr.DbClone.FitTest_Data[PrtItemNo].TestDate);
             Tmp27.FontSize = 10;
             Tmp27.PosY += 8;
             PrtList.Add(Tmp27);
@@ -2440,9 +2427,7 @@ namespace MaskFit02
             //DueDate
             PrintStruct Tmp28 = new PrintStruct();
             Tmp28 = Msr.ObjectCopy(printstruct);
-            String str2 = Msr.DbClone.FitTest_Data[PrtItemNo].DueDate;
-            String str2w = Msr.MakeDateStrFromStr(str2);
-            Tmp28.PrintStr = str2w;
+            Tmp28.PrintStr = Msr.MakeDateStrFromStr(Msr.DbClone.FitTest_Data[PrtItemNo].DueDate);
             Tmp28.FontSize = 10;
             Tmp28.PosY += 12;
             PrtList.Add(Tmp28);
@@ -2997,9 +2982,7 @@ namespace MaskFit02
         /// </summary>
         private static int StrLength(String Str)
         {
-            string sEncoding = "UNICODE";
-            int ByteCount = Encoding.GetEncoding(sEncoding).GetByteCount(Str);
-            return ByteCount;
+            return Encoding.GetEncoding("UNICODE").GetByteCount(Str);
         }
 
         //------------------------------------------
@@ -3256,10 +3239,7 @@ namespace MaskFit02
                     PrintStruct Tmp6 = new PrintStruct();
                     Tmp6 = Msr.ObjectCopy(printstruct);
 
-                    String str2 = Msr.DbClone.FitTest_Data[idx].DueDate;
-                    String str3 = Msr.MakeDateStrFromStr(str2);
-
-                    Tmp6.PrintStr = str3;
+                    Tmp6.PrintStr = Msr.MakeDateStrFromStr(Msr.DbClone.FitTest_Data[idx].DueDate);
                     Tmp6.PosX = 163;
                     PrtList.Add(Tmp6);
 
