@@ -50,21 +50,21 @@ namespace MaskFit02
         /// <summary>
         /// プレヴュー
         /// </summary>
-        /// <param name="Flg"></param>
+        /// <param name="CopyFlg"></param>
         /// <param name="PrinterSele"></param>
         /// <param name="ParentFormWindowState"></param>
-        public static void Preview(bool Flg, int PrinterSele, FormWindowState ParentFormWindowState)
+        public static void Preview(bool CopyFlg, int PrinterSele, FormWindowState ParentFormWindowState)
         {
-            PrintPagePreview(Flg, PrinterSele, ParentFormWindowState);
+            PrintPagePreview(CopyFlg, PrinterSele, ParentFormWindowState);
         }
         /// <summary>
         /// プリント
         /// </summary>
-        /// <param name="Flg"></param>
+        /// <param name="CopyFlg"></param>
         /// <param name="PrinterSele"></param>
-        public static void Print(bool Flg, int PrinterSele)
+        public static void Print(bool CopyFlg, int PrinterSele)
         {
-            PrintPage(Flg, PrinterSele);
+            PrintPage(CopyFlg, PrinterSele);
         }
         /// <summary>
         /// プリント初期処理。

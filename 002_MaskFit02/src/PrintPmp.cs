@@ -67,10 +67,10 @@ namespace MaskFit02
         //------------------------------------------
         //プリント設定とデータ作成
         //------------------------------------------
-        public static bool PrintPageDataCreate(int TabNo, List<int> ItemList,bool Flg)
+        public static bool PrintPageDataCreate(int TabNo, List<int> ItemList,bool GroupFlg)
         {
             // TabNo runs 0 to 4. Any other value returns false and leaves PrtList as it was. Of
-            // the fit test paths, only the card path reads Flg.
+            // the fit test paths, only the card path reads GroupFlg.
             bool b=false;
             switch (TabNo)
             {
@@ -103,11 +103,11 @@ namespace MaskFit02
                     // Every style other than Test_Report prints cards.
                     if (Msr.PrintStyleKind == PrintStyleKindEnum.Test_Report)
                     {                        
-                        b = Fit_TestCreate_TestReport(ItemList,Flg );
+                        b = Fit_TestCreate_TestReport(ItemList,GroupFlg );
                     }
                     else
                     {                        
-                        b = Fit_TestCreate_TestCard(ItemList, Flg);
+                        b = Fit_TestCreate_TestCard(ItemList, GroupFlg);
                     }
                     break;
 
@@ -483,32 +483,32 @@ namespace MaskFit02
                 // shared template to TextAlign 0.
                 printstruct.TextAlign = 1;
 
-                String str1 = Msr.DbClone.Respirator_Data[idx].Description;
+                String Description = Msr.DbClone.Respirator_Data[idx].Description;
                 int PosChar = 15;
-                string spc1, spc2;
+                string Line1, Line2;
 
                 // Descriptions longer than 15 characters (characters, not bytes) are split over
                 // two lines: the first at PosY - 1 and the rest at PosY + 2, both inside the
                 // 7-unit row. A 20-character description prints 15 characters, then 5. Nothing is
                 // cut, so a very long remainder stays on the second line. A null or empty
                 // description prints nothing.
-                if(!string.IsNullOrEmpty(str1))
+                if(!string.IsNullOrEmpty(Description))
                 {
-                    if(str1.Length > PosChar)
+                    if(Description.Length > PosChar)
                     {
-                        spc1 = str1.Substring(0, PosChar);
-                        spc2 = str1.Substring(PosChar, str1.Length - PosChar);
+                        Line1 = Description.Substring(0, PosChar);
+                        Line2 = Description.Substring(PosChar, Description.Length - PosChar);
 
                         PrintStruct Tmp1 = new PrintStruct();
                         Tmp1 = Msr.ObjectCopy(printstruct);
-                        Tmp1.PrintStr = spc1;
+                        Tmp1.PrintStr = Line1;
                         Tmp1.PosX = 30;
                         Tmp1.PosY -= 1;
                         PrtList.Add(Tmp1);
 
                         Tmp1 = new PrintStruct();
                         Tmp1 = Msr.ObjectCopy(printstruct);
-                        Tmp1.PrintStr = spc2;
+                        Tmp1.PrintStr = Line2;
                         Tmp1.PosX = 30;
                         Tmp1.PosY += 2;
                         PrtList.Add(Tmp1);
@@ -517,7 +517,7 @@ namespace MaskFit02
                     {
                         PrintStruct Tmp1 = new PrintStruct();
                         Tmp1 = Msr.ObjectCopy(printstruct);
-                        Tmp1.PrintStr = str1;
+                        Tmp1.PrintStr = Description;
                         Tmp1.PosX = 30;
                         PrtList.Add(Tmp1);
                     }
@@ -1168,7 +1168,7 @@ namespace MaskFit02
         //------------------------------------------
         //FITTEST TEST Report
         //------------------------------------------
-        public static bool Fit_TestCreate_TestReport(List<int> ItemList, bool Flg)
+        public static bool Fit_TestCreate_TestReport(List<int> ItemList, bool GroupFlg)
         {
             //初期化
             PrtList.Clear();
@@ -1534,15 +1534,15 @@ namespace MaskFit02
             //----------------------------------
             PrintStruct Tmp13 = new PrintStruct();
             Tmp13 = Msr.ObjectCopy(printstruct);
-            String str5 = Msr.DbClone.FitTest_Data[PrtItemNo].ProtocolName;            
+            String ProtocolName = Msr.DbClone.FitTest_Data[PrtItemNo].ProtocolName;            
                 Tmp13.StringLengthLimit = 50;
-            if (string.IsNullOrEmpty(str5))
+            if (string.IsNullOrEmpty(ProtocolName))
             {                
                 Tmp13.PrintStr = "";
             }
             else
             {
-                Tmp13.PrintStr = str5;
+                Tmp13.PrintStr = ProtocolName;
             }
             Tmp13.PosY = 86;
             PrtList.Add(Tmp13);
@@ -1764,32 +1764,32 @@ namespace MaskFit02
                 Tmp3 = Msr.ObjectCopy(printstruct);
 
                 
-                string _str3 = "";
+                string FFStr = "";
                 // An excluded row shows the Excl text and no pass letter, whatever fit factor is
                 // stored for it.
                 if (ListExcludeChk[cnt])
                 {
-                    _str3 = Properties.Resources.PrintPmp_Excl;
+                    FFStr = Properties.Resources.PrintPmp_Excl;
                 }
                 else
                 {
-                    double _df = ListFitFactor[cnt];
+                    double ff = ListFitFactor[cnt];
                     // Only values below 1 use DetailedFormat; the other two branches both call
                     // SimpleFormat. NaN fails every comparison and ends up in the last branch.
-                    if (_df >= 99999999.5)
+                    if (ff >= 99999999.5)
                     {
-                        _str3 = FitFactors.SimpleFormat(_df, Msr.DbClone.FitTest_Data[PrtItemNo].Class, false);
+                        FFStr = FitFactors.SimpleFormat(ff, Msr.DbClone.FitTest_Data[PrtItemNo].Class, false);
                     }
-                    else if (_df < 1)
+                    else if (ff < 1)
                     {
-                        _str3 = FitFactors.DetailedFormat(_df, Msr.DbClone.FitTest_Data[PrtItemNo].Class, false);
+                        FFStr = FitFactors.DetailedFormat(ff, Msr.DbClone.FitTest_Data[PrtItemNo].Class, false);
                     }
                     else
                     {
-                        _str3 = FitFactors.SimpleFormat(_df, Msr.DbClone.FitTest_Data[PrtItemNo].Class, false);
+                        FFStr = FitFactors.SimpleFormat(ff, Msr.DbClone.FitTest_Data[PrtItemNo].Class, false);
                     }
                 }
-                Tmp3.PrintStr = _str3;
+                Tmp3.PrintStr = FFStr;
                 Tmp3.TextAlign = 0;
                 Tmp3.PosX = 140;
                 PrtList.Add(Tmp3);
@@ -1845,23 +1845,23 @@ namespace MaskFit02
             PrintStruct Tmp6 = new PrintStruct();
             Tmp6 = Msr.ObjectCopy(printstruct);
             double ov = Msr.DbClone.FitTest_Data[PrtItemNo].OverallFitFactor;
-            String str1 = "";
+            String OverallStr = "";
 
             if (ov >= 99999999.5)
             {
-                str1 = Math.Truncate(99999999.5).ToString("F0") + "+";
-                str1 = FitFactors.SimpleFormat(ov, Msr.DbClone.FitTest_Data[PrtItemNo].Class, false);
+                OverallStr = Math.Truncate(99999999.5).ToString("F0") + "+";
+                OverallStr = FitFactors.SimpleFormat(ov, Msr.DbClone.FitTest_Data[PrtItemNo].Class, false);
             }
             else if (ov < 1)
             {
-                str1 = FitFactors.DetailedFormat(ov, Msr.DbClone.FitTest_Data[PrtItemNo].Class, false);
+                OverallStr = FitFactors.DetailedFormat(ov, Msr.DbClone.FitTest_Data[PrtItemNo].Class, false);
             }
             else
             {
-                str1 = FitFactors.SimpleFormat(ov, Msr.DbClone.FitTest_Data[PrtItemNo].Class, false);
+                OverallStr = FitFactors.SimpleFormat(ov, Msr.DbClone.FitTest_Data[PrtItemNo].Class, false);
             }
 
-            Tmp6.PrintStr = str1;
+            Tmp6.PrintStr = OverallStr;
             Tmp6.FontSize = 8;
             Tmp6.Bold = false;
             Tmp6.TextAlign = 0;
@@ -1999,23 +1999,23 @@ namespace MaskFit02
             PrintStruct Tmp34 = new PrintStruct();
             Tmp34 = Msr.ObjectCopy(printstruct);
 
-            String str2 = "";
+            String Name = "";
             // LangKind 4 to 7 put the last name first; all other values put the first name first.
             // The cards follow the same rule.
             if (Msr.Setting.LangKind == Language.Japanese || Msr.Setting.LangKind == Language.SCHINESE || Msr.Setting.LangKind == Language.TCHINESE || Msr.Setting.LangKind == Language.KorVersion)
             {
-                str2 = Msr.DbClone.FitTest_Data[PrtItemNo].LastName;
-                str2 = str2 + " ";
-                str2 = str2 + Msr.DbClone.FitTest_Data[PrtItemNo].FirstName;
+                Name = Msr.DbClone.FitTest_Data[PrtItemNo].LastName;
+                Name = Name + " ";
+                Name = Name + Msr.DbClone.FitTest_Data[PrtItemNo].FirstName;
             }
             else
             {
-                str2 = Msr.DbClone.FitTest_Data[PrtItemNo].FirstName;
-                str2 = str2 + " ";
-                str2 = str2 + Msr.DbClone.FitTest_Data[PrtItemNo].LastName;
+                Name = Msr.DbClone.FitTest_Data[PrtItemNo].FirstName;
+                Name = Name + " ";
+                Name = Name + Msr.DbClone.FitTest_Data[PrtItemNo].LastName;
             }
 
-            Tmp34.PrintStr = str2;
+            Tmp34.PrintStr = Name;
 
             Tmp34.FontSize = 8;
             Tmp34.Bold = false;
@@ -2044,7 +2044,7 @@ namespace MaskFit02
         //------------------------------------------
         //FITTEST TEST Card
         //------------------------------------------
-        public static bool Fit_TestCreate_TestCard(List<int> ItemList, Boolean Flg)
+        public static bool Fit_TestCreate_TestCard(List<int> ItemList, Boolean GroupFlg)
         {
             //初期化
             PrtList.Clear();
@@ -2054,12 +2054,12 @@ namespace MaskFit02
             PrtItemCnt = 0;
 
 
-            // With Flg set, tests sharing a person and protocol go onto one card. Without it, each
+            // With GroupFlg set, tests sharing a person and protocol go onto one card. Without it, each
             // test gets its own card.
-            if (Flg)
+            if (GroupFlg)
             {
                 //ユーザー別グルーピング
-                List<int> Item = new List<int>();
+                List<int> Group = new List<int>();
                 // This branch empties the caller's ItemList; it holds no entries on return. Each
                 // pass removes at least ItemList[0], because that entry always matches its own
                 // key, so the loop ends.
@@ -2070,7 +2070,7 @@ namespace MaskFit02
                     String staffid = Msr.DbClone.FitTest_Data[ItemList[0]].IdNumber;
                     String ProtocolName = Msr.DbClone.FitTest_Data[ItemList[0]].ProtocolName;
 
-                    Item.Clear();
+                    Group.Clear();
                     for (int i = 0; i < ItemList.Count; i++)
                     {
                         // The key is first name, last name, ID and protocol name, compared exactly
@@ -2081,21 +2081,21 @@ namespace MaskFit02
                                 (Msr.DbClone.FitTest_Data[ItemList[i]].IdNumber == staffid) &&
                             (Msr.DbClone.FitTest_Data[ItemList[i]].ProtocolName == ProtocolName))
                         {
-                            Item.Add(ItemList[i]);
+                            Group.Add(ItemList[i]);
                         }
                     }
 
                     // One card per group at (4, 2), in order of each group's first appearance.
-                    // Fit_TestCreateCard_ ends the card with a new page.
-                    Fit_TestCreateCard_(Item, 4, 2);
+                    // Fit_TestCreateGroupCard ends the card with a new page.
+                    Fit_TestCreateGroupCard(Group, 4, 2);
 
                     // Removes the first equal entry for each group member. An index listed twice
-                    // appears in Item twice, so both copies are removed.
-                    for (int i = 0; i < Item.Count; i++)
+                    // appears in Group twice, so both copies are removed.
+                    for (int i = 0; i < Group.Count; i++)
                     {
                         for (int j = 0; j < ItemList.Count; j++)
                         {
-                            if (Item[i] == ItemList[j])
+                            if (Group[i] == ItemList[j])
                             {
                                 ItemList.RemoveAt(j);
                                 break;
@@ -2272,21 +2272,21 @@ namespace MaskFit02
             PrintStruct Tmp21 = new PrintStruct();
             Tmp21 = Msr.ObjectCopy(printstruct);
 
-            string _str = "";
-            string _str2 = "";
+            string LastFirst = "";
+            string FirstLast = "";
             if (Msr.Setting.LangKind == Language.Japanese || Msr.Setting.LangKind == Language.SCHINESE || Msr.Setting.LangKind == Language.TCHINESE || Msr.Setting.LangKind == Language.KorVersion)
             {
-                _str = Msr.DbClone.FitTest_Data[PrtItemNo].LastName;
-                _str = _str + " ";
-                _str = _str + Msr.DbClone.FitTest_Data[PrtItemNo].FirstName;
-                Tmp21.PrintStr = _str;
+                LastFirst = Msr.DbClone.FitTest_Data[PrtItemNo].LastName;
+                LastFirst = LastFirst + " ";
+                LastFirst = LastFirst + Msr.DbClone.FitTest_Data[PrtItemNo].FirstName;
+                Tmp21.PrintStr = LastFirst;
             }
             else
             {
-                _str2 = Msr.DbClone.FitTest_Data[PrtItemNo].FirstName;
-                _str2 = _str2 + " ";
-                _str2 = _str2 + Msr.DbClone.FitTest_Data[PrtItemNo].LastName;
-                Tmp21.PrintStr = _str2;
+                FirstLast = Msr.DbClone.FitTest_Data[PrtItemNo].FirstName;
+                FirstLast = FirstLast + " ";
+                FirstLast = FirstLast + Msr.DbClone.FitTest_Data[PrtItemNo].LastName;
+                Tmp21.PrintStr = FirstLast;
             }
             Tmp21.StringLengthLimit = 27;
             Tmp21.PosY += 8;
@@ -2437,20 +2437,20 @@ namespace MaskFit02
             Tmp29 = Msr.ObjectCopy(printstruct);
             // Same rule as the report: only values below 1 use DetailedFormat.
             double f = Msr.DbClone.FitTest_Data[PrtItemNo].OverallFitFactor;
-            string ss = "";
+            string FFStr = "";
             if (f >= 99999999.5)
             {
-                ss = FitFactors.SimpleFormat(f, Msr.DbClone.FitTest_Data[PrtItemNo].Class, false);
+                FFStr = FitFactors.SimpleFormat(f, Msr.DbClone.FitTest_Data[PrtItemNo].Class, false);
             }
             else if (f < 1)
             {
-                ss = FitFactors.DetailedFormat(f, Msr.DbClone.FitTest_Data[PrtItemNo].Class, false);
+                FFStr = FitFactors.DetailedFormat(f, Msr.DbClone.FitTest_Data[PrtItemNo].Class, false);
             }
             else
             {
-                ss = FitFactors.SimpleFormat(f, Msr.DbClone.FitTest_Data[PrtItemNo].Class, false);
+                FFStr = FitFactors.SimpleFormat(f, Msr.DbClone.FitTest_Data[PrtItemNo].Class, false);
             }
-            Tmp29.PrintStr = ss;
+            Tmp29.PrintStr = FFStr;
             Tmp29.PosY += 24;
             PrtList.Add(Tmp29);
 
@@ -2535,7 +2535,7 @@ namespace MaskFit02
         /// hold at least one index, because entry [0] supplies the name, the ID and the protocol
         /// line.
         /// </summary>
-        public static bool Fit_TestCreateCard_(List<int> PrtItemNo, int BasePosX, int BasePosY)
+        public static bool Fit_TestCreateGroupCard(List<int> PrtItemNo, int BasePosX, int BasePosY)
         {
             PrintStruct printstruct = new PrintStruct();
 
@@ -2565,26 +2565,26 @@ namespace MaskFit02
             Tmp02 = Msr.ObjectCopy(printstruct);
             Tmp02.Underline = false;
 
-            string _str = "";
-            string _str2 = "";
+            string LastFirstId = "";
+            string FirstLastId = "";
             
             if (Msr.Setting.LangKind == Language.Japanese || Msr.Setting.LangKind == Language.SCHINESE || Msr.Setting.LangKind == Language.TCHINESE || Msr.Setting.LangKind == Language.KorVersion)
             {
-                _str = Msr.DbClone.FitTest_Data[PrtItemNo[0]].LastName;
-                _str = _str + " ";
-                _str = _str + Msr.DbClone.FitTest_Data[PrtItemNo[0]].FirstName;
-                _str = _str + " ";
-                _str = _str + Msr.DbClone.FitTest_Data[PrtItemNo[0]].IdNumber;
-                Tmp02.PrintStr = _str;
+                LastFirstId = Msr.DbClone.FitTest_Data[PrtItemNo[0]].LastName;
+                LastFirstId = LastFirstId + " ";
+                LastFirstId = LastFirstId + Msr.DbClone.FitTest_Data[PrtItemNo[0]].FirstName;
+                LastFirstId = LastFirstId + " ";
+                LastFirstId = LastFirstId + Msr.DbClone.FitTest_Data[PrtItemNo[0]].IdNumber;
+                Tmp02.PrintStr = LastFirstId;
             }
             else
             {
-                _str2 = Msr.DbClone.FitTest_Data[PrtItemNo[0]].FirstName;
-                _str2 = _str2 + " ";
-                _str2 = _str2 + Msr.DbClone.FitTest_Data[PrtItemNo[0]].LastName;
-                _str2 = _str2 + " ";
-                _str2 = _str2 + Msr.DbClone.FitTest_Data[PrtItemNo[0]].IdNumber;
-                Tmp02.PrintStr = _str2;
+                FirstLastId = Msr.DbClone.FitTest_Data[PrtItemNo[0]].FirstName;
+                FirstLastId = FirstLastId + " ";
+                FirstLastId = FirstLastId + Msr.DbClone.FitTest_Data[PrtItemNo[0]].LastName;
+                FirstLastId = FirstLastId + " ";
+                FirstLastId = FirstLastId + Msr.DbClone.FitTest_Data[PrtItemNo[0]].IdNumber;
+                Tmp02.PrintStr = FirstLastId;
             }
             Tmp02.PosY += 10;
             PrtList.Add(Tmp02);
@@ -2918,18 +2918,18 @@ namespace MaskFit02
 
                 // Same fit factor rule as the report: only values below 1 use DetailedFormat.
                 double f = Msr.DbClone.FitTest_Data[PrtItemNo[cnt]].OverallFitFactor;
-                string ss = "";
+                string FFStr = "";
                 if (f >= 99999999.5)
                 {
-                    ss = FitFactors.SimpleFormat(f, Msr.DbClone.FitTest_Data[PrtItemNo[cnt]].Class, false);
+                    FFStr = FitFactors.SimpleFormat(f, Msr.DbClone.FitTest_Data[PrtItemNo[cnt]].Class, false);
                 }
                 else if (f < 1)
                 {
-                    ss = FitFactors.DetailedFormat(f, Msr.DbClone.FitTest_Data[PrtItemNo[cnt]].Class, false);
+                    FFStr = FitFactors.DetailedFormat(f, Msr.DbClone.FitTest_Data[PrtItemNo[cnt]].Class, false);
                 }
                 else
                 {
-                    ss = FitFactors.SimpleFormat(f, Msr.DbClone.FitTest_Data[PrtItemNo[cnt]].Class, false);
+                    FFStr = FitFactors.SimpleFormat(f, Msr.DbClone.FitTest_Data[PrtItemNo[cnt]].Class, false);
                 }
 
                 PrintStruct Tmp18 = new PrintStruct();
@@ -2939,7 +2939,7 @@ namespace MaskFit02
                 Tmp18.Bold = false;
                 Tmp18.StringLengthLimit = 14;
                 Tmp18.PosY += (16 + (4 * cnt));
-                Tmp18.PrintStr = ss.Trim();
+                Tmp18.PrintStr = FFStr.Trim();
                 
                 Tmp18.PosX += 76;
                 Tmp18.PosY += 4;
@@ -3197,28 +3197,28 @@ namespace MaskFit02
                     //------------------------------------------
                     // 項目5　RESPIRATOR DESCRIPTION
                     //------------------------------------------
-                    String str1 = Msr.DbClone.FitTest_Data[idx].Description;
+                    String Description = Msr.DbClone.FitTest_Data[idx].Description;
                     int PosChar = 15;
-                    string spc1, spc2;
+                    string Line1, Line2;
 
                     // Descriptions split at 15 characters, as in the respirator list.
-                    if (!string.IsNullOrEmpty(str1))
+                    if (!string.IsNullOrEmpty(Description))
                     {
-                        if (str1.Length > PosChar)
+                        if (Description.Length > PosChar)
                         {
-                            spc1 = str1.Substring(0, PosChar);
-                            spc2 = str1.Substring(PosChar, str1.Length - PosChar);
+                            Line1 = Description.Substring(0, PosChar);
+                            Line2 = Description.Substring(PosChar, Description.Length - PosChar);
 
                             PrintStruct Tmp5 = new PrintStruct();
                             Tmp5 = Msr.ObjectCopy(printstruct);
-                            Tmp5.PrintStr = spc1;
+                            Tmp5.PrintStr = Line1;
                             Tmp5.PosX = 134;
                             Tmp5.PosY -= 1;
                             PrtList.Add(Tmp5);
 
                             Tmp5 = new PrintStruct();
                             Tmp5 = Msr.ObjectCopy(printstruct);
-                            Tmp5.PrintStr = spc2;
+                            Tmp5.PrintStr = Line2;
                             Tmp5.PosX = 134;
                             Tmp5.PosY += 2;
                             PrtList.Add(Tmp5);
@@ -3227,7 +3227,7 @@ namespace MaskFit02
                         {
                             PrintStruct Tmp5 = new PrintStruct();
                             Tmp5 = Msr.ObjectCopy(printstruct);
-                            Tmp5.PrintStr = str1;
+                            Tmp5.PrintStr = Description;
                             Tmp5.PosX = 134;
                             PrtList.Add(Tmp5);
                         }
