@@ -394,14 +394,11 @@ namespace MaskFit02
             Tmp5.PosX = 138;
             PrtList.Add(Tmp5);
 
-            if (true)
-            {
-                PrintStruct Tmp6 = new PrintStruct();
-                Tmp6 = Msr.ObjectCopy(printstruct);
-                Tmp6.PrintStr = Properties.Resources.PrintPmp_EFF99;
-                Tmp6.PosX = 162;
-                PrtList.Add(Tmp6);
-            }
+            PrintStruct Tmp6 = new PrintStruct();
+            Tmp6 = Msr.ObjectCopy(printstruct);
+            Tmp6.PrintStr = Properties.Resources.PrintPmp_EFF99;
+            Tmp6.PosX = 162;
+            PrtList.Add(Tmp6);
 
             //----------------------------------
             //日付の作成
@@ -608,22 +605,19 @@ namespace MaskFit02
                 //------------------------------------------
                 //項目5:EFF99
                 //------------------------------------------
-                if (true)
+                PrintStruct Tmp6 = new PrintStruct();
+                Tmp6 = Msr.ObjectCopy(printstruct);
+                // Class is printed as the True/False resource strings under the EFF99 heading.
+                if (Msr.DbClone.Respirator_Data[idx].Class == true)
                 {
-                    PrintStruct Tmp6 = new PrintStruct();
-                    Tmp6 = Msr.ObjectCopy(printstruct);
-                    // Class is printed as the True/False resource strings under the EFF99 heading.
-                    if (Msr.DbClone.Respirator_Data[idx].Class == true)
-                    {
-                        Tmp6.PrintStr = Properties.Resources.PrintPmp_True;
-                    }
-                    else
-                    {
-                        Tmp6.PrintStr = Properties.Resources.PrintPmp_False;
-                    }                    
-                    Tmp6.PosX = 162;
-                    PrtList.Add(Tmp6);
+                    Tmp6.PrintStr = Properties.Resources.PrintPmp_True;
                 }
+                else
+                {
+                    Tmp6.PrintStr = Properties.Resources.PrintPmp_False;
+                }                    
+                Tmp6.PosX = 162;
+                PrtList.Add(Tmp6);
                 //------------------------------------------
                 //項目6:PASSLEVEL
                 //------------------------------------------
