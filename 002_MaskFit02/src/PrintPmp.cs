@@ -622,7 +622,7 @@ namespace MaskFit02
                 //項目6:PASSLEVEL
                 //------------------------------------------
                 printstruct.TextAlign = 0;
-                // The template now carries TextAlign 0 into the next row until line 431 resets it.
+                // The template now carries TextAlign 0 into the next row until its start resets it.
                 // The pass level heading sits at X 138, while its value is drawn from X 154.
                 PrintStruct Tmp7 = new PrintStruct();
                 Tmp7 = Msr.ObjectCopy(printstruct);
@@ -2312,8 +2312,8 @@ namespace MaskFit02
                 //1行の文字数が18Byte以上かどうか
                 if (StrLength(wk) >= 18)
                 {
-                    // The template itself is changed so the recopy is 5pt. Line 2184 restores 10pt
-                    // before MaskStyle.
+                    // The template itself is changed so the recopy is 5pt. 10pt is restored after
+                    // the model, before MaskStyle.
                     printstruct.FontSize = 5;
                     Tmp24 = Msr.ObjectCopy(printstruct);
                     if (StrLength(wk) >= 18)
