@@ -51,7 +51,7 @@ namespace MaskFit02
                     {
                         return "999999";
                     }
-                    else if (fitFactor == 99999999.5)
+                    else if (fitFactor == Infinity)
                     {
                         return "999999";
                     }
@@ -118,7 +118,7 @@ namespace MaskFit02
                     {
                         return "999999";
                     }
-                    else if (fitFactor == 99999999.5)
+                    else if (fitFactor == Infinity)
                     {
                         return "999999";
                     }
@@ -184,7 +184,7 @@ namespace MaskFit02
                     {
                         return "999999";
                     }
-                    else if (fitFactor == 99999999.5)
+                    else if (fitFactor == Infinity)
                     {
                         return "999999";
                     }
