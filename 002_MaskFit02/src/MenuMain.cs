@@ -209,7 +209,7 @@ public class MenuMain : Form
 		// A database is required only for the listed button and menu pairs. Button6 on Main needs
 		// one only when LangKind is 4 to 7. Button3 and button5 on Main, and every Setting button,
 		// work without one.
-		if (string.IsNullOrEmpty(Msr.Setting.CurrentDatabaseFileName) && ((button.Name == "button1" && MenuKind == MenuKindEnum.Main) || (button.Name == "button2" && MenuKind == MenuKindEnum.Main) || (button.Name == "button6" && MenuKind == MenuKindEnum.Main && (Msr.Setting.LangKind == 4 || Msr.Setting.LangKind == 5 || Msr.Setting.LangKind == 6 || Msr.Setting.LangKind == 7)) || (button.Name == "button1" && MenuKind == MenuKindEnum.Database) || (button.Name == "button2" && MenuKind == MenuKindEnum.Database) || (button.Name == "button3" && MenuKind == MenuKindEnum.Database) || (button.Name == "button4" && MenuKind == MenuKindEnum.Database) || (button.Name == "button6" && MenuKind == MenuKindEnum.Database)))
+		if (string.IsNullOrEmpty(Msr.Setting.CurrentDatabaseFileName) && ((button.Name == "button1" && MenuKind == MenuKindEnum.Main) || (button.Name == "button2" && MenuKind == MenuKindEnum.Main) || (button.Name == "button6" && MenuKind == MenuKindEnum.Main && (Msr.Setting.LangKind == Language.Japanese || Msr.Setting.LangKind == Language.SCHINESE || Msr.Setting.LangKind == Language.TCHINESE || Msr.Setting.LangKind == Language.KorVersion)) || (button.Name == "button1" && MenuKind == MenuKindEnum.Database) || (button.Name == "button2" && MenuKind == MenuKindEnum.Database) || (button.Name == "button3" && MenuKind == MenuKindEnum.Database) || (button.Name == "button4" && MenuKind == MenuKindEnum.Database) || (button.Name == "button6" && MenuKind == MenuKindEnum.Database)))
 		{
 			Form form = new SelectDatabase
 			{
@@ -475,7 +475,7 @@ public class MenuMain : Form
 		default:
 			return;
 		case MenuKindEnum.Main:
-			form = ((Msr.Setting.LangKind == 4 || Msr.Setting.LangKind == 5 || Msr.Setting.LangKind == 6 || Msr.Setting.LangKind == 7) ? ((Form)new FitTestData(ShowConfirmScreenFlag: false)) : ((Form)new FitTestData(ShowConfirmScreenFlag: false)));
+			form = ((Msr.Setting.LangKind == Language.Japanese || Msr.Setting.LangKind == Language.SCHINESE || Msr.Setting.LangKind == Language.TCHINESE || Msr.Setting.LangKind == Language.KorVersion) ? ((Form)new FitTestData(ShowConfirmScreenFlag: false)) : ((Form)new FitTestData(ShowConfirmScreenFlag: false)));
 			break;
 		case MenuKindEnum.Database:
 			form = new AdvancedDatabaseTools();
@@ -532,7 +532,7 @@ public class MenuMain : Form
 		// is smaller (20) for LangKind 4 to 7, where button7 is hidden, than in the other layout
 		// (30).
 		tableLayoutPanel1.RowCount = 3;
-		if (Msr.Setting.LangKind == 4 || Msr.Setting.LangKind == 5 || Msr.Setting.LangKind == 6 || Msr.Setting.LangKind == 7)
+		if (Msr.Setting.LangKind == Language.Japanese || Msr.Setting.LangKind == Language.SCHINESE || Msr.Setting.LangKind == Language.TCHINESE || Msr.Setting.LangKind == Language.KorVersion)
 		{
 			tableLayoutPanel1.RowStyles[0].SizeType = SizeType.Percent;
 			tableLayoutPanel1.RowStyles[0].Height = 40f;
@@ -556,7 +556,7 @@ public class MenuMain : Form
 			button1.Enabled = true;
 			button1.Visible = true;
 			button1.Text = Properties.Resources.MenuMain_Fit_Test;
-			if (Msr.Setting.LangKind == 4)
+			if (Msr.Setting.LangKind == Language.Japanese)
 			{
 				button1.BackgroundImage = Properties.Resources.FITTEST;
 			}
@@ -568,7 +568,7 @@ public class MenuMain : Form
 			button2.Text = Properties.Resources.MenuMain_Validation_Check;
 			button2.BackgroundImage = Properties.Resources.CHECK;
 			button3.Visible = true;
-			if (Msr.Setting.LangKind == 4)
+			if (Msr.Setting.LangKind == Language.Japanese)
 			{
 				button3.Text = Properties.Resources.MenuMain_Traning;
 			}
@@ -576,7 +576,7 @@ public class MenuMain : Form
 			{
 				button3.Text = Properties.Resources.MenuMain_Realtime;
 			}
-			if (Msr.Setting.LangKind == 4)
+			if (Msr.Setting.LangKind == Language.Japanese)
 			{
 				button3.BackgroundImage = Properties.Resources.RLTME_J;
 			}
@@ -586,7 +586,7 @@ public class MenuMain : Form
 			}
 			button4.Visible = true;
 			button4.Text = Properties.Resources.MenuMain_Administration;
-			if (Msr.Setting.LangKind == 4)
+			if (Msr.Setting.LangKind == Language.Japanese)
 			{
 				button4.BackgroundImage = Properties.Resources.Administration_J;
 			}
@@ -596,7 +596,7 @@ public class MenuMain : Form
 			}
 			button5.Visible = true;
 			button5.Text = Properties.Resources.MenuMain_Setup;
-			if (Msr.Setting.LangKind == 4)
+			if (Msr.Setting.LangKind == Language.Japanese)
 			{
 				button5.BackgroundImage = Properties.Resources.Setup_J;
 			}
@@ -604,19 +604,19 @@ public class MenuMain : Form
 			{
 				button5.BackgroundImage = Properties.Resources.Setup;
 			}
-			if (Msr.Setting.LangKind == 4)
+			if (Msr.Setting.LangKind == Language.Japanese)
 			{
 				button6.Visible = true;
 				button6.Text = Properties.Resources.MenuMain_DaylyCheck;
 				button6.BackgroundImage = Properties.Resources.Dayly_Check;
 			}
-			else if (Msr.Setting.LangKind == 5 || Msr.Setting.LangKind == 6)
+			else if (Msr.Setting.LangKind == Language.SCHINESE || Msr.Setting.LangKind == Language.TCHINESE)
 			{
 				button6.Visible = true;
 				button6.Text = Properties.Resources.MENU_FitCheck;
 				button6.BackgroundImage = Properties.Resources.FITCheck;
 			}
-			else if (Msr.Setting.LangKind == 7)
+			else if (Msr.Setting.LangKind == Language.KorVersion)
 			{
 				button6.Visible = true;
 				button6.Text = Properties.Resources.MENU_FitCheck;
@@ -628,7 +628,7 @@ public class MenuMain : Form
 				button6.Text = Properties.Resources.MENU_FitCheck;
 				button6.BackgroundImage = Properties.Resources.FITCheck;
 			}
-			if (Msr.Setting.LangKind == 4 || Msr.Setting.LangKind == 5 || Msr.Setting.LangKind == 6 || Msr.Setting.LangKind == 7)
+			if (Msr.Setting.LangKind == Language.Japanese || Msr.Setting.LangKind == Language.SCHINESE || Msr.Setting.LangKind == Language.TCHINESE || Msr.Setting.LangKind == Language.KorVersion)
 			{
 				button7.Visible = false;
 				button7.Text = "";
@@ -650,7 +650,7 @@ public class MenuMain : Form
 			button1.BackgroundImage = Properties.Resources.PEOPLE;
 			button2.Visible = true;
 			button2.Text = Properties.Resources.MenuMain_Respirators;
-			if (Msr.Setting.LangKind == 4)
+			if (Msr.Setting.LangKind == Language.Japanese)
 			{
 				button2.BackgroundImage = Properties.Resources.RESPI_J;
 			}
@@ -686,7 +686,7 @@ public class MenuMain : Form
 				button1.Enabled = true;
 			}
 			button1.Text = Properties.Resources.MenuMain_Communication_Setup;
-			if (Msr.Setting.LangKind == 4)
+			if (Msr.Setting.LangKind == Language.Japanese)
 			{
 				button1.BackgroundImage = Properties.Resources.Comunication_J;
 			}
