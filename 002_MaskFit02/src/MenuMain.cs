@@ -297,7 +297,7 @@ public class MenuMain : Form
 				break;
 			}
 			DialogResult dialogResult = MessageBox.Show(Properties.Resources._Common_ValidationCheckExecute, Text, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
-			form = ((dialogResult != DialogResult.Yes) ? ((Form)new FitTestData(ShowConfirmScreenFlag: true)) : ((Form)new ValidationCheck()));
+			form = (dialogResult != DialogResult.Yes) ? new FitTestData(ShowConfirmScreenFlag: true) : new ValidationCheck();
 			break;
 		}
 		case MenuKindEnum.Database:
@@ -475,7 +475,7 @@ public class MenuMain : Form
 		default:
 			return;
 		case MenuKindEnum.Main:
-			form = ((Msr.Setting.LangKind == Language.Japanese || Msr.Setting.LangKind == Language.SCHINESE || Msr.Setting.LangKind == Language.TCHINESE || Msr.Setting.LangKind == Language.KorVersion) ? ((Form)new FitTestData(ShowConfirmScreenFlag: false)) : ((Form)new FitTestData(ShowConfirmScreenFlag: false)));
+			form = (Msr.Setting.LangKind == Language.Japanese || Msr.Setting.LangKind == Language.SCHINESE || Msr.Setting.LangKind == Language.TCHINESE || Msr.Setting.LangKind == Language.KorVersion) ? new FitTestData(ShowConfirmScreenFlag: false) : new FitTestData(ShowConfirmScreenFlag: false);
 			break;
 		case MenuKindEnum.Database:
 			form = new AdvancedDatabaseTools();
