@@ -293,9 +293,9 @@ namespace MaskFit02
         private int FormLoadCompleted = 0;
         private bool PreventReEntryFlag = false;
         private bool HalfwayStopInstruction = false;
-        private UnitRun[] Runs = new UnitRun[4];
-        private int[] N95Mode = new int[4];
-        private bool[] WasConnected = new bool[4];
+        private UnitRun[] Runs = new UnitRun[(int)UnitEnum.ENUM_MAX];
+        private int[] N95Mode = new int[(int)UnitEnum.ENUM_MAX];
+        private bool[] WasConnected = new bool[(int)UnitEnum.ENUM_MAX];
         /// <summary>
         /// Db1 index of each entry of the person combo boxes (inactive people are left out).
         /// </summary>
@@ -342,7 +342,7 @@ namespace MaskFit02
             {
                 comboBox1.SelectedIndex = 0;
             }
-            for (int ch = 0; ch < 4; ch++)
+            for (int ch = 0; ch < (int)UnitEnum.ENUM_MAX; ch++)
             {
                 PeopleCombo[ch].Items.AddRange(PeopleIdx.Select(i => (object)PersonName(Msr.Db1.People_Data[i])).ToArray());
                 RespiratorCombo[ch].Items.AddRange(Msr.Db1.Respirator_Data.Select(r => (object)(r.Manufacturer + " " + r.Model)).ToArray());
@@ -430,7 +430,7 @@ namespace MaskFit02
         /// </summary>
         private void UnitConnectInfoDisp()
         {
-            for (int ch = 0; ch < 4; ch++)
+            for (int ch = 0; ch < (int)UnitEnum.ENUM_MAX; ch++)
             {
                 CommServer.ClientInfoClass u = CommServer.UnitInfo[ch];
                 bool c = u.Connect && u.SoftConnect;
@@ -503,14 +503,14 @@ namespace MaskFit02
 
         private void StartOperation()
         {
-            List<int> chs = Enumerable.Range(0, 4).Where(ch => UnitCheck[ch].Checked && CommServer.UnitInfo[ch].Connect && CommServer.UnitInfo[ch].SoftConnect).ToList();
+            List<int> chs = Enumerable.Range(0, (int)UnitEnum.ENUM_MAX).Where(ch => UnitCheck[ch].Checked && CommServer.UnitInfo[ch].Connect && CommServer.UnitInfo[ch].SoftConnect).ToList();
             if (chs.Count == 0)
             {
                 MessageBox.Show(Properties.Resources.FitTestData_No_connection_unit, Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }
             string conf = "";
-            Runs = new UnitRun[4];
+            Runs = new UnitRun[(int)UnitEnum.ENUM_MAX];
             foreach (int ch in chs)
             {
                 if (!ShowConfirmScreenFlag)
@@ -543,7 +543,7 @@ namespace MaskFit02
             Msr.DuringFlag = true;
             HalfwayStopInstruction = false;
             SetIdleControls(false);
-            for (int ch = 0; ch < 4; ch++)
+            for (int ch = 0; ch < (int)UnitEnum.ENUM_MAX; ch++)
             {
                 for (int col = 0; col < dataGridView1.ColumnCount; col++)
                 {
@@ -601,7 +601,7 @@ namespace MaskFit02
         /// </summary>
         private void RunTick()
         {
-            for (int ch = 0; ch < 4 && !HalfwayStopInstruction; ch++)
+            for (int ch = 0; ch < (int)UnitEnum.ENUM_MAX && !HalfwayStopInstruction; ch++)
             {
                 CommServer.ClientInfoClass u = CommServer.UnitInfo[ch];
                 if (!u.MeasuringFlag)
@@ -643,7 +643,7 @@ namespace MaskFit02
                 return;
             }
             ShowResults();
-            if (!Enumerable.Range(0, 4).Any(ch => CommServer.UnitInfo[ch].MeasuringFlag))
+            if (!Enumerable.Range(0, (int)UnitEnum.ENUM_MAX).Any(ch => CommServer.UnitInfo[ch].MeasuringFlag))
             {
                 StopOperation(true);
             }
@@ -679,7 +679,7 @@ namespace MaskFit02
         /// </summary>
         private void StopOperation(bool Record)
         {
-            for (int ch = 0; ch < 4; ch++)
+            for (int ch = 0; ch < (int)UnitEnum.ENUM_MAX; ch++)
             {
                 if (CommServer.UnitInfo[ch].MeasuringFlag)
                 {
@@ -688,7 +688,7 @@ namespace MaskFit02
                 CommServer.UnitInfo[ch].Use = false;
             }
             List<int> items = new List<int>();
-            for (int ch = 0; ch < 4 && Record && ShowConfirmScreenFlag; ch++)
+            for (int ch = 0; ch < (int)UnitEnum.ENUM_MAX && Record && ShowConfirmScreenFlag; ch++)
             {
                 if (Runs[ch] != null)
                 {
@@ -709,7 +709,7 @@ namespace MaskFit02
             }
             Msr.DuringFlag = false;
             SetIdleControls(true);
-            for (int ch = 0; ch < 4; ch++)
+            for (int ch = 0; ch < (int)UnitEnum.ENUM_MAX; ch++)
             {
                 CommServer.UnitInfo[ch].SendUnitNumberCompleteFlag = false;
             }
@@ -751,7 +751,7 @@ namespace MaskFit02
         /// </summary>
         private void ShowResults()
         {
-            for (int ch = 0; ch < 4; ch++)
+            for (int ch = 0; ch < (int)UnitEnum.ENUM_MAX; ch++)
             {
                 UnitRun r = Runs[ch];
                 if (r == null)
@@ -838,7 +838,7 @@ namespace MaskFit02
                 tableLayoutPanel2.Controls.Add(new Label { Text = heads[col], Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft }, col, 0);
             }
             string[] units = { Properties.Resources._Common_UnitNo1, Properties.Resources._Common_UnitNo2, Properties.Resources._Common_UnitNo3, Properties.Resources._Common_UnitNo4 };
-            for (int ch = 0; ch < 4; ch++)
+            for (int ch = 0; ch < (int)UnitEnum.ENUM_MAX; ch++)
             {
                 tableLayoutPanel2.RowStyles.Add(new RowStyle(SizeType.Percent, 20F));
                 UnitCheck[ch] = new CheckBox { Name = "checkBox" + (ch + 1), Text = units[ch], Dock = DockStyle.Fill, Enabled = false };
@@ -872,8 +872,8 @@ namespace MaskFit02
             }
             dataGridView1.Columns.Add("Overall", ShowConfirmScreenFlag ? Properties.Resources.PrintPmp_OVERALL_FF : Properties.Resources.RealTimeData_FIT_FACTOR);
             dataGridView1.Columns.Add("Result", Properties.Resources.PrintPmp_Results);
-            dataGridView1.Rows.Add(4);
-            for (int ch = 0; ch < 4; ch++)
+            dataGridView1.Rows.Add((int)UnitEnum.ENUM_MAX);
+            for (int ch = 0; ch < (int)UnitEnum.ENUM_MAX; ch++)
             {
                 dataGridView1.Rows[ch].HeaderCell.Value = units[ch];
             }
@@ -935,10 +935,10 @@ namespace MaskFit02
         private Button BtnStartStop;
         private Button BtnExit;
         private Timer timer1;
-        private CheckBox[] UnitCheck = new CheckBox[4];
-        private Label[] UnitLabel = new Label[4];
-        private ComboBox[] PeopleCombo = new ComboBox[4];
-        private ComboBox[] RespiratorCombo = new ComboBox[4];
-        private ComboBox[] ProtocolCombo = new ComboBox[4];
+        private CheckBox[] UnitCheck = new CheckBox[(int)UnitEnum.ENUM_MAX];
+        private Label[] UnitLabel = new Label[(int)UnitEnum.ENUM_MAX];
+        private ComboBox[] PeopleCombo = new ComboBox[(int)UnitEnum.ENUM_MAX];
+        private ComboBox[] RespiratorCombo = new ComboBox[(int)UnitEnum.ENUM_MAX];
+        private ComboBox[] ProtocolCombo = new ComboBox[(int)UnitEnum.ENUM_MAX];
     }
 }

@@ -283,7 +283,7 @@ public class MenuMain : Form
 			// fit test. When none is validated, the user may run the validation check first, and
 			// "No" still opens the fit test.
 			bool flag = false;
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < (int)UnitEnum.ENUM_MAX; i++)
 			{
 				if (CommServer.UnitInfo[i].ValidationSuccessFlag)
 				{

@@ -641,7 +641,7 @@ namespace MaskFit02
             tableLayoutPanel1.Size = new Size(860, 330);
             tableLayoutPanel1.Name = "tableLayoutPanel1";
             tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 24F));
-            for (int c = 0; c < 4; c++)
+            for (int c = 0; c < (int)UnitEnum.ENUM_MAX; c++)
             {
                 tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 19F));
             }
