@@ -240,13 +240,11 @@ namespace MaskFit02
             string bf1, bf2, bf3 = "", dt;
 
             //yyyy/MM/ddかDD/MM/yyyyへと変換
-            DateTime tmep1 = DateTime.Now;
-            bf1 = tmep1.ToShortDateString();
+            bf1 = DateTime.Now.ToShortDateString();
 
 
             //時間取得
-            DateTime temp2 = DateTime.Now;
-            bf2 = temp2.ToShortTimeString();
+            bf2 = DateTime.Now.ToShortTimeString();
             // Reparses the short time and reformats it as 24-hour "HH:mm", so the digits don't
             // depend on whether the culture uses a 12-hour clock.
             bf2 = DateTime.Parse(bf2).ToString("HH:mm");
@@ -453,8 +451,7 @@ namespace MaskFit02
             {
                 return "";
             }            
-            string ret = Msr.MakeDateStr(dt);
-            return ret;
+            return Msr.MakeDateStr(dt);
         }
 
         /// <summary>
@@ -474,11 +471,9 @@ namespace MaskFit02
                     int a1 = dt.Month;
                     a1--;
                     ret = MonthStr[a1];
-                    int b1 = dt.Day;
-                    ret += b1.ToString("D02");
+                    ret += dt.Day.ToString("D02");
                     ret += ",";
-                    int c1 = dt.Year;
-                    ret += c1.ToString();
+                    ret += dt.Year.ToString();
                     break;
 
 		 case Language.KorVersion:
