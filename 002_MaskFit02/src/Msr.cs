@@ -295,18 +295,18 @@ namespace MaskFit02
         /// プログレスバーに文字列を記載
         /// </summary>
         /// <param name="s">記載文字列</param>
-        /// <param name="ProgressBarName">対象のプログレスバースペース</param>
-        public static void ProgressBarStringWrite(string s, Control ProgressBarName)
+        /// <param name="progressBar">対象のプログレスバースペース</param>
+        public static void ProgressBarStringWrite(string s, Control progressBar)
         {
-            using (Graphics g = ProgressBarName.CreateGraphics())
+            using (Graphics g = progressBar.CreateGraphics())
             {
                 Font f = new System.Drawing.Font("MS UI Gothic", 14, FontStyle.Bold);
                 SolidBrush sb = new SolidBrush(Color.Black);
                 // Centers the text from measured string sizes. Width and Height are halved in
                 // integer arithmetic, so odd sizes lose half a pixel. The text is drawn directly
                 // on the control's surface and is erased by the next repaint.
-                float x = ProgressBarName.Width / 2 - (g.MeasureString(s, f).Width / 2);
-                float y = ProgressBarName.Height / 2 - (g.MeasureString(s, f).Height / 2);
+                float x = progressBar.Width / 2 - (g.MeasureString(s, f).Width / 2);
+                float y = progressBar.Height / 2 - (g.MeasureString(s, f).Height / 2);
                 PointF p = new PointF(x, y);
                 g.DrawString(s, f, sb, p);
                 f.Dispose();
@@ -468,9 +468,9 @@ namespace MaskFit02
                     // Month 1–12 maps to index 0–11 of MonthStr, so MonthStrMake must have run.
                     // For day 5 of month 3, the output is the third month name, then "05,", then
                     // the four-digit year.
-                    int a1 = dt.Month;
-                    a1--;
-                    ret = MonthStr[a1];
+                    int monthIndex = dt.Month;
+                    monthIndex--;
+                    ret = MonthStr[monthIndex];
                     ret += dt.Day.ToString("D02");
                     ret += ",";
                     ret += dt.Year.ToString();
