@@ -18,19 +18,19 @@ namespace MaskFit02
             CurrentNicAdapter = new NicAdapterClass();
 
             //Nic Setting get
-            bool B = NetworkAdapterSettingGet();  //현재 네트웍 어댑터 정보 [NicAdapters] 가져옴. IP
-            if (B == false)
+            bool ok = NetworkAdapterSettingGet();  //현재 네트웍 어댑터 정보 [NicAdapters] 가져옴. IP
+            if (ok == false)
             {
                 return -1;
             }
 
             //Search index of current network nicadapter
-            string S = Msr.Setting.Current_NicAdapterName;
+            string adapterName = Msr.Setting.Current_NicAdapterName;
             for (int i = 0; i < NicAdapters.Count; i++)
             {
                 // Matching is exact and case-sensitive; the first adapter with that name wins, and
                 // no match returns -1 with an empty CurrentNicAdapter.
-                if (NicAdapters[i].Name.Equals(S))
+                if (NicAdapters[i].Name.Equals(adapterName))
                 {
                     // A copy is stored, so later rebuilding NicAdapters never changes the selected
                     // adapter; the returned index refers to the list at this moment.
@@ -85,12 +85,12 @@ namespace MaskFit02
                         }
                     }
 
-                    string strip = ""; 
+                    string ipStr = ""; 
                     try
                     {
                         // An adapter with no IPv4 address leaves IPaddress null, so ToString
                         // throws and the adapter is skipped instead of listed.
-                        strip = nicadapter_item.IPaddress.ToString();
+                        ipStr = nicadapter_item.IPaddress.ToString();
                     }
                     catch (Exception)
                     {
@@ -98,7 +98,7 @@ namespace MaskFit02
                     }
                     // Only this exact loopback address is filtered; other 127.x addresses would
                     // still be added.
-                    if (strip == "127.0.0.1") continue;
+                    if (ipStr == "127.0.0.1") continue;
                     //IP에 관련된 속성
                     GatewayIPAddressInformationCollection ipa_collection = ipinterfaceProperties.GatewayAddresses;
                     foreach (GatewayIPAddressInformation gaddr in ipa_collection)

@@ -484,10 +484,10 @@ namespace MaskFit02
                 return true;
             }
 
-            string IspString = "";
+            string LineStr = "";
 
             //受信バッファを経由して受信文字列を１行分転送する
-            bool result = RecvDataLine(ch, ref IspString);
+            bool result = RecvDataLine(ch, ref LineStr);
 
             if (result == false)
             {
@@ -496,18 +496,18 @@ namespace MaskFit02
 
             // An empty result here means either no CR has arrived yet or the line was empty. Both
             // return true with RecvStr empty, so callers must poll again.
-            if (string.IsNullOrEmpty(IspString))
+            if (string.IsNullOrEmpty(LineStr))
             {
                 return true;
             }
 
-            if (IspString.Length < 1)
+            if (LineStr.Length < 1)
             {
                 return true;
             }
 
             //取り出した文字列を受信文字列とする
-            RecvStr = IspString;
+            RecvStr = LineStr;
 
             return true;
         }

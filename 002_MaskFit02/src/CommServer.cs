@@ -197,7 +197,7 @@ namespace MaskFit02
             for (int ch = 0; ch < 4; ch++)
             {
                 if (Flg) InitUnitInfoEvery(ch);
-                else InitUnitInfoEvery_(ch);
+                else ResetUnitInfoEvery(ch);
             }
         }
 
@@ -244,7 +244,7 @@ namespace MaskFit02
             return;
         }
 
-        public static void InitUnitInfoEvery_(int ch)
+        public static void ResetUnitInfoEvery(int ch)
         {
             UnitInfo[ch].AF_CommandFirstRecvFlag = false;
             UnitInfo[ch].RecvSampleData = 0;

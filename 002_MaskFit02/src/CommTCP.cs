@@ -265,17 +265,17 @@ namespace MaskFit02
             }
 
             //改行までの文字数を検索する
-            int ByteCntPositionLF = -1;
+            int ByteCntPositionCR = -1;
             lock (RecvByteBuffLock[ch])
             {
                 // Only CR marks the end of a line. An LF on either side of the CR is dropped by
                 // the byte filter below. With "OK\r\n" it returns "OK", and the leftover LF is
                 // skipped at the start of the next line.
-                ByteCntPositionLF = RecvByteBuff[ch].IndexOf(0x0d);
+                ByteCntPositionCR = RecvByteBuff[ch].IndexOf(0x0d);
             }
             // This returns false until a CR at index 1 or later has arrived. The bytes stay
             // buffered, so a line split across several reads is completed by a later call.
-            if (ByteCntPositionLF < 1)
+            if (ByteCntPositionCR < 1)
             {
                 return false;
             }
@@ -284,7 +284,7 @@ namespace MaskFit02
             string RecvStr_work = "";
             // For example, with buffer 'O','K',0x0d the index is 2, RecvStr becomes "OK", and
             // RemoveRange(0, 3) also discards the CR.
-            for (int j = 0; j < ByteCntPositionLF; j++)
+            for (int j = 0; j < ByteCntPositionCR; j++)
             {
                 byte RecvByte = 0;
                 lock (RecvByteBuffLock[ch])
@@ -302,7 +302,7 @@ namespace MaskFit02
             RecvStr = RecvStr_work;
 
             //返却する文字列を受信データから削除。
-            RecvByteBuff[ch].RemoveRange(0, ByteCntPositionLF + 1);
+            RecvByteBuff[ch].RemoveRange(0, ByteCntPositionCR + 1);
             return true;
         }
 
@@ -355,12 +355,12 @@ namespace MaskFit02
         {
             RecvStr = "";
             //改行までの文字数を検索する
-            int ByteCntPositionLF = RecvByteBuff[ch].IndexOf(0x0d);
-            if (ByteCntPositionLF >= 0)
+            int ByteCntPositionCR = RecvByteBuff[ch].IndexOf(0x0d);
+            if (ByteCntPositionCR >= 0)
             {
                 //CR(0x0d)を除去
                 string RecvStr_Work = "";
-                for (int i = 0; i < ByteCntPositionLF; i++)
+                for (int i = 0; i < ByteCntPositionCR; i++)
                 {
                     byte RecvByte = RecvByteBuff[ch][i];
                     if (RecvByte != 0x0d
@@ -375,7 +375,7 @@ namespace MaskFit02
                 RecvStr = RecvStr_Work;
 
                 //返却する文字列を受信データから削除。
-                RecvByteBuff[ch].RemoveRange(0, ByteCntPositionLF + 1);
+                RecvByteBuff[ch].RemoveRange(0, ByteCntPositionCR + 1);
                 return true;
             }
 

@@ -834,26 +834,26 @@ namespace MaskFit02
         {
             if (!CommServer.UnitInfo[ch].Connect) { return false; }
 
-            string sendstr2 = "";
+            string unitTitle = "";
             switch (ch)
             {
                 case 0:
-                    sendstr2 = Resources._Common_UnitNo1;
+                    unitTitle = Resources._Common_UnitNo1;
                     break;
                 case 1:
-                    sendstr2 = Resources._Common_UnitNo2;
+                    unitTitle = Resources._Common_UnitNo2;
                     break;
                 case 2:
-                    sendstr2 = Resources._Common_UnitNo3;
+                    unitTitle = Resources._Common_UnitNo3;
                     break;
                 case 3:
-                    sendstr2 = Resources._Common_UnitNo4;
+                    unitTitle = Resources._Common_UnitNo4;
                     break;
                 default:
                     return false;
             }
 
-            string sendstr1 = "STATUS " + sendstr2 + "," + s2 + "," + s3;//それぞれのフィットテスターのタイトル
+            string statusCmd = "STATUS " + unitTitle + "," + s2 + "," + s3;//それぞれのフィットテスターのタイトル
             int ch_bit_pattern = FitTestData.UnitBitPattern[ch];
 
 
@@ -864,7 +864,7 @@ namespace MaskFit02
             {
                 // ok reflects the send call only, which returns true for any non-zero pattern; the
                 // reply result from CmdRecvAck_AllAtOnce is not checked.
-                ok = CommUnit.CmdSendAck_AllAtOnce(sendstr1, RecvKindEnum.STATUSOK, ch_bit_pattern);
+                ok = CommUnit.CmdSendAck_AllAtOnce(statusCmd, RecvKindEnum.STATUSOK, ch_bit_pattern);
                 lock (CommServer.CmdRecvAckLock)
                 {
                     CommUnit.CmdRecvAck_AllAtOnce(RecvKindEnum.STATUSOK, ch_bit_pattern);
