@@ -44,7 +44,7 @@ namespace MaskFit02
             foreach (string port in CP2102RegkeyPortNames)
             {
                 bool used = Array.IndexOf(present, port) < 0 || FreeSerialPortNames.Contains(port);
-                for (int ch = 0; ch < 4; ch++)
+                for (int ch = 0; ch < (int)UnitEnum.ENUM_MAX; ch++)
                 {
                     if (CommServer.UnitInfo[ch] != null && CommServer.UnitInfo[ch].Connect && CommServer.UnitInfo[ch].PortName == port) used = true;
                 }

@@ -33,9 +33,9 @@ namespace MaskFit02
         /// <summary> 受信バッファ </summary>
         public static List<string> RecvBuff = new List<string>() { null, null, null, null };
         /// <summary> 受信バッファ </summary>
-        public static List<byte>[] RecvByteBuff = new List<byte>[4];
+        public static List<byte>[] RecvByteBuff = new List<byte>[(int)UnitEnum.ENUM_MAX];
         /// <summary> シリアル受信バッファへのロックオブジェクト </summary>
-        public static Object[] RecvByteBuffLock = new Object[4];
+        public static Object[] RecvByteBuffLock = new Object[(int)UnitEnum.ENUM_MAX];
 
         /// <summary>
         /// 通信初期化
@@ -54,7 +54,7 @@ namespace MaskFit02
             SerialPorts.Add(SerialPort3);
             SerialPorts.Add(SerialPort4);
 
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < (int)UnitEnum.ENUM_MAX; i++)
             {
                 //受信バッファを作成する
                 RecvByteBuff[i] = new List<byte>() { };
@@ -349,7 +349,7 @@ namespace MaskFit02
         /// <returns>成否</returns>
         public static bool SerialPortCloseAll()
         {
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < (int)UnitEnum.ENUM_MAX; i++)
             {
                 // Only ports belonging to units that are connected, soft-connected and in use are
                 // closed here. The other channel objects are left as they are.
@@ -382,7 +382,7 @@ namespace MaskFit02
         {
             string[] SerialPortNameList = SerialPort.GetPortNames();
 
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < (int)UnitEnum.ENUM_MAX; i++)
             {
                 if (CommServer.UnitInfo[i].Connect &&
                     CommServer.UnitInfo[i].SoftConnect &&

@@ -53,7 +53,7 @@ namespace MaskFit02
                 // The port is reopened by CommSERIAL.Init and then each of the four ports is
                 // closed if open; afterwards all channels are marked disconnected so the search
                 // starts over.
-                for (int ch = 0; ch < 4; ch++)
+                for (int ch = 0; ch < (int)UnitEnum.ENUM_MAX; ch++)
                 {
                     UnitInfo[ch].Connect = false;
                     if (CommSERIAL.SerialPorts[ch].IsOpen)
@@ -62,7 +62,7 @@ namespace MaskFit02
                 }
             }
 
-            for (int ch = 0; ch < 4; ch++)
+            for (int ch = 0; ch < (int)UnitEnum.ENUM_MAX; ch++)
             {
                 for (RecvKindEnum i = RecvKindEnum.NONE; i < RecvKindEnum.RECV_END; i++)
                 {
@@ -85,7 +85,7 @@ namespace MaskFit02
             // Builds a bit mask with bit ch set for each unit that is both physically and soft
             // connected; for example, units 0 and 2 give 0b0101 = 5. Only those units are sent
             // REMOTE0.
-            for (int ch = 0, mask=1; ch < 4; ch++,mask<<=1)
+            for (int ch = 0, mask=1; ch < (int)UnitEnum.ENUM_MAX; ch++,mask<<=1)
             {
                 if (UnitInfo[ch].Connect && UnitInfo[ch].SoftConnect) chFlg |= mask;
             }
@@ -186,7 +186,7 @@ namespace MaskFit02
         /// Fixed at four channels; every loop here assumes indices 0 to 3 and that Init has filled
         /// each slot before DoWork runs.
         /// </summary>
-        public static ClientInfoClass[] UnitInfo = new ClientInfoClass[4];
+        public static ClientInfoClass[] UnitInfo = new ClientInfoClass[(int)UnitEnum.ENUM_MAX];
 
         #endregion
 
@@ -194,7 +194,7 @@ namespace MaskFit02
 
         public static void InitUnitInfo(bool Flg)
         {
-            for (int ch = 0; ch < 4; ch++)
+            for (int ch = 0; ch < (int)UnitEnum.ENUM_MAX; ch++)
             {
                 if (Flg) InitUnitInfoEvery(ch);
                 else ResetUnitInfoEvery(ch);
@@ -320,7 +320,7 @@ namespace MaskFit02
                 // ConnectVol is read and then incremented in separate lock blocks; this holds only
                 // because DoWork is the single thread that increments it. Init and Serial_Clear
                 // reset it to zero from other threads.
-                if (prevConnectVol >= 4)
+                if (prevConnectVol >= (int)UnitEnum.ENUM_MAX)
                 {
                     // No slot is left to search: the pause of a failed probe keeps the "N"
                     // exchanges below at the same pace.

@@ -37,8 +37,8 @@ namespace MaskFit02
         /// The buffers and their locks stay null until Init runs. Recv and RecvDataLine must not be
         /// called before then.
         /// </summary>
-        public static List<byte>[] RecvByteBuff = new List<byte>[4];
-        public static object[] RecvByteBuffLock = new object[4];
+        public static List<byte>[] RecvByteBuff = new List<byte>[(int)UnitEnum.ENUM_MAX];
+        public static object[] RecvByteBuffLock = new object[(int)UnitEnum.ENUM_MAX];
 
         public static bool Init()
         {
@@ -48,7 +48,7 @@ namespace MaskFit02
             // reflects the listener.
             ret = StartUpTcpServer();
 
-            for (int ch = 0; ch < 4; ch++)                
+            for (int ch = 0; ch < (int)UnitEnum.ENUM_MAX; ch++)                
             {
                 RecvByteBuff[ch] = new List<byte>();
                 RecvBuff[ch] = "";
@@ -67,7 +67,7 @@ namespace MaskFit02
         public static bool Exit()
         {
             //使用している場合は接続を解除する。
-            for (int ch = 0; ch < 4; ch++)
+            for (int ch = 0; ch < (int)UnitEnum.ENUM_MAX; ch++)
             {
                 // Only units marked in use are closed. DisConnectClient clears Use again once the
                 // close succeeds.

@@ -15,10 +15,10 @@ namespace MaskFit02
     /// </summary>
     public class CommUnit
     {
-        private static bool[] AF_CmdStorageFlag = new bool[4];
-        private static bool[] CmdStorageFlag = new bool[4];
-        public static RecvKindStruct[] RecvKind = new RecvKindStruct[19];
-        public static List<string>[] ReportAckStr = new List<string>[4];
+        private static bool[] AF_CmdStorageFlag = new bool[(int)UnitEnum.ENUM_MAX];
+        private static bool[] CmdStorageFlag = new bool[(int)UnitEnum.ENUM_MAX];
+        public static RecvKindStruct[] RecvKind = new RecvKindStruct[(int)RecvKindEnum.RECV_END];
+        public static List<string>[] ReportAckStr = new List<string>[(int)UnitEnum.ENUM_MAX];
         public static List<string> REPORT_Current = new List<string> { "AP", "AS", "MP", "MS" };
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace MaskFit02
                 // errors) in ascending order and stops at the first hit, so a name that is a
                 // prefix of a later one (as "AF" is of "AF_DATA") wins; reordering the enum
                 // changes which kind a line is taken as.
-                for (int i = 0; i < 19; i++)
+                for (int i = 0; i < (int)RecvKindEnum.RECV_END; i++)
                 {
                     string RecvStr = RecvKind[i].Str;
                     if (LineStr.StartsWith(RecvStr))
@@ -150,15 +150,15 @@ namespace MaskFit02
         /// </summary>
         public static void Init()
         {
-            for (int i = 0; i < 19; i++)
+            for (int i = 0; i < (int)RecvKindEnum.RECV_END; i++)
             {
                 RecvKind[i].No = (RecvKindEnum)i;
                 string s = "";
-                // Indices 1 and 2 are the two error kinds; their wire text holds a colon, which an
+                // The two error kinds' wire text holds a colon, which an
                 // enum name cannot, so the prefix is set by hand instead of taken from the name.
-                if (i == 1)
+                if (i == (int)RecvKindEnum.ER_COMMAND)
                     s = "ER:COMMAND";
-                else if (i == 2)
+                else if (i == (int)RecvKindEnum.ER_PARAMETER)
                     s = "ER:PARAMETER";
                 else
                     s = Enum.GetName(typeof(RecvKindEnum), i);
@@ -166,7 +166,7 @@ namespace MaskFit02
                     s;
                 RecvKind[i].RecvFlag = false;
             }
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < (int)UnitEnum.ENUM_MAX; i++)
             {
                 ReportAckStr[i] = new List<string>();
                 ReportAckStr[i].Clear();
@@ -175,7 +175,7 @@ namespace MaskFit02
 
         public static void RecvAckFlagClr(int ch)
         {
-            for (int i = 0; i < 19; i++)
+            for (int i = 0; i < (int)RecvKindEnum.RECV_END; i++)
             {
                 RecvKind[i].RecvFlag = false;
                 CommServer.UnitInfo[ch].CommandRecvFlag[i] = false;
@@ -360,7 +360,7 @@ namespace MaskFit02
         }
         public static void ClearCommandRecvFlag(int ch)
         {
-            for (RecvKindEnum r = RecvKindEnum.NONE; (int)r < 19; r++)
+            for (RecvKindEnum r = RecvKindEnum.NONE; r < RecvKindEnum.RECV_END; r++)
             {
                 CommServer.UnitInfo[ch].CommandRecvFlag[(int)r] = false;
             }
@@ -393,7 +393,7 @@ namespace MaskFit02
         public static int ConnectedBits()
         {
             int bits = 0;
-            for (int ch = 0; ch < 4; ch++)
+            for (int ch = 0; ch < (int)UnitEnum.ENUM_MAX; ch++)
             {
                 if (CommServer.UnitInfo[ch].Connect && CommServer.UnitInfo[ch].SoftConnect)
                 {
@@ -413,7 +413,7 @@ namespace MaskFit02
             // CH数分バッファクリア ->バッファクリアはフィットテスターごとに実行
             int ch = 0;
             int sbp = 0x01;
-            while (ch < 4)
+            while (ch < (int)UnitEnum.ENUM_MAX)
             {
                 if ((sbp & SendBitPattern) != 0)
                 {
@@ -430,7 +430,7 @@ namespace MaskFit02
             // CH数分コマンド送信
             ch = 0;
             sbp = 0x01;
-            while (ch < 4)
+            while (ch < (int)UnitEnum.ENUM_MAX)
             {
                 if ((sbp & SendBitPattern) != 0)
                 {
@@ -496,7 +496,7 @@ namespace MaskFit02
             // CH数分バッファクリア ->バッファクリアはフィットテスターごとに実行
             int ch = 0;
             int sbp = 0x01;
-            while (ch < 4)
+            while (ch < (int)UnitEnum.ENUM_MAX)
             {
                 if ((sbp & SendBitPattern) != 0)
                 {
@@ -511,7 +511,7 @@ namespace MaskFit02
             // CH数分コマンド送信
             ch = 0;
             sbp = 0x01;
-            while (ch < 4)
+            while (ch < (int)UnitEnum.ENUM_MAX)
             {
                 if ((sbp & SendBitPattern) != 0)
                 {
@@ -560,7 +560,7 @@ namespace MaskFit02
 
             // ChNotRecvWaitFlag marks channels that are done with this wait; the loop ends early
             // once every selected channel is marked.
-            bool[] ChNotRecvWaitFlag = new bool[4]; bool[] AF_RecvWait = new bool[4];
+            bool[] ChNotRecvWaitFlag = new bool[(int)UnitEnum.ENUM_MAX]; bool[] AF_RecvWait = new bool[(int)UnitEnum.ENUM_MAX];
             string AckStr = RecvKind[(int)AckEnumNo].Str;
             bool RecvFlag = false;
             for (int rcki = 0; rcki < 2; rcki++)
@@ -572,7 +572,7 @@ namespace MaskFit02
                 // CH数分受信
                 int chi = 0;
                 int sbp = 0x01;
-                for (; chi < 4; chi++, sbp <<= 1)
+                for (; chi < (int)UnitEnum.ENUM_MAX; chi++, sbp <<= 1)
                 {
                     if ((sbp & SendBitPattern) != 0)
                     {
@@ -706,7 +706,7 @@ namespace MaskFit02
                 }
 
                 bool allSleep = true;
-                for (int ch = 0, bit = 0x01; ch < 4; ch++, bit <<= 1)
+                for (int ch = 0, bit = 0x01; ch < (int)UnitEnum.ENUM_MAX; ch++, bit <<= 1)
                 {
                     if ((bit & SendBitPattern) != 0)
                     {

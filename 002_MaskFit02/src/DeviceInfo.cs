@@ -65,7 +65,7 @@ namespace MaskFit02
             {
                 return;
             }
-            for (int ch = 0; ch < 4; ch++)
+            for (int ch = 0; ch < (int)UnitEnum.ENUM_MAX; ch++)
             {
                 CommServer.ClientInfoClass u = CommServer.UnitInfo[ch];
                 bool on = u.Connect && u.SoftConnect;
