@@ -52,10 +52,9 @@ namespace MaskFit02
 
             //Nic interface 가져옴
             NetworkInterface[] NetworkInterfaces = NetworkInterface.GetAllNetworkInterfaces();
-            int N = NetworkInterfaces.Length;
             // True is returned even when every interface is filtered out, leaving NicAdapters
             // empty.
-            if (N < 1)
+            if (NetworkInterfaces.Length < 1)
             {
                 return false;
             }

@@ -320,7 +320,7 @@ namespace MaskFit02
 	        }
 
 			//受信バッファの０番目から改行位置を見つける
-			int		LinePos = RecvByteBuff[ch].IndexOf((byte)0x0d);
+			int		LinePos = RecvByteBuff[ch].IndexOf(0x0d);
 
 			//１行単位でString型に追加
 			string	s = "";
@@ -442,7 +442,7 @@ namespace MaskFit02
             RecvStr = "";
 
             //受信文字列配列の中に改行文字があるかを検査する
-            int found = RecvByteBuff[ch].IndexOf((byte)0x0d);
+            int found = RecvByteBuff[ch].IndexOf(0x0d);
 
             //改行文字「0x0d」が既に受信されているかを検査する
             if (found > 0)

@@ -287,8 +287,6 @@ namespace MaskFit02
         public static void DoWork()
         {
 
-            int threadID = System.Threading.Thread.CurrentThread.ManagedThreadId;
-
 
             Msr.MultilingualSet();
 
@@ -473,9 +471,7 @@ namespace MaskFit02
                     // RecvStr is expected to start with the "WSER" echo; the rest is kept as the
                     // unit's serial number. A reply shorter than four characters would make
                     // Substring throw.
-                    string SerialName = UnitInfo[ch].RecvStr.Substring("WSER".Length);
-
-                    UnitInfo[ch].SerialName = SerialName;
+                    UnitInfo[ch].SerialName = UnitInfo[ch].RecvStr.Substring("WSER".Length);
 
                     // The connected-to-PC status is sent only to this unit's bit, and sending and
                     // collecting the acknowledgement stay under CmdSendAckLock so no other command

@@ -81,8 +81,7 @@ namespace MaskFit02
             }
 
             //サーバの終了
-            bool ret = CloseTcpServer();
-            return ret;
+            return CloseTcpServer();
         }
 
         /// <summary>

@@ -162,8 +162,7 @@ namespace MaskFit02
                     s = "ER:PARAMETER";
                 else
                     s = Enum.GetName(typeof(RecvKindEnum), i);
-                RecvKind[i].Str = 
-                    s;
+                RecvKind[i].Str = s;
                 RecvKind[i].RecvFlag = false;
             }
             for (int i = 0; i < (int)UnitEnum.ENUM_MAX; i++)
