@@ -385,9 +385,9 @@ namespace MaskFit02
 
             switch (Setting.LangKind)
             {
-                // Language.Japan leaves the thread's UI culture and SetteingFont as they were,
+                // Language.English leaves the thread's UI culture and SetteingFont as they were,
                 // unlike Language.Japanese.
-                case Language.Japan:
+                case Language.English:
                     break;
                 //スペイン語リソースファイルの時
                 case Language.Spain:
@@ -399,7 +399,7 @@ namespace MaskFit02
                     System.Threading.Thread.CurrentThread.CurrentUICulture = new CultureInfo("fr", false); 
                     SetteingFont = "MS UI Gothic";
                     break;
-                case Language.Potugal:
+                case Language.Portugal:
                     System.Threading.Thread.CurrentThread.CurrentUICulture = new CultureInfo("pt", false);
                     SetteingFont = "MS UI Gothic";
                     break;
@@ -427,7 +427,7 @@ namespace MaskFit02
             }
             // Month names are rebuilt after the culture changes so that they come from the
             // resources of the selected language. MakeDateStr indexes this list for
-            // Language.Japan.
+            // Language.English.
             MonthStrMake();
         }
 
@@ -464,7 +464,7 @@ namespace MaskFit02
             string ret = "";
             switch (Setting.LangKind)
             {
-                case Language.Japan:
+                case Language.English:
                     // Month 1–12 maps to index 0–11 of MonthStr, so MonthStrMake must have run.
                     // For day 5 of month 3, the output is the third month name, then "05,", then
                     // the four-digit year.
@@ -484,7 +484,7 @@ namespace MaskFit02
                     ret = dt.ToString("yyyy/MM/dd");
                     break;
 
-                case Language.Potugal:
+                case Language.Portugal:
                 case Language.Spain:
                 case Language.France:
                 default:

@@ -117,10 +117,10 @@ namespace MaskFit02
     /// </summary>
     public static class Language
     {
-        public const int Japan = 0;
+        public const int English = 0;
         public const int Spain = 1;
         public const int France = 2;
-        public const int Potugal = 3;
+        public const int Portugal = 3;
         public const int Japanese = 4;
         public const int SCHINESE = 5;
         public const int TCHINESE = 6;
