@@ -141,7 +141,7 @@ namespace MaskFit02
             InitDataDisp(dataGridView1);
 
             // セル背景色を調整
-            BackColorConvMagic1(dataGridView1);
+            RowLockRefresh(dataGridView1);
 
             // 有効エクサ数を控える
             ExerciseVol = GetLineVol(dataGridView1);
@@ -1178,7 +1178,7 @@ namespace MaskFit02
                             ExerciseName[e.RowIndex] = name;
                         }
                         // Re-locks the rows after the first blank one.
-                        BackColorConvMagic1(dataGridView1);
+                        RowLockRefresh(dataGridView1);
                     }
                     break;
                 case (int)DataGridlawItemEnum.SampleTime:
@@ -1223,7 +1223,7 @@ namespace MaskFit02
                         // filled range.
                         ExerciseVol = GetLineVol(dataGridView1);
                         label3.Text = GrandTotalTimeCalc().ToString("F0");
-                        BackColorConvMagic1(dataGridView1);
+                        RowLockRefresh(dataGridView1);
                     }
                     break;
                 default:
@@ -1295,7 +1295,7 @@ namespace MaskFit02
         /// 他の行のセル背景色を編集される際の背景色に変更する関数
         /// </summary>
         /// <param name="_grid"></param>
-        private void BackColorConvMagic1(DataGridView _grid)
+        private void RowLockRefresh(DataGridView _grid)
         {
             // Row 0 is never locked here; i runs only to 10 because each pass sets row i + 1.
             for (int i = 0; i < 11; i++)
