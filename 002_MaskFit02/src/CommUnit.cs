@@ -25,7 +25,7 @@ namespace MaskFit02
         /// Drains every pending line on the channel into the flag tables until a read returns
         /// nothing; returns false only when the transport read itself fails.
         /// </summary>
-        public static bool SkyReadReceiveFIFO(int ch)
+        public static bool ReadReceiveFIFO(int ch)
         {
             string data = string.Empty;
             bool rc = false;
@@ -418,7 +418,7 @@ namespace MaskFit02
                 {
                     // Each selected channel is drained and its flags cleared before any send, so
                     // replies to this batch are not mixed with older lines.
-                    SkyReadReceiveFIFO(ch);
+                    ReadReceiveFIFO(ch);
                     ClearCommandRecvFlag(ch);
                 }
                 ch++;
@@ -499,7 +499,7 @@ namespace MaskFit02
             {
                 if ((sbp & SendBitPattern) != 0)
                 {
-                    SkyReadReceiveFIFO(ch);
+                    ReadReceiveFIFO(ch);
                     ClearCommandRecvFlag(ch);
                 }
                 ch++;

@@ -126,7 +126,7 @@ namespace MaskFit02.Tests
                 {
                     CommSERIAL.Send(0, cmd);
                     Thread.Sleep(300);
-                    CommUnit.SkyReadReceiveFIFO(0);
+                    CommUnit.ReadReceiveFIFO(0);
                 }
             }
             Assert.True(CommServer.UnitInfo[0].CommandRecvFlag[(int)RecvKindEnum.AF_DATA]);
