@@ -154,9 +154,9 @@ namespace MaskFit02
 
 
             rd = new Respirator_Datas();
-            // Every respirator record carries this same t1 text. Each protocol record carries a
+            // Every respirator record carries this same TypeName text. Each protocol record carries a
             // matching one with Protocol in place of Respirator.
-            rd.t1 = "MaskFit.Models.Database.Respirator";
+            rd.TypeName = "MaskFit.Models.Database.Respirator";
             rd.Manufacturer = "3M";
             rd.Model = "8210";
             rd.MaskStyle = "DISPOSABLE";
@@ -176,7 +176,7 @@ namespace MaskFit02
             d.Respirator_Data.Add(rd);
 
             rd = new Respirator_Datas();
-            rd.t1 = "MaskFit.Models.Database.Respirator";
+            rd.TypeName = "MaskFit.Models.Database.Respirator";
             rd.Manufacturer = "MSA";
             rd.Model = "COMFO II";
             rd.MaskStyle = "HALF MASK";
@@ -191,7 +191,7 @@ namespace MaskFit02
             d.Respirator_Data.Add(rd);
 
             rd = new Respirator_Datas();
-            rd.t1 = "MaskFit.Models.Database.Respirator";
+            rd.TypeName = "MaskFit.Models.Database.Respirator";
             rd.Manufacturer = "MSA";
             rd.Model = "ULTRA ELITE";
             rd.MaskStyle = "FULL FACE";
@@ -209,7 +209,7 @@ namespace MaskFit02
 
 
             rd = new Respirator_Datas();
-            rd.t1 = "MaskFit.Models.Database.Respirator";
+            rd.TypeName = "MaskFit.Models.Database.Respirator";
             rd.Manufacturer = "3M";
             rd.Model = "1870+";
             rd.MaskStyle = "N95 MASK";
@@ -256,7 +256,7 @@ namespace MaskFit02
             // Every protocol is created as a new instance, so no field carries over from the one
             // before. That is why each record sets all twelve slots, even the unused ones.
             p = new Protocol_Datas();
-            p.t1 = "MaskFit.Models.Database.Protocol";
+            p.TypeName = "MaskFit.Models.Database.Protocol";
             p.ProtocolName = "ANSI/AIHA Z80.10-2001";
             // Model is "1234" in every protocol here.
             p.Model = "1234";
@@ -331,7 +331,7 @@ namespace MaskFit02
             // This N95 variant has the same exercises in the same order as the protocol above.
             // Only the mask sample is 40, so seven exercises add up to 280.
             p = new Protocol_Datas();
-            p.t1 = "MaskFit.Models.Database.Protocol";
+            p.TypeName = "MaskFit.Models.Database.Protocol";
             p.ProtocolName = "ANSI/AIHA Z80.10-2001(N95)";
             p.Model = "1234";
             p.AmbientPurge = 4;
@@ -394,7 +394,7 @@ namespace MaskFit02
             // The four Z88.10-2010 protocols, A to D, share slots 1 to 6 and differ only in
             // exercise 7.
             p = new Protocol_Datas();
-            p.t1 = "MaskFit.Models.Database.Protocol";
+            p.TypeName = "MaskFit.Models.Database.Protocol";
             p.ProtocolName = "ANSI/AIHA Z88.10-2010(A)";
             p.Model = "1234";
             p.AmbientPurge = 4;
@@ -459,7 +459,7 @@ namespace MaskFit02
             d.Protocol_Data.Add(p);
 
             p = new Protocol_Datas();
-            p.t1 = "MaskFit.Models.Database.Protocol";
+            p.TypeName = "MaskFit.Models.Database.Protocol";
             p.ProtocolName = "ANSI/AIHA Z88.10-2010(B)";
             p.Model = "1234";
             p.AmbientPurge = 4;
@@ -521,7 +521,7 @@ namespace MaskFit02
             d.Protocol_Data.Add(p);
 
             p = new Protocol_Datas();
-            p.t1 = "MaskFit.Models.Database.Protocol";
+            p.TypeName = "MaskFit.Models.Database.Protocol";
             p.ProtocolName = "ANSI/AIHA Z88.10-2010(C)";
             p.Model = "1234";
             p.AmbientPurge = 4;
@@ -584,7 +584,7 @@ namespace MaskFit02
             d.Protocol_Data.Add(p);
 
             p = new Protocol_Datas();
-            p.t1 = "MaskFit.Models.Database.Protocol";
+            p.TypeName = "MaskFit.Models.Database.Protocol";
             p.ProtocolName = "ANSI/AIHA Z88.10-2010(D)";
             p.Model = "1234";
             p.AmbientPurge = 4;
@@ -648,7 +648,7 @@ namespace MaskFit02
             // The CSA protocol uses the TURN_ and NOD_ head-movement resources instead of the
             // plain HEAD_ ones, so a different resource text can be shown for the same movement.
             p = new Protocol_Datas();
-            p.t1 = "MaskFit.Models.Database.Protocol";
+            p.TypeName = "MaskFit.Models.Database.Protocol";
             p.ProtocolName = "CSA Z94.4-2018";
             p.Model = "1234";
             p.AmbientPurge = 4;
@@ -712,7 +712,7 @@ namespace MaskFit02
             // Same exercises as the CSA protocol above, with a mask sample of 40 each, 280 in
             // total, and a Period of 24.
             p = new Protocol_Datas();
-            p.t1 = "MaskFit.Models.Database.Protocol";
+            p.TypeName = "MaskFit.Models.Database.Protocol";
             p.ProtocolName = "CSA Z94.4-2018(N95)";
             p.Model = "1234";
             p.AmbientPurge = 4;
@@ -774,7 +774,7 @@ namespace MaskFit02
 
             // Seven exercises at 60 each give 420 of mask sampling.
             p = new Protocol_Datas();
-            p.t1 = "MaskFit.Models.Database.Protocol";
+            p.TypeName = "MaskFit.Models.Database.Protocol";
             p.ProtocolName = "INDG 479";
             p.Model = "1234";
             p.AmbientPurge = 4;
@@ -836,7 +836,7 @@ namespace MaskFit02
             d.Protocol_Data.Add(p);
 
             p = new Protocol_Datas();
-            p.t1 = "MaskFit.Models.Database.Protocol";
+            p.TypeName = "MaskFit.Models.Database.Protocol";
             // The Fast protocols use four exercises at 30 each, 120 in total. Slots 5 to 12 are
             // left unused, AmbientPurge is 7 instead of 4, and Algorithm is 1.
             p.ProtocolName = "OSHA Fast Full/Half 2019";
@@ -902,7 +902,7 @@ namespace MaskFit02
             d.Protocol_Data.Add(p);
 
             p = new Protocol_Datas();
-            p.t1 = "MaskFit.Models.Database.Protocol";
+            p.TypeName = "MaskFit.Models.Database.Protocol";
             // Same as the Full/Half Fast protocol above except exercise 2, which is talking
             // instead of jogging.
             p.ProtocolName = "OSHA Fast FFP 2019";
@@ -965,7 +965,7 @@ namespace MaskFit02
             d.Protocol_Data.Add(p);
 
             p = new Protocol_Datas();
-            p.t1 = "MaskFit.Models.Database.Protocol";
+            p.TypeName = "MaskFit.Models.Database.Protocol";
             // This is the only protocol that uses slot 8. It has eight exercises.
             p.ProtocolName = "OSHA 29CFR1910.134";
             p.Model = "1234";
@@ -1030,7 +1030,7 @@ namespace MaskFit02
             d.Protocol_Data.Add(p);
 
             p = new Protocol_Datas();
-            p.t1 = "MaskFit.Models.Database.Protocol";
+            p.TypeName = "MaskFit.Models.Database.Protocol";
             // Same exercises and times as the OSHA Fast Full/Half protocol, but AmbientPurge is 4
             // instead of 7.
             p.ProtocolName = "JIS T 8150:2021 Fast Full/Half";
@@ -1093,7 +1093,7 @@ namespace MaskFit02
             d.Protocol_Data.Add(p);
 
             p = new Protocol_Datas();
-            p.t1 = "MaskFit.Models.Database.Protocol";
+            p.TypeName = "MaskFit.Models.Database.Protocol";
             // Same exercises and times as the OSHA Fast FFP protocol, but AmbientPurge is 4
             // instead of 7.
             p.ProtocolName = "JIS T 8150:2021 Fast FFP";
@@ -1156,7 +1156,7 @@ namespace MaskFit02
             d.Protocol_Data.Add(p);
 
             p = new Protocol_Datas();
-            p.t1 = "MaskFit.Models.Database.Protocol";
+            p.TypeName = "MaskFit.Models.Database.Protocol";
             // Talking is used here where the ANSI Z80.10 list has talking out loud. Each exercise
             // samples 60, 420 in total.
             p.ProtocolName = "JIS T 8150:2021 Standard";
@@ -1219,7 +1219,7 @@ namespace MaskFit02
             d.Protocol_Data.Add(p);
 
             p = new Protocol_Datas();
-            p.t1 = "MaskFit.Models.Database.Protocol";
+            p.TypeName = "MaskFit.Models.Database.Protocol";
             // The name contains a full-width slash, not an ASCII one. Anything that matches
             // protocols by name must use the same character.
             p.ProtocolName = "GB／T2428-1998";
@@ -1285,7 +1285,7 @@ namespace MaskFit02
             d.Protocol_Data.Add(p);
 
             p = new Protocol_Datas();
-            p.t1 = "MaskFit.Models.Database.Protocol";
+            p.TypeName = "MaskFit.Models.Database.Protocol";
             // The dash in this name is a Unicode hyphen, while the next protocol's name uses an
             // ASCII hyphen. Name matching has to use the exact character.
             p.ProtocolName = "KOSHA H-82-2020 Fast‐Half/Full";
@@ -1349,7 +1349,7 @@ namespace MaskFit02
             d.Protocol_Data.Add(p);
 
             p = new Protocol_Datas();
-            p.t1 = "MaskFit.Models.Database.Protocol";
+            p.TypeName = "MaskFit.Models.Database.Protocol";
             // Same as the KOSHA Full/Half protocol except exercise 2, which is talking instead of
             // jogging.
             p.ProtocolName = "KOSHA H-82-2020 Fast-FFR";

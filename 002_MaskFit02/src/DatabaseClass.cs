@@ -25,7 +25,7 @@ namespace MaskFit02
         /// string changes what is written into every file.
         /// </summary>
         [System.Runtime.Serialization.DataMember(Name = "#Type")]
-        public string t1 = "MaskFit.Models.Database.Database";
+        public string TypeName = "MaskFit.Models.Database.Database";
 
 
         /// <summary>
@@ -87,7 +87,7 @@ namespace MaskFit02
     public class People_Datas
     {
         [System.Runtime.Serialization.DataMember(Name = "#Type")]
-        public string t1 = "MaskFit.Models.Database.People";
+        public string TypeName = "MaskFit.Models.Database.People";
 
         [System.Runtime.Serialization.DataMember]
         public string FirstName;
@@ -190,7 +190,7 @@ namespace MaskFit02
         public string c1 = "データベースに保存する場合の日付は常にyyyy-MM-ddに正規化する";
 
         [System.Runtime.Serialization.DataMember(Name = "#Type")]
-        public string t1 = "MaskFit.Models.Database.Daily";
+        public string TypeName = "MaskFit.Models.Database.Daily";
 
         [System.Runtime.Serialization.DataMember]
         public string SerialNumber;
@@ -241,7 +241,7 @@ namespace MaskFit02
     public class Custom_Datas
     {
         [System.Runtime.Serialization.DataMember(Name = "#Type")]
-        public string t1 = "MaskFit.Models.Database.Custom";
+        public string TypeName = "MaskFit.Models.Database.Custom";
 
         [System.Runtime.Serialization.DataMember]
         public string MaskSize;
@@ -274,7 +274,7 @@ namespace MaskFit02
     public class FitTest_Datas
     {
         [System.Runtime.Serialization.DataMember(Name = "#Type")]
-        public string t1 = "MaskFit.Models.Database.FitTest";
+        public string TypeName = "MaskFit.Models.Database.FitTest";
 
         [System.Runtime.Serialization.DataMember]
         public string FirstName;

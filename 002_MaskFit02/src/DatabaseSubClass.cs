@@ -17,7 +17,7 @@ namespace MaskFit02
         /// saved protocol carries the same tag.
         /// </summary>
         [DataMember(Name = "#Type")]
-        public string t1 = "MaskFit.Models.Database.Protocol";
+        public string TypeName = "MaskFit.Models.Database.Protocol";
         [DataMember]
         public string ProtocolName;
         [DataMember]
@@ -120,7 +120,7 @@ namespace MaskFit02
         /// Same "#Type" tag as protocols, with the respirator type name.
         /// </summary>
         [DataMember(Name = "#Type")]
-        public string t1 = "MaskFit.Models.Database.Respirator";
+        public string TypeName = "MaskFit.Models.Database.Respirator";
         [DataMember]
         public string Manufacturer;
         [DataMember]

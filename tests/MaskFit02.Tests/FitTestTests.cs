@@ -94,7 +94,7 @@ namespace MaskFit02.Tests
                     new object[] { d.TestDate, d.TestTime, d.DueDate, d.Operator, d.OperatorCompany, d.SerialNumber, d.AverageAmbient });
                 Assert.Equal(new object[] { 250.0, true, 50.0, false, 0.0, false }, new object[] { d.FitFactor1, d.Pass1, d.FitFactor2, d.Pass2, d.FitFactor3, d.Pass3 });
                 Assert.False(d.OverallPass);
-                Assert.Equal("MaskFit.Models.Database.FitTest", d.t1);
+                Assert.Equal("MaskFit.Models.Database.FitTest", d.TypeName);
             }
             finally
             {
