@@ -45,8 +45,8 @@ namespace MaskFit02
             }
             // A false return means either no folder or no .mfdb files, so the caller cannot tell
             // the two cases apart.
-            int FileNuml = di.GetFiles("*.mfdb").Length;
-            if (FileNuml == 0)
+            int FileNum = di.GetFiles("*.mfdb").Length;
+            if (FileNum == 0)
             {
                 return false;
             }
@@ -77,8 +77,8 @@ namespace MaskFit02
                 // apart from 0, an existing but empty folder.
                 return -1;
             }
-            int FileNuml = di.GetFiles("*.mfdb").Length;
-            return FileNuml;
+            int FileNum = di.GetFiles("*.mfdb").Length;
+            return FileNum;
 
         }
         public static bool DatabaseFileCreate(string DirName,
